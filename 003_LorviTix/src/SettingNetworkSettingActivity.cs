@@ -105,7 +105,7 @@ namespace LorviTix
             {
                 // A quick reachability check, 2 pings at 500 ms each, or about 1 s at worst,
                 // before opening the socket.
-                if (NetworkConnect.Ping(ConfigData.Instance.ServerIP, ConfigData.Instance.ServerPort, timeOut_ms: 500, count: 2))
+                if (NetworkConnect.Ping(ConfigData.Instance.ServerIP, ConfigData.Instance.ServerPort, timeout: 500, retry: 2))
                 {
                     SocketConnectionHandler.ConnectToSocket(
                         ConfigData.Instance.ServerIP,

@@ -76,7 +76,7 @@ namespace Mobile.Services.BleOnboarding
 
         public async Task<IDevice> ConnectToKnown(Guid uuid, CancellationToken ct)
         {
-            return await adapter.ConnectToKnownDeviceAsync(uuid, ct: ct);
+            return await adapter.ConnectToKnownDeviceAsync(uuid, cancellationToken: ct);
         }
 
         public async Task<IDevice> Connect(Guid uuid, CancellationToken ct)
@@ -91,7 +91,7 @@ namespace Mobile.Services.BleOnboarding
                 {
                     return await ConnectToKnown(uuid, ct);
                 }
-                await adapter.ConnectToDeviceAsync(device, ct: ct);
+                await adapter.ConnectToDeviceAsync(device, cancellationToken: ct);
             }
             catch (Exception e)
             {

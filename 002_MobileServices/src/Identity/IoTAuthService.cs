@@ -201,7 +201,7 @@ namespace Mobile.Services.Identity
         /// </summary>
         public async Task<bool> IsUserElectricallyCertified()
         {
-            var wak = await NetworkConnect.ContactWebAPI(SeldeNex.App.Framework.Network.NetworkConnect.APIType.CLOUD_WEB_API_SERIALS, new WebAPIRequest());
+            var wak = await NetworkConnect.ContactWebAPI(SeldeNex.App.Framework.Network.NetworkConnect.APIType.GET_ROLE, new WebAPIRequest());
 
             if (wak == null || wak.QuanotiaUserType == null)
             {

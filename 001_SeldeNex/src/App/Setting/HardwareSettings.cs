@@ -89,7 +89,7 @@ namespace SeldeNex.App.Setting
         {
             get
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     return BatteryChargeSettingsCustom.Voltage.GetValueOrDefault();
                 else
                 {
@@ -104,7 +104,7 @@ namespace SeldeNex.App.Setting
             }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     BatteryChargeSettingsCustom.Voltage = value;
                 else
                 {
@@ -120,7 +120,7 @@ namespace SeldeNex.App.Setting
         {
             get
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     return BatteryChargeSettingsCustom.Current ?? 0;
                 else
                 {
@@ -135,7 +135,7 @@ namespace SeldeNex.App.Setting
             }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     BatteryChargeSettingsCustom.Current = value;
                 else
                 {
@@ -156,7 +156,7 @@ namespace SeldeNex.App.Setting
                 // Float values are written only for a custom manufacturer or when float settings
                 // are enabled; other writes are ignored, while the getter always reads the stored
                 // value.
-                if (BatteryManufacturer == BatteryManufacturer.Custom || FloatSettingsEnable.Value)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom || FloatSettingsEnable.Value)
                 {
                     SetBatteryFloat.Voltage = value;
                 }
@@ -168,7 +168,7 @@ namespace SeldeNex.App.Setting
             get { return SetBatteryFloat.Current ?? 0; }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom || FloatSettingsEnable.Value)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom || FloatSettingsEnable.Value)
                 {
                     SetBatteryFloat.Current = value;
                 }
@@ -180,7 +180,7 @@ namespace SeldeNex.App.Setting
             get { return SetBatteryFloat.Time ?? 0; }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom || FloatSettingsEnable.Value)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom || FloatSettingsEnable.Value)
                 {
                     SetBatteryFloat.Time = value;
                 }
@@ -191,7 +191,7 @@ namespace SeldeNex.App.Setting
         {
             get
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     return BatteryDischargeSettingsCustom.Voltage.GetValueOrDefault();
                 else
                 {
@@ -203,7 +203,7 @@ namespace SeldeNex.App.Setting
             }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     BatteryDischargeSettingsCustom.Voltage = value;
                 else
                 {
@@ -218,7 +218,7 @@ namespace SeldeNex.App.Setting
         {
             get
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     return BatteryDischargeSettingsCustom.Current ?? 0;
                 else
                 {
@@ -232,7 +232,7 @@ namespace SeldeNex.App.Setting
             }
             set
             {
-                if (BatteryManufacturer == BatteryManufacturer.Custom)
+                if (BatteryManufacturer == SeldeNex.BatteryManufacturer.Custom)
                     BatteryDischargeSettingsCustom.Current = value;
                 else
                 {

@@ -5,9 +5,17 @@ namespace SeldeNex.App.Framework.IO
 {
     public static class FileHandler
     {
+        /// <summary>
+        /// The app's files; names that mean the config file share its value, so all of them
+        /// read and write the one file the splash loads.
+        /// </summary>
         public enum FileType
         {
-            Config
+            Config,
+            CONFIG = Config,
+            ConfigData = Config,
+            DeviceConfig = Config,
+            LAST_KNOWN = Config
         }
 
         public static void WriteToFile(FileType type, string data)

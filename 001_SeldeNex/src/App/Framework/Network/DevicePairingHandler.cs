@@ -84,7 +84,7 @@ namespace SeldeNex.App.Framework.Network
         for (int index = 0; index < s_int_array_listening_ports.Length; index++) {
           int port = s_int_array_listening_ports[index];
           // A one-second connect check runs before the heavier serial-number request.
-          if (NetworkConnect.Ping(ip, port, timeout: 1000, n_try: 0)) {
+          if (NetworkConnect.Ping(ip, port, timeout: 1000, retry: 0)) {
             SeldeNex.SocketConnections.SocketConnectionMessage msg =
             SocketConnectionHandler.ConnectToSocket(ip, port, new SocketConnectionMessage() {
             CMD = SocketConnectionCMD.RequestSerialNumber });
@@ -155,7 +155,7 @@ namespace SeldeNex.App.Framework.Network
               int port_to_ping = s_int_array_listening_ports[port_index];
               IncreasePingCount();
               Task.Run(() => {
-                if (NetworkConnect.Ping(ip_to_ping, port_to_ping, timeout: 500, n_try: 0)) {
+                if (NetworkConnect.Ping(ip_to_ping, port_to_ping, timeout: 500, retry: 0)) {
                   try {
                     SeldeNex.SocketConnections.SocketConnectionMessage msg =
                       SocketConnectionHandler.ConnectToSocket(ip_to_ping,
@@ -278,7 +278,7 @@ namespace SeldeNex.App.Framework.Network
               try {
                 // int.Parse throws on a malformed stored port, and the catch below still lowers
                 // PingCount.
-                if (NetworkConnect.Ping(device.IPAddress, int.Parse(device.Port), timeout: 500, n_try: 3)) {
+                if (NetworkConnect.Ping(device.IPAddress, int.Parse(device.Port), timeout: 500, retry: 3)) {
                   var response = SocketConnectionHandler.ConnectToSocket(
                     device.IPAddress, int.Parse(device.Port), new SocketConnectionMessage() {
                     CMD = SocketConnectionCMD.RequestSerialNumber });
@@ -379,7 +379,7 @@ namespace SeldeNex.App.Framework.Network
                   // port.
                   string ip = ip_to_ping;
                   int port = ping_port;
-                  if (NetworkConnect.Ping(ip, port, timeout: 500, n_try: 1)) {
+                  if (NetworkConnect.Ping(ip, port, timeout: 500, retry: 1)) {
                     SocketConnectionMessage msg =
                       SocketConnectionHandler.ConnectToSocket(ip, port,
                         new SocketConnectionMessage() {

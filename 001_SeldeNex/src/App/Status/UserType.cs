@@ -1,0 +1,10 @@
+namespace SeldeNex.App.Status
+{
+    public enum UserType
+    {
+        NONE,
+        ENDUSER,
+        INSTALLER,
+        SUPERADMIN
+    }
+}
