@@ -113,7 +113,7 @@ namespace SeldeNex
         [JsonProperty(Order = 3), System.ComponentModel.DataAnnotations.Display(Name = "Power in watts")]
         public long PowerInWatts { get; set; }
         [JsonProperty(Order = 4)]
-        public IList<InverterSchedule> Schedules { get; set; }
+        public List<InverterSchedule> Schedules { get; set; }
 
         /// <summary>
         /// Defaults to an automatic mode with zero power and no schedules.

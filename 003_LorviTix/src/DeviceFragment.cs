@@ -161,13 +161,13 @@ namespace LorviTix
             else
             {
                 SocketConnectionHandler.ConnectToSocket(
-                    ip: ConfigData.Instance.ServerIP,
+                    ipaddress: ConfigData.Instance.ServerIP,
                     port: ConfigData.Instance.ServerPort,
-                    msg: new SocketConnectionMessage
+                    message: new SocketConnectionMessage
                     {
                         CMD = SocketConnectionCMD.GETTING_FUNCTION_AVAILABLE
                     },
-                    OnReceivedServerResponse: (SocketConnectionMessage r) =>
+                    cb_succ: (SocketConnectionMessage r) =>
                     {
                         // Both lists and the compatibility info are taken from the same status
                         // snapshot, so they stay consistent with each other.
@@ -183,7 +183,7 @@ namespace LorviTix
                             ProcessAllDloads();
                         });
                     },
-                    OnExceptionOccurred: (Exception e) =>
+                    cb_ex: (Exception e) =>
                     {
                         // On a socket failure the user is told, and tapping OK goes back to tab 0.
                         new Handler(Looper.MainLooper).Post(() =>
@@ -318,13 +318,13 @@ namespace LorviTix
         private void StartSyncingDeviceConfigFromDirectConnect(Action<bool> dismiss_action)
         {
             SocketConnectionHandler.ConnectToSocket(
-                ip: ConfigData.Instance.ServerIP,
+                ipaddress: ConfigData.Instance.ServerIP,
                 port: ConfigData.Instance.ServerPort,
-                msg: new SocketConnectionMessage
+                message: new SocketConnectionMessage
                 {
                     CMD = SocketConnectionCMD.GETTING_DEVICE_CONFIG
                 },
-                OnReceivedServerResponse: (SocketConnectionMessage respond) =>
+                cb_succ: (SocketConnectionMessage respond) =>
                 {
                     new Handler(Looper.MainLooper).Post(() => {
                         ProcessReceivedDeviceConfig(respond.DeviceConfiguration);
@@ -334,7 +334,7 @@ namespace LorviTix
                         dismiss_action?.Invoke(true);
                     });
                 },
-                OnExceptionOccurred: (Exception e) =>
+                cb_ex: (Exception e) =>
                 {
                     new Handler(Looper.MainLooper).Post(() => {
                         dismiss_action?.Invoke(false);

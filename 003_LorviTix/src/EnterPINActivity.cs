@@ -162,9 +162,9 @@ namespace LorviTix
                             false);
 
                         SocketConnectionHandler.ConnectToSocket(
-                            ip: ConfigData.Instance.ServerIP,
+                            ipaddress: ConfigData.Instance.ServerIP,
                             port: ConfigData.Instance.ServerPort,
-                            msg: new SocketConnectionMessage
+                            message: new SocketConnectionMessage
                             {
                                 CMD = SocketConnectionCMD.SETTING_PASSWORD,
                                 PINInfo = new PINInfo
@@ -172,7 +172,7 @@ namespace LorviTix
                                     NewPIN = pin_input
                                 }
                             },
-                            OnReceivedServerResponse: (SocketConnectionMessage resp) =>
+                            cb_succ: (SocketConnectionMessage resp) =>
                             {
                                 // Any reply other than a successful SETTED_PASSWORD throws inside
                                 // the response callback.
@@ -204,7 +204,7 @@ namespace LorviTix
                                 else
                                     throw new Exception("Wrong message!");
                             },
-                            OnExceptionOccurred: (Exception e) =>
+                            cb_ex: (Exception e) =>
                             {
                                 new Handler(Looper.MainLooper).Post(() => {
                                     password_dialog.Dismiss();

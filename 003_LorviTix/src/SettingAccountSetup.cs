@@ -135,7 +135,7 @@ namespace LorviTix
             GetString(Resource.String.popup_OK), () => {
                 Intent intent = new Intent(this, typeof(MainActivity));
                 StartActivity(intent);
-            }, outsideTouchable: true);
+            }, is_cancelable: true);
         }
     }
 }

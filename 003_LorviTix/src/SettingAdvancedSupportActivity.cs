@@ -12,6 +12,7 @@ using System.IO;
 using Android.Content.PM;
 using LorviTix.Utilities;
 using Mobile.Services.Telemetry;
+using Unity;
 
 namespace LorviTix
 {

@@ -49,7 +49,7 @@ namespace LorviTix {
                 GetString(Resource.String.popup_OK), (password) => {
                     SendConnectWiFiRequest(password);
                 },
-                isHiddenPassword: true,
+                is_cancelable: true,
                 GetString(Resource.String.popup_Cancel));
             };
 
@@ -120,7 +120,7 @@ namespace LorviTix {
                     GetString(Resource.String.popup_OK), () => {
                         Intent intent = new Intent(this, typeof(SettingFindDeviceWithBle));
                         StartActivity(intent);
-                    }, outsideTouchable: true);
+                    }, is_cancelable: true);
                 });
                 return;
             }
@@ -154,7 +154,7 @@ namespace LorviTix {
                     GetString(Resource.String.popup_OK), () => {
                         Intent intent = new Intent(this, typeof(SettingFindDeviceWithBle));
                         StartActivity(intent);
-                    }, outsideTouchable: true);
+                    }, is_cancelable: true);
                 });
             }, -1);
         }
@@ -186,7 +186,7 @@ namespace LorviTix {
                         GetString(Resource.String.popup_OK), () => {
                             Intent i = new Intent(this, typeof(SettingFindDeviceMain));
                             StartActivity(i);
-                        }, outsideTouchable: true);
+                        }, is_cancelable: true);
                     });
                 } else {
                     // Any reply other than success is treated as failure. This branch and the

@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.Linq;
 
 using Android.App;
+using Activity = Android.App.Activity;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;

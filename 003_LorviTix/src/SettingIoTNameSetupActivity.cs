@@ -106,7 +106,7 @@ namespace LorviTix
                         Intent a = new Intent(this, typeof(MainActivity));
                         this.StartActivity(a);
                     }),
-                    scrollable: true);
+                    is_cancelable: true);
             }
         }
 
@@ -149,7 +149,7 @@ namespace LorviTix
                                         Intent a = new Intent(this, typeof(MainActivity));
                                         this.StartActivity(a);
                                     }),
-                                    scrollable: true);
+                                    is_cancelable: true);
                             });
                         }
                     }
@@ -175,7 +175,7 @@ namespace LorviTix
                                     Intent a = new Intent(this, typeof(MainActivity));
                                     this.StartActivity(a);
                                 }),
-                                scrollable: true);
+                                is_cancelable: true);
                         });
 
                         return;
@@ -214,7 +214,7 @@ namespace LorviTix
                                  Intent a = new Intent(this, typeof(MainActivity));
                                  this.StartActivity(a);
                              }),
-                             scrollable: true);
+                             is_cancelable: true);
                     });
                 });
         }
@@ -253,7 +253,7 @@ namespace LorviTix
                              this.GetString(Resource.String.message_saving_fail),
                              this.GetString(Resource.String.text_btn_ok),
                              null,
-                             scrollable: true);
+                             is_cancelable: true);
                         }
                         else
                         {
@@ -274,7 +274,7 @@ namespace LorviTix
                                      Intent a = new Intent(this, typeof(MainActivity));
                                      this.StartActivity(a);
                                  }),
-                                 scrollable: true);
+                                 is_cancelable: true);
                             });
 
                             return;
@@ -296,7 +296,7 @@ namespace LorviTix
                              this.GetString(Resource.String.message_saving_fail),
                              this.GetString(Resource.String.text_btn_ok),
                              null,
-                             scrollable: true);
+                             is_cancelable: true);
                         });
                     });
             }
@@ -308,7 +308,7 @@ namespace LorviTix
                      this.GetString(Resource.String.message_process_fail_name),
                      this.GetString(Resource.String.text_btn_ok),
                      null,
-                     scrollable: true);
+                     is_cancelable: true);
             }
         }
     }

@@ -80,7 +80,7 @@ namespace LorviTix
                         Intent a = new Intent(this, typeof(SettingAccountSetup));
                         this.StartActivity(a);
                     }),
-                    scrollable: false);
+                    is_cancelable: false);
             }
         }
 
@@ -144,7 +144,7 @@ namespace LorviTix
                                     Intent a = new Intent(this, typeof(MainActivity));
                                     this.StartActivity(a);
                                 }),
-                                scrollable: true);
+                                is_cancelable: true);
                             });
                         });
                 }
@@ -163,7 +163,7 @@ namespace LorviTix
                             Intent a = new Intent(this, typeof(MainActivity));
                             this.StartActivity(a);
                         }),
-                        scrollable: true);
+                        is_cancelable: true);
                     });
                 }
             });
@@ -228,7 +228,7 @@ namespace LorviTix
                                             Intent a = new Intent(this, typeof(MainActivity));
                                             this.StartActivity(a);
                                         }),
-                                        scrollable: true);
+                                        is_cancelable: true);
                                 });
                             });
                         }
@@ -255,8 +255,8 @@ namespace LorviTix
                         this.GetString(Resource.String.message_not_attach_to_installation_staff),
                         this.GetString(Resource.String.text_btn_yes),
                         this.GetString(Resource.String.text_btn_no),
-                        scrollable: true,
-                        actionYes: new Action(() =>
+                        is_cancelable: true,
+                        cb_func_1: new Action(() =>
                         {
                             Android.Net.Uri uri = Android.Net.Uri.Parse("https://portal.example");
                             Intent intent = new Intent(Intent.ActionView, uri);
@@ -270,7 +270,7 @@ namespace LorviTix
                        this.GetString(Resource.String.message_not_attach_to_installation_user),
                        this.GetString(Resource.String.text_btn_ok),
                        null,
-                       scrollable: true);
+                       is_cancelable: true);
                     }
 
                 });
@@ -286,7 +286,7 @@ namespace LorviTix
                         this.GetString(Resource.String.message_socket_fail),
                         this.GetString(Resource.String.text_btn_ok),
                         null,
-                        scrollable: true);
+                        is_cancelable: true);
                 });
 
             }

@@ -6,6 +6,7 @@ using Android.Widget;
 using SeldeNex;
 using LorviTix;
 using Quanotia_App;
+using Setting = SeldeNex.App.Setting;
 using SeldeNex.App.AppData;
 using Android.Text;
 using SeldeNex.App.Framework.Commons;
@@ -92,7 +93,7 @@ namespace LorviTix
                 {
                     var intentSettingUserSettingActivity = new Intent(this, typeof(SettingUserSettingActivity));
                     StartActivity(intentSettingUserSettingActivity);
-                }, resetConfigData: true);
+                }, is_cancelable: true);
             }
             //Init Fetch
             try
@@ -138,7 +139,7 @@ namespace LorviTix
                 {
                     var intentSettingUserSettingActivity = new Intent(this, typeof(SettingUserSettingActivity));
                     StartActivity(intentSettingUserSettingActivity);
-                }, resetConfigData: true);
+                }, is_cancelable: true);
             }
         }
 
@@ -175,11 +176,11 @@ namespace LorviTix
                 // before these checks run.
                 if (isSetMode && (mode.Equals("Charge Battery") || mode.Equals("Discharge Battery")) && powerRate <= 0)
                 {
-                    MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE), GetString(Resource.String.message_CONFIRM), null, resetConfigData: true);
+                    MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
                 }
                 else if(isSetMode && (mode.Equals("Charge Battery") || mode.Equals("Discharge Battery")) && powerRate > Setting.SCHEDULE_SETTING.MAX_INVERTERMODE_POWER)
                 {
-                    MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), string.Format(GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE_MAX), Setting.SCHEDULE_SETTING.MAX_INVERTERMODE_POWER), GetString(Resource.String.message_CONFIRM), null, resetConfigData: true);
+                    MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), string.Format(GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE_MAX), Setting.SCHEDULE_SETTING.MAX_INVERTERMODE_POWER), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
                 }
                 else
                 {
@@ -190,7 +191,7 @@ namespace LorviTix
             catch (Exception ex)
             {
                 SeldeNex.App.Exceptions.ExceptionHandler.HandleException(new SeldeNex.App.Exceptions.ExceptionProperties { ThrownException = ex, ExceptionLocation = new SeldeNex.App.Exceptions.ExceptionLocation { Method = "OnBackButtonPressed", Class = "SettingScheduleSetupInverterMode", NameSpace = "LorviTix" } });
-                MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_DATA_SAVE), GetString(Resource.String.message_CONFIRM), null, resetConfigData: true);
+                MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_DATA_SAVE), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
             }
             // The base back handler runs on every path, including after an error dialog.
             return base.OnBackButtonPressed();

@@ -44,7 +44,7 @@ namespace LorviTix
                 {
                     var intentSettingUserSettingActivity = new Intent(this, typeof(SettingUserSettingActivity));
                     StartActivity(intentSettingUserSettingActivity);
-                }, resetConfigData: true);
+                }, is_cancelable: true);
             }
         }
 

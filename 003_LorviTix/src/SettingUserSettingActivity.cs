@@ -20,6 +20,7 @@ using SeldeNex.App.Framework.Network;
 using SeldeNex.App.AppData;
 using SeldeNex.App.Exceptions;
 using SeldeNex.SocketConnections;
+using SeldeNex;
 
 namespace LorviTix
 {
@@ -456,7 +457,7 @@ namespace LorviTix
                     {
                         SerialNumber = ConfigData.Instance.WebAPISyncSN,
                         Username = ConfigData.Instance.CloudUsername,
-                        DeviceConfiguration = ConfigData.Instance.DeviceConfigs});
+                        DeviceConfig = ConfigData.Instance.DeviceConfigs});
 
                 if (result != null)
                 {

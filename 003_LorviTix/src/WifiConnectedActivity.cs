@@ -424,8 +424,8 @@ namespace LorviTix
 
             return dialogService.PromptForUsernameAndPassword(exception,
                     ConfigData.Instance.CloudUsername)
-                .SelectMany((credentials, _, ct) => authService.RefreshApiTokenAsync(credentials.Username,
-                    credentials.Password,
+                .SelectMany((credentials, _, ct) => authService.RefreshApiTokenAsync(credentials.email,
+                    credentials.password,
                     ct))
                 .Do(_ => UpdateUIWithProgress(retreivingKeyText, "."))
                 .Catch<string, InvalidLoginCredentialException>(error =>
@@ -496,7 +496,7 @@ namespace LorviTix
                 .RetryWith(maxRetries: 5, exponentialBackoffStrategy: _ => TimeSpan.FromMilliseconds(100))
                 .Delay(TimeSpan.FromSeconds(15)).SelectMany(_ =>
                     onboardingService.GetIoTUpdatesAsync(model.ConnectedDevice)
-                        .Where(x => x.StatusCode == OnboardingStatusDto.Code.InverterSetCloudConnectionReady)
+                        .Where(x => x.StatusCode == QuanotiaBluetoothResponseTypes.IoTConnectionSucceeded)
                         .Take(1)
                         .Timeout(TimeSpan.FromSeconds(10)))
                 .Do(_ => UpdateUIWithProgress(retreivingKeyText, "."))

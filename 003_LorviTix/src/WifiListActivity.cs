@@ -112,7 +112,7 @@ namespace LorviTix
         {
             return onboardingService
                 .GetUpdatesAsync(model.ConnectedDevice)
-                .Where(x => x.StatusCode == OnboardingStatus.Connecting)
+                .Where(x => x.StatusCode == QuanotiaBluetoothResponseTypes.OnboardInverterAttempt)
                 .Take(1)
                 .Timeout(TimeSpan.FromSeconds(30))
                 .Catch((Exception e) =>

@@ -532,7 +532,10 @@ namespace SeldeNex.Enums
             Disconnected = 2,
             [System.ComponentModel.Description("Idle")]
             [Description("Idle")]
-            Idle = 3
+            Idle = 3,
+            [System.ComponentModel.Description("None")]
+            [Description("None")]
+            None = 4
         };
 
         /// <summary>
@@ -606,7 +609,22 @@ namespace SeldeNex.Enums
             UpdateFailed = 7,
             [System.ComponentModel.Description("Fail: No Ver File in USB")]
             [Description("Fail: No Ver File in USB")]
-            UpdateFileNotExist = 8
+            UpdateFileNotExist = 8,
+            [System.ComponentModel.Description("Timed out")]
+            [Description("Timed out")]
+            TimedOut = 9,
+            [System.ComponentModel.Description("Temporarily invalid")]
+            [Description("Temporarily invalid")]
+            TemporarilyInvalid = 10,
+            [System.ComponentModel.Description("Busy")]
+            [Description("Busy")]
+            Busy = 11,
+            // The app's screens name some stages otherwise.
+            IDLE = NotUpdating,
+            None = NotUpdating,
+            SYSTEM_RESET = Try5,
+            ERROR_GENERIC = UpdateFailed,
+            ERROR_FILE = UpdateFileNotExist
         }
     }
 }

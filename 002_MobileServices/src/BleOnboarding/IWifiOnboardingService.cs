@@ -15,6 +15,6 @@ namespace Mobile.Services.BleOnboarding
         IObservable<System.Reactive.Unit> ConnectToWifiOrThrow(string ssid, string password);
         IObservable<IEnumerable<WifiDetailsDto>> ScanForQuanotiaAp();
         bool TryGetCurrentSsid(out string ssid);
-        IObservable<(IPAddress ipAddress, int portNumber)> GetLocalIpAddressViaPortScanAsync(string serialNumber);
+        IObservable<(IPAddress Ip, int Port)> GetLocalIpAddressViaPortScanAsync(string serialNumber);
     }
 }

@@ -7,6 +7,7 @@ namespace Mobile.Services.Identity
     public class IoTConnectionInfoResponse
     {
         public bool Success { get; set; }
+        [Newtonsoft.Json.JsonProperty("ErrorMessage")]
         public string Message { get; set; }
         public IoTConnectionInfo ProductIoTHubInfoDTO { get; set; }
     }

@@ -89,11 +89,11 @@ namespace LorviTix.Utilities
             CurrentContext.RunOnUiThread(() =>
             {
                 MessageDialogHandler.ShowMessageWithTwoButtons(title, body, primaryOption, secondaryOption, false,
-                primaryAction: () =>
+                cb_func_1: () =>
                 {
                     primaryAction.OnNext(true);
                     primaryAction.OnCompleted();
-                }, secondaryAction: () =>
+                }, cb_func_2: () =>
                 {
                     secondaryAction.OnNext(true);
                     secondaryAction.OnCompleted();

@@ -43,7 +43,7 @@ namespace LorviTix.Utilities
             });
         }
 
-        public IObservable<(IPAddress IpAddress, int Port)> GetLocalIpAddressViaPortScanAsync(string serialNumber)
+        public IObservable<(IPAddress Ip, int Port)> GetLocalIpAddressViaPortScanAsync(string serialNumber)
         {
             return Observable.Create<string>(async (observer, ct) =>
                 {

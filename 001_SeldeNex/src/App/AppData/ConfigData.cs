@@ -68,6 +68,7 @@ namespace SeldeNex.App.AppData
         /// </summary>
         public static readonly string s_default_server_ip = "0.0.0.0";
         public static readonly int s_default_server_port = 18081;
+        public static readonly int s_default_hotspot_port = s_default_server_port;
         // The device's hotspot and its controller's SSH account are settings of the machine.
         public static readonly string s_default_hotspot_ip = Setting("LORVITIX_HOTSPOT_IP", "10.77.0.1");
         public static readonly int s_int_ROSS_ssh_port = int.Parse(Setting("LORVITIX_SSH_PORT", "2222"));

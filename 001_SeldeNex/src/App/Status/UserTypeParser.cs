@@ -4,14 +4,16 @@ namespace SeldeNex.App.Status
     {
         public static UserType Parse(string user_type)
         {
-            // Matching is exact and case-sensitive, so "enduser" or " EndUser" maps to NONE.
+            // Matching is exact and case-sensitive against the role names GET_ROLE returns, so
+            // "quanotia_webapp_user" maps to NONE.
             switch (user_type)
             {
-                case "EndUser":
+                case "Quanotia_WebApp_User":
                     {
                         return UserType.ENDUSER;
                     }
-                case "Installer":
+                case "Quanotia_WebApp_Installer":
+                case "Quanotia_WebApp_ElectricalInstaller":
                     {
                         return UserType.INSTALLER;
                     }

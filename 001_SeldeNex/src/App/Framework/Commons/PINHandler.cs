@@ -111,8 +111,8 @@ namespace SeldeNex.App.Framework.Commons
         }
 
         /// <summary>
-        /// Stamps the current PIN on an outgoing message. A new PINInfo takes SetupPINLater from
-        /// this class, but an existing one takes it from ConfigData.
+        /// Stamps the current PIN on an outgoing message, with SetupPINLater from ConfigData, which
+        /// the app sets (a new device clears it, "set up later" sets it).
         /// </summary>
         public static void AppendPIN(SocketConnectionMessage message)
         {
@@ -123,7 +123,7 @@ namespace SeldeNex.App.Framework.Commons
                     message.PINInfo = new PINInfo
                     {
                         CurrentPIN = CurrentPIN,
-                        SetPINLater = SetupPINLater,
+                        SetPINLater = ConfigData.Instance.SetupPINLater,
                     };
                 }
                 else

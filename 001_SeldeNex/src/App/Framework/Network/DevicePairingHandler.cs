@@ -88,8 +88,10 @@ namespace SeldeNex.App.Framework.Network
             SeldeNex.SocketConnections.SocketConnectionMessage msg =
             SocketConnectionHandler.ConnectToSocket(ip, port, new SocketConnectionMessage() {
             CMD = SocketConnectionCMD.RequestSerialNumber });
-            if (msg.CMD != SocketConnectionCMD.InvalidMessage &&
-            msg.SystemStatus.Inverter.InverterSN != null) {
+            // A port that answers without a serial number (no message, no status) is skipped,
+            // and the next port is tried.
+            if (msg != null && msg.CMD != SocketConnectionCMD.InvalidMessage &&
+            msg.SystemStatus?.Inverter?.InverterSN != null) {
               return s_int_array_listening_ports[index];
             }
           }
@@ -427,7 +429,8 @@ namespace SeldeNex.App.Framework.Network
 
     private static async void ScanDevicesInLANBroadcast_Broadcast(CancellationToken token) {
       await Task.Run(() => {
-        while (true) {
+        // CancelBroadcast cancels the token; the PING then stops within one second.
+        while (!token.IsCancellationRequested) {
           try
           {
             using (Socket skt_udp_broadcaster = new Socket(AddressFamily.InterNetwork, 
@@ -547,6 +550,27 @@ namespace SeldeNex.App.Framework.Network
         }
       });
 
+    }
+
+    /// <summary>
+    /// The device list that a device's hotspot serves over HTTP on the port, as text; empty when
+    /// nothing answers there.
+    /// </summary>
+    public static async Task<string> GetDeviceListWithPort(string ip, int port) {
+      try {
+        using (var client = new System.Net.Http.HttpClient() { Timeout = TimeSpan.FromSeconds(5) }) {
+          return await client.GetStringAsync($"http://{ip}:{port}/");
+        }
+      } catch (Exception) {
+        return string.Empty;
+      }
+    }
+
+    /// <summary>
+    /// Whether the device list names a device at the address, as serial@ip:port.
+    /// </summary>
+    public static bool OnCheckQuanotiaDevice(string ip, string device_list) {
+      return device_list != null && device_list.Contains($"@{ip}:");
     }
   }
 }

@@ -38,7 +38,18 @@ namespace SeldeNex.App.Framework.Network
             LOCKOUT,
             NO_PERMISSION,
             REQUEST_TIMEOUT,
-            UNKNOWN
+            UNKNOWN,
+            // The app's screens name some results otherwise; ERROR_USERNAME_WRONG, ERROR_SN_WRONG
+            // and ERROR_SN_FORMAT_WRONG are results of their own.
+            NO_ERROR = OK,
+            ERROR_COMM_FAIL = NO_INTERNET,
+            ERROR_NOT_LOGGEDIN = NEED_AUTH,
+            ERROR_PASSWORD_WRONG = INCORRECT_USERNAME_PASSWORD,
+            ERROR_LOCKED_OUT = LOCKOUT,
+            ERROR_UNAUTHORIZED_USER = NO_PERMISSION,
+            ERROR_USERNAME_WRONG = UNKNOWN + 1,
+            ERROR_SN_WRONG,
+            ERROR_SN_FORMAT_WRONG
         }
 
         /// <summary>
@@ -118,6 +129,7 @@ namespace SeldeNex.App.Framework.Network
         public class WebAPIReceivedData
         {
             public bool Success {get;set;}
+            [JsonProperty("ErrorMessage")]
             public string Message { get; set; }
 
             /// <summary>
@@ -152,6 +164,12 @@ namespace SeldeNex.App.Framework.Network
             ///  It is used for Installer Setting function (GET_INSTALLER_SETTING, SET_INSTALLER_SETTING) 
             /// </summary>
             public ElectricalConfigurationInfo ElectricalConfigurationInfo { get; set; }
+
+            /// <summary>
+            /// Set by ConnectToMultiSiteServerWithDataValidation: whether the cloud took the data.
+            /// </summary>
+            [JsonIgnore]
+            public bool IsNetworkiingSuccess { get; set; }
         }
 
         /// <summary>
@@ -206,8 +224,13 @@ namespace SeldeNex.App.Framework.Network
             GET_INSTALLER_SETTING,
             SET_INSTALLER_SETTING,
             RESET_PIN,
-            GET_ROLE
-       
+            GET_ROLE,
+            // The app's screens name some requests otherwise.
+            CLOUD = GET_DEVICE_CONFIGURATION,
+            GetDeviceControlInfo = GET_DEVICE_CONFIGURATION,
+            SetDeviceControlInfo_Manual = SET_DEVICE_CONFIGURATION,
+            GET_DEVICE_ELECTRICAL_CONFIG = GET_INSTALLER_SETTING,
+            Leia_Azure_IoTHub = GET_IOT_CONNECTION_KEY
         } 
 
         /// <summary>
@@ -236,7 +259,7 @@ namespace SeldeNex.App.Framework.Network
         /// Every endpoint URL below is built from this root when the class is first used, so a
         /// change here moves all calls together.
         /// </summary>
-        public static readonly string s_web_api_root = "https://api1.energy-cloud.example";
+        public static readonly string s_web_api_root = Environment.GetEnvironmentVariable("LORVITIX_WEB_API_ROOT") ?? "https://api1.energy-cloud.example";
 
         /// <summary>
         /// It can read from this variable to determine the environment is running
@@ -285,6 +308,12 @@ namespace SeldeNex.App.Framework.Network
         /// It is used to reflect the min left that a user's account is locked
         /// </summary>
         public static int s_int_current_lockout_min_left;
+
+        /// <summary>
+        /// Wrong passwords a PIN reset still allows before the account locks.
+        /// </summary>
+        public static int s_int_remaining_retry_count = s_int_reset_pin_retry_allow;
+        private static readonly int s_int_reset_pin_retry_allow = 3;
         /// <summary>
         /// One source is shared by every ContactWebAPI call, so cancelling it stops all calls in
         /// flight, not only the one that created it.
@@ -1146,6 +1175,63 @@ namespace SeldeNex.App.Framework.Network
                     LowLevelExceptionHandler.HandleException(ex, "ContactWebAPIForGetNewToken", nameof(NetworkConnect), "App");
                     return WebAPIContactResultType.UNKNOWN;
                 }
+            }
+        }
+    
+        /// <summary>
+        /// Sends a command that the device takes through the cloud, and tells in the reply
+        /// whether the cloud took it.
+        /// </summary>
+        public static async Task<WebAPIReceivedData> ConnectToMultiSiteServerWithDataValidation(ObviVex.App.Framework.ServerCommand command)
+        {
+            WebAPIReceivedData result = null;
+            switch (command)
+            {
+                case ObviVex.App.Framework.ServerCommand.ApplyInstallerSettingCommand:
+                    result = await ContactWebAPI(APIType.SET_INSTALLER_SETTING, new WebAPIRequest
+                    {
+                        Username = ConfigData.Instance.CloudUsername,
+                        SerialNumber = ConfigData.Instance.WebAPISyncSN,
+                        InstallerSetting = HardwareSettings.Instance
+                    });
+                    break;
+            }
+            return result != null ? SetNetworkSuccess(result) : new WebAPIReceivedData();
+        }
+
+        private static WebAPIReceivedData SetNetworkSuccess(WebAPIReceivedData result)
+        {
+            result.IsNetworkiingSuccess = true;
+            return result;
+        }
+
+        /// <summary>
+        /// Resets the PIN of the current device through the cloud, after checking the account's
+        /// password. One callback reports the outcome: reset, locked out for
+        /// s_int_current_lockout_min_left minutes, locked out, wrong password with
+        /// s_int_remaining_retry_count tries left, wrong password with the last try left, or no
+        /// tries left.
+        /// </summary>
+        public static async Task PollAPIResetPIN(string username, string password, Action cb_reset, Action cb_lockout_min_left, Action cb_locked_out, Action cb_retry_left, Action cb_last_retry, Action cb_no_retry_left)
+        {
+            switch (ContactWebAPIForGetNewToken(username, password))
+            {
+                case WebAPIContactResultType.OK:
+                    s_int_remaining_retry_count = s_int_reset_pin_retry_allow;
+                    var result = await ContactWebAPI(APIType.RESET_PIN, new WebAPIRequest { Username = username, SerialNumber = ConfigData.Instance.WebAPISyncSN });
+                    // The cloud refuses a reset once the device has used up its resets.
+                    (result != null ? cb_reset : cb_no_retry_left)();
+                    break;
+                case WebAPIContactResultType.INCORRECT_USERNAME_PASSWORD:
+                    s_int_remaining_retry_count = Math.Max(s_int_remaining_retry_count - 1, 0);
+                    (s_int_remaining_retry_count > 1 ? cb_retry_left : s_int_remaining_retry_count == 1 ? cb_last_retry : cb_no_retry_left)();
+                    break;
+                case WebAPIContactResultType.LOCKOUT:
+                    (s_int_current_lockout_min_left > 0 ? cb_lockout_min_left : cb_locked_out)();
+                    break;
+                default:
+                    cb_locked_out();
+                    break;
             }
         }
     }

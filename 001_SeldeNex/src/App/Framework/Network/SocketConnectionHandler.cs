@@ -24,8 +24,6 @@ namespace SeldeNex.App.Framework.Network
         /// <summary>
         /// It connects to the Quanotia device through LAN (socket in particular) but the socket is run on one thread and the this method is returned immediately 
         /// It is suitable for domain that needs an execution of socket but not interrupting the main execution. One place is going to send a bulk of data console messages to for debug/bugs tracking
-        /// 
-        /// Note when there is a retry, the returned logic of this method is wrong ( I cannot fix )
         /// </summary>
         /// <param name="ipaddress"></param>
         /// <param name="port"></param>
@@ -41,23 +39,20 @@ namespace SeldeNex.App.Framework.Network
             {
                 try
                 {
-                    using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                    PINHandler.PINCheckResult last_pin_check_result = PINHandler.PINCheckResult.RESEND_MESSAGE;
+                    // A socket cannot connect again once it has been disconnected, so each
+                    // RESEND_MESSAGE pass opens a socket of its own.
+                    while (last_pin_check_result == PINHandler.PINCheckResult.RESEND_MESSAGE)
                     {
-
-                        // Without a timeout no send or receive limit is set, so a silent device
-                        // can block this worker thread indefinitely.
-                        if (timeout != -1)
+                        using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                         {
-                            socket.SendTimeout = timeout;
-                            socket.ReceiveTimeout = timeout;
-                        }
-
-
-                        PINHandler.PINCheckResult last_pin_check_result = PINHandler.PINCheckResult.RESEND_MESSAGE;
-                        // The same socket is reconnected on each RESEND_MESSAGE pass;
-                        // Disconnect(true) at the end of a pass allows that reuse.
-                        while (last_pin_check_result == PINHandler.PINCheckResult.RESEND_MESSAGE)
-                        {
+                            // Without a timeout no send or receive limit is set, so a silent device
+                            // can block this worker thread indefinitely.
+                            if (timeout != -1)
+                            {
+                                socket.SendTimeout = timeout;
+                                socket.ReceiveTimeout = timeout;
+                            }
 
                             // connect to the server
                             socket.Connect(ipaddress, port);
@@ -93,9 +88,7 @@ namespace SeldeNex.App.Framework.Network
                             }
                             else if (last_pin_check_result == PINHandler.PINCheckResult.PASS)
                             {
-                                // After PASS the loop ends, since only RESEND_MESSAGE repeats it;
-                                // any other result reaches Disconnect and returns with no
-                                // callback.
+                                // After PASS the loop ends, since only RESEND_MESSAGE repeats it.
                                 cb_succ?.Invoke(received_msg);
 
                             }
@@ -104,12 +97,10 @@ namespace SeldeNex.App.Framework.Network
                                 throw new Exception("Cancel PIN entering...");
                             }
 
-
-                            socket.Disconnect(true);
                         }
-
-                        return;
                     }
+
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -133,17 +124,16 @@ namespace SeldeNex.App.Framework.Network
             try
             {
 
-                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                PINHandler.PINCheckResult last_pin_check_result = PINHandler.PINCheckResult.RESEND_MESSAGE;
+                // A socket cannot connect again once it has been disconnected, so each
+                // RESEND_MESSAGE pass opens a socket of its own.
+                while (last_pin_check_result == PINHandler.PINCheckResult.RESEND_MESSAGE)
                 {
-
-                    // -1 means 5000 ms here, unlike the callback overload where -1 sets no limit.
-                    socket.SendTimeout = timeout == -1 ? 5000 : timeout;
-                    socket.ReceiveTimeout = timeout == -1 ? 5000 : timeout;
-
-
-                    PINHandler.PINCheckResult last_pin_check_result = PINHandler.PINCheckResult.RESEND_MESSAGE;
-                    while (last_pin_check_result == PINHandler.PINCheckResult.RESEND_MESSAGE)
+                    using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                     {
+                        // -1 means 5000 ms here, unlike the callback overload where -1 sets no limit.
+                        socket.SendTimeout = timeout == -1 ? 5000 : timeout;
+                        socket.ReceiveTimeout = timeout == -1 ? 5000 : timeout;
 
                         // connect to the server
                         socket.Connect(ipaddress, port);
@@ -191,18 +181,16 @@ namespace SeldeNex.App.Framework.Network
                             throw new Exception("Cancel PIN entering...");
                         }
 
-
-                        socket.Disconnect(true);
                     }
-
-
-                    // Reached only when the PIN check gives a result that is not listed above; the
-                    // caller sees it as a failed call.
-                    return new SocketConnectionMessage()
-                    {
-                        CMD = SocketConnectionCMD.NotValid
-                    };
                 }
+
+
+                // Reached only when the PIN check gives a result that is not listed above; the
+                // caller sees it as a failed call.
+                return new SocketConnectionMessage()
+                {
+                    CMD = SocketConnectionCMD.NotValid
+                };
             }
             catch (Exception ex)
             {

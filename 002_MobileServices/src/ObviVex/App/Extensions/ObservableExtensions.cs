@@ -127,24 +127,24 @@ namespace ObviVex.App.Extensions
         ///     observable.
         /// </param>
         /// <param name="maxRetries">The maximum retries.</param>
-        /// <param name="delay">The delay.</param>
-        /// <param name="awaitRetry">The await retry.</param>
-        /// <param name="mapException">The map exception.</param>
+        /// <param name="exponentialBackoffStrategy">The delay.</param>
+        /// <param name="onError">The await retry.</param>
+        /// <param name="onCompleted">The map exception.</param>
         /// <returns>
         ///     A sequence of vales without the exceptions or new exception if the max retry/condition is except and
         ///     an
         ///     exception occurs.
         /// </returns>
-        public static IObservable<TSource> RetryWith<TSource>(this IObservable<TSource> source, Func<Exception, bool> where = null, int maxRetries = int.MaxValue, Func<int, TimeSpan> delay = null, Func<Exception, int, IObservable<object>> awaitRetry = null, Func<Exception, Exception> mapException = null)
+        public static IObservable<TSource> RetryWith<TSource>(this IObservable<TSource> source, Func<Exception, bool> where = null, int maxRetries = int.MaxValue, Func<int, TimeSpan> exponentialBackoffStrategy = null, Func<Exception, int, IObservable<object>> onError = null, Func<Exception, Exception> onCompleted = null)
         {
             // Matching errors are counted, and once the count reaches maxRetries the error is
             // rethrown; with maxRetries 3, the fourth matching error is thrown. Non-matching
             // errors are thrown at once.
             return source.RetryWhen(errors => errors.Where(e => where == null || @where(e))
                                                     .SelectMany((ex, attempt) => attempt >= maxRetries ? Observable.Throw<Exception>(ex) : Observable.Return(ex))
-                                                    .SelectMany((e, attempt) => delay == null ? Observable.Return(e) : Observable.Timer(delay(attempt)).Select(_ => e))
-                                                    .SelectMany((e, attempt) => awaitRetry == null ? Observable.Return(e) : awaitRetry(e, attempt).Select(_ => e))
-                                                    .Catch((Exception ex) => Observable.Throw<Exception>(mapException != null ? mapException(ex) : ex))
+                                                    .SelectMany((e, attempt) => exponentialBackoffStrategy == null ? Observable.Return(e) : Observable.Timer(exponentialBackoffStrategy(attempt)).Select(_ => e))
+                                                    .SelectMany((e, attempt) => onError == null ? Observable.Return(e) : onError(e, attempt).Select(_ => e))
+                                                    .Catch((Exception ex) => Observable.Throw<Exception>(onCompleted != null ? onCompleted(ex) : ex))
                                       .Merge(errors.Where(e => @where != null && !@where(e))
                                                    .SelectMany(e => Observable.Throw<Exception>(e))));
         }

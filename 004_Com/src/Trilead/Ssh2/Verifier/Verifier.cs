@@ -1,0 +1,4 @@
+// ChannelManager imports com.trilead.ssh2.verifier; none of its classes is bound, so the namespace is
+// declared empty here for that import.
+namespace Com.Trilead.Ssh2.Verifier {
+}
