@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using AndroidHost;
+using Device;
+using SeldeNex.App.AppData;
+using Xunit;
+
+namespace LorviTix.Tests
+{
+    /// <summary>
+    /// Runs the app from its start (SplashActivity, through the start program's host) with the
+    /// device stand-in on the sandbox's LAN. The app keeps its files in a private HOME; a test may
+    /// give it a saved config, as a phone that used the app before has.
+    /// </summary>
+    public abstract class AppTest : IDisposable
+    {
+        protected const string DeviceIP = "10.77.0.1";
+
+        private readonly string m_home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        protected DeviceStandIn Device { get; }
+        protected Host App { get; private set; }
+        protected string HomeDocuments => Path.Combine(m_home, "Documents");
+
+        protected AppTest(DeviceSettings device = null)
+        {
+            Host.PrepareHome(m_home);
+            SeldeNex.App.LowLevelExceptionHandler.SetupAction((e, function, class_name, name_space) => { });
+            Device = new DeviceStandIn(device ?? new DeviceSettings());
+            Device.Start();
+        }
+
+        /// <summary>
+        /// The config of a phone that last used the device stand-in over the LAN.
+        /// </summary>
+        protected void SaveConfigWithDevice(Action<ConfigData> change = null)
+        {
+            ConfigData.DeserializeFromJson("{}");
+            ConfigData.Instance.ServerIP = DeviceIP;
+            ConfigData.Instance.ServerPort = Device.Settings.Port;
+            ConfigData.Instance.WebAPISyncSN = Device.Settings.SerialNumber;
+            ConfigData.Instance.DeviceConnectionType = DeviceConnectionType.WIFI;
+            change?.Invoke(ConfigData.Instance);
+            File.WriteAllText(Path.Combine(HomeDocuments, "config.rbt"), ConfigData.Instance.SerializeToJson());
+        }
+
+        protected string Start()
+        {
+            App = Host.Start(typeof(SplashActivity));
+            return App.Screen();
+        }
+
+        protected string Run(string command) => App.Run(command);
+
+        /// <summary>
+        /// Lets the app run until the screen holds the text; fails with the last screen.
+        /// </summary>
+        protected string WaitFor(string text, int milliseconds = 20000)
+        {
+            var clock = Stopwatch.StartNew();
+            string screen = App.Screen();
+            while (!screen.Contains(text))
+            {
+                Assert.True(clock.ElapsedMilliseconds < milliseconds, $"\"{text}\" did not show:\n{screen}");
+                screen = App.Run("wait 200");
+            }
+            return screen;
+        }
+
+        public virtual void Dispose()
+        {
+            Device.Dispose();
+            try
+            {
+                Directory.Delete(m_home, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
