@@ -166,12 +166,7 @@ namespace SeldeNex
             var timeA = DateTime.ParseExact(a.StartTime, "hh:mmtt", null);
             var timeB = DateTime.ParseExact(b.StartTime, "hh:mmtt", null);
 
-            // Equal start times return -1 in both directions, so the order among identical times
-            // is not stable or symmetric.
-            if (timeA > timeB)
-                return 1;
-
-            return -1;
+            return timeA.CompareTo(timeB);
         }
     }
 
@@ -186,7 +181,7 @@ namespace SeldeNex
         [JsonProperty(Order = 4)]
         public DispatchableLoadScheduleAuto AutoSchedule { get; set; }
         [JsonProperty(Order = 5)]
-        public IList<DispatchableLoadSchedule> ManualSchedules { get; set; }
+        public List<DispatchableLoadSchedule> ManualSchedules { get; set; }
 
         /// <summary>
         /// New loads default to the automatic type with an empty manual schedule list and a default
@@ -216,10 +211,7 @@ namespace SeldeNex
             var timeA = DateTime.ParseExact(a.StartTime, "hh:mmtt", null);
             var timeB = DateTime.ParseExact(b.StartTime, "hh:mmtt", null);
 
-            if (timeA > timeB)
-                return 1;
-
-            return -1;
+            return timeA.CompareTo(timeB);
         }
     }
 
@@ -253,7 +245,7 @@ namespace SeldeNex
         [JsonProperty(Order = 3), System.ComponentModel.DataAnnotations.Display(Name = "Type")]
         public string Type { get; set; }
         [JsonProperty(Order = 4)]
-        public IList<IoTDeviceSchedule> IoTDeviceSchedules { get; set; }
+        public List<IoTDeviceSchedule> IoTDeviceSchedules { get; set; }
 
         /// <summary>
         /// New IoT devices default to type "Off" with no schedules.
@@ -281,10 +273,7 @@ namespace SeldeNex
             var timeA = DateTime.ParseExact(a.StartTime, "hh:mmtt", null);
             var timeB = DateTime.ParseExact(b.StartTime, "hh:mmtt", null);
 
-            if (timeA > timeB)
-                return 1;
-
-            return -1;
+            return timeA.CompareTo(timeB);
         }
     }
 }

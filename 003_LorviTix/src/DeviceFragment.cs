@@ -354,7 +354,7 @@ namespace LorviTix
         /// </summary>
         private async void SyncDeviceConfigFromAPI(AlertDialog sync_dialog)
         {
-            if (ConfigData.Instance.CanTalkToWebAPI)
+            if (!ConfigData.Instance.CanTalkToWebAPI)
             {
                 new Handler(Looper.MainLooper).Post(() => {
                     sync_dialog.Dismiss();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -170,13 +171,17 @@ namespace LorviTix
                 HardwareStatusHandler.Instance.WorkWithReadyStatus((status) => {
                     try
                     {
-                        // Any inverter update state other than None, TimedOut, TemporarilyInvalid
-                        // or Busy counts as an update in progress. If reading the status throws,
-                        // that is treated as no update.
+                        // Any inverter update state other than None, TimedOut, TemporarilyInvalid,
+                        // Busy or the end of an update (finished, failed, no file) counts as an
+                        // update in progress. If reading the status throws, that is treated as no
+                        // update.
                         is_updating = status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.None
                             && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.TimedOut
                             && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.TemporarilyInvalid
-                            && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.Busy;
+                            && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.Busy
+                            && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.UpdateFinished
+                            && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.UpdateFailed
+                            && status.Inverter.updateStatus != SeldeNex.Enums.SystemStatusEnums.UpdateStatus.UpdateFileNotExist;
                     }
                     catch
                     {
@@ -221,7 +226,8 @@ namespace LorviTix
                             else
                             {
                                 label_current_syncing.Text = string.Format(GetString(Resource.String.main_connection)
-                                    , ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.BT ? GetString(Resource.String.main_bt_connection) : GetString(Resource.String.main_wifi_connection));
+                                    , ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.BT ? GetString(Resource.String.main_bt_connection)
+                                    : ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.Cloud ? GetString(Resource.String.main_cloud_connection) : GetString(Resource.String.main_wifi_connection));
                                 label_current_syncing.SetTextColor(Android.Graphics.Color.Green);
                             }
                         }
@@ -385,7 +391,7 @@ namespace LorviTix
                             no_cloud_access.Visibility = is_iot_working ? ViewStates.Invisible : ViewStates.Visible;
                         });
                     }
-                    else if(ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.WIFI)
+                    else if(ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.WIFI || ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.Cloud)
                     {
                         // Default used only when no ready status is delivered to the callback
                         // below.
@@ -557,9 +563,8 @@ namespace LorviTix
                     {
                         try
                         {
-                            // The panel voltage is the sum of the first two PV strings. With fewer
-                            // than two strings, the index throws and both values stay 0.
-                            voltage = (float)status.PV.PVs[0].V + (float)status.PV.PVs[1].V;
+                            // The panel voltage is the sum over the PV strings, however many there are.
+                            voltage = (float)status.PV.PVs.Sum(pv => pv.V);
                             // Unlike the other components, panel power is not made absolute, so a
                             // negative reading is treated as no generation.
                             power = (float)status.PV.P / 1000f;

@@ -108,22 +108,19 @@ namespace LorviTix
             itemButton.Gravity = GravityFlags.CenterVertical;
             itemButton.Click += (sender, e) =>
             {
-                // The chosen serial and the cloud preference are saved to the config file at once,
-                // before the user confirms the dialog.
                 ConfigData.Instance.WebAPISyncSN = data;
                 ConfigData.Instance.PreferCloudConnection = true;
-                FileHandler.WriteToFile(FileHandler.FileType.ConfigData, ConfigData.Instance.SerializeToJson());
 
                 MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.info_title),
                                                                string.Format(GetString(Resource.String.finddevice_cloud_message_configured), ConfigData.Instance.WebAPISyncSN),
                                                                GetString(Resource.String.ok),
                                                                () =>
                                                                {
-                                                                   // The connection type and tab index are set only
-                                                                   // when OK is pressed, and are not written to the
-                                                                   // file here.
+                                                                   // The choice is saved with its connection type
+                                                                   // when OK is pressed.
                                                                    ConfigData.Instance.DeviceConnectionType = DeviceConnectionType.CloudServer;
                                                                    ConfigData.Instance.CurrentUITabIndex = 0;
+                                                                   FileHandler.WriteToFile(FileHandler.FileType.ConfigData, ConfigData.Instance.SerializeToJson());
 
                                                                    Intent intent = new Intent(this, typeof(MainActivity));
                                                                    StartActivity(intent);

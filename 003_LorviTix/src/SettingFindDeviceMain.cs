@@ -121,11 +121,8 @@ namespace LorviTix
                     // int.Parse throws when the part after ':' is missing or not a number, so an
                     // entry with '@' but no valid port fails here.
                     AppData.Instance.ServerPort = int.Parse(_datas[1]);
-                    // Choosing a saved device forces a direct local connection and writes the
-                    // config to disk before showing the wait message.
+                    // Choosing a saved device forces a direct local connection.
                     AppData.Instance.PreferCloudConnection = false;
-
-                    FileHandler.WriteToFile(FileHandler.FileType.Config, AppData.Instance.SerializeToJson());
 
                     // The PIN is cleared so the new device will ask for its own PIN.
                     PINHandler.CurrentPIN = string.Empty;
@@ -138,6 +135,8 @@ namespace LorviTix
                             AppData.Instance.DeviceConnectionType = SeldeNex.App.AppData.DeviceConnectionType.WiFi_WAN;
                             AppData.Instance.CurrentUITabIndex = (int)UI.UIIndex.Status;
                             AppData.Instance.SetupPINLater = false;
+                            // Saved with the connection type, so the choice is read again at the next start.
+                            FileHandler.WriteToFile(FileHandler.FileType.Config, AppData.Instance.SerializeToJson());
 
                             Intent activity = new Intent(this, typeof(MainActivity));
                             StartActivity(activity);

@@ -126,8 +126,6 @@ namespace LorviTix
                 ConfigData.Instance.PreferCloudConnection = false;
 
                 ConfigData.AddFoundDevice(ConfigData.Instance.WebAPISyncSN, _datas[0], _datas[1]);
-                // Saves the whole config so the selection persists across restarts.
-                FileHandler.WriteToFile(FileHandler.FileType.DeviceConfig, ConfigData.Instance.SerializeToJson());
                 // Clears the stored PIN, since it belonged to the previously selected device.
                 PINHandler.CurrentPIN = string.Empty;
                 
@@ -139,6 +137,9 @@ namespace LorviTix
                         ConfigData.Instance.CurrentUITabIndex = 0;
                         ConfigData.Instance.SetupPINLater = false;
                         PINHandler.CurrentPIN = string.Empty;
+                        // Saves the whole config with the connection type so the selection
+                        // persists across restarts.
+                        FileHandler.WriteToFile(FileHandler.FileType.DeviceConfig, ConfigData.Instance.SerializeToJson());
 
                         Intent intent = new Intent(this, typeof(MainActivity));
                         StartActivity(intent);

@@ -143,9 +143,9 @@ namespace LorviTix {
                     });
                 }
             }, (exception) => {
-                // A NullReferenceException is dropped silently, leaving the wait dialog on screen
-                // with no failure message.
+                // A NullReferenceException shows no failure message; only the wait dialog goes.
                 if (exception is System.NullReferenceException) {
+                    new Handler(Looper.MainLooper).Post(() => dialog.Dismiss());
                     return;
                 }
                 new Handler(Looper.MainLooper).Post(() => {
@@ -189,15 +189,16 @@ namespace LorviTix {
                         }, is_cancelable: true);
                     });
                 } else {
-                    // Any reply other than success is treated as failure. This branch and the
-                    // exception branch leave the connecting dialog open under the failure message.
+                    // Any reply other than success is treated as failure.
                     new Handler(Looper.MainLooper).Post(() => {
+                        dialog.Dismiss();
                         MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.popup_Wifi_config_fail), GetString(Resource.String.popup_WiFiConnect_status_fail),
                         GetString(Resource.String.popup_OK));
                     });
                 }
             }, (exception) => {
                 new Handler(Looper.MainLooper).Post(() => {
+                    dialog.Dismiss();
                     MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.popup_Wifi_config_fail), GetString(Resource.String.popup_WiFiConnect_status_fail),
                     GetString(Resource.String.popup_OK));
                 });

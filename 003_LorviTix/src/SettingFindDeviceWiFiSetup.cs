@@ -123,7 +123,7 @@ namespace LorviTix
                                 string.Format(GetString(Resource.String.msg_message_connect_failed), data),
                                 GetString(Resource.String.btn_ok), null, true);
                         }
-                    }, true, GetString(Resource.String.input_ap_password_hint), null, true);
+                    }, true, GetString(Resource.String.button_cancel), null, true);
             }
         }
 

@@ -761,9 +761,7 @@ namespace LorviTix
                                                                         HardwareSettings.Instance.BatteryModel == BatteryModel.HxA ? 60 : 58),
                                                                       Resources.GetString(Resource.String.message_btn_confirm),
                                                                       new Action(() => {
-                                                                            // The confirm action resets ChargeMaxCurrent, not
-                                                                            // the voltage.
-                                                                            HardwareSettings.Instance.ChargeMaxCurrent = 85;
+                                                                            HardwareSettings.Instance.ChargeMaxVoltage = HardwareSettings.Instance.BatteryModel == BatteryModel.HxA ? 60 : 58;
                                                                       }), true);
                         return false;
                     }
@@ -798,7 +796,7 @@ namespace LorviTix
                                                                           Resources.GetString(Resource.String.message_battery_setting_voltage_too_low),
                                                                           Resources.GetString(Resource.String.message_btn_confirm),
                                                                           new Action(() => {
-                                                                            HardwareSettings.Instance.ChargeMaxCurrent = 85;
+                                                                            HardwareSettings.Instance.DischargeMinVoltage = 0;
                                                                           }), true);
                             return false;
                         }
@@ -835,7 +833,7 @@ namespace LorviTix
                                                                               Resources.GetString(Resource.String.message_battery_setting_float_voltage_too_low),
                                                                               Resources.GetString(Resource.String.message_btn_confirm),
                                                                               new Action(() => {
-                                                                              HardwareSettings.Instance.ChargeMaxCurrent = 85;
+                                                                              HardwareSettings.Instance.FloatVoltage = 0;
                                                                               }), true);
                                 return false;
                             }
@@ -845,7 +843,7 @@ namespace LorviTix
                                                                               Resources.GetString(Resource.String.message_battery_setting_float_current_too_low),
                                                                               Resources.GetString(Resource.String.message_btn_confirm),
                                                                               new Action(() => {
-                                                                              HardwareSettings.Instance.ChargeMaxCurrent = 85;
+                                                                              HardwareSettings.Instance.FloatCurrent = 0;
                                                                               }), true);
                                 return false;
                             }
@@ -855,7 +853,7 @@ namespace LorviTix
                                                                               Resources.GetString(Resource.String.message_battery_setting_float_time_too_low),
                                                                               Resources.GetString(Resource.String.message_btn_confirm),
                                                                               new Action(() => {
-                                                                              HardwareSettings.Instance.ChargeMaxCurrent = 85;
+                                                                              HardwareSettings.Instance.FloatTime = 0;
                                                                               }), true);
                                 return false;
                             }

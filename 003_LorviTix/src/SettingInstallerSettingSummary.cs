@@ -42,9 +42,9 @@ namespace LorviTix
                 AddSummaryTitle(navLinearLayout, GetString(Resource.String.installer_setting_installer_safety_title));
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_5), ((InstallerSettings)HardwareSettings.Instance).SafetyCountry.ToString());
                 AddSummaryTitle(navLinearLayout, GetString(Resource.String.installer_setting_battery_details_title));
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_6), ((InstallerSettings)HardwareSettings.Instance).BatteryManufacturer.ToString());
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_3), ((InstallerSettings)HardwareSettings.Instance).BatteryModel.ToString());
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_2), ((InstallerSettings)HardwareSettings.Instance).BatteryCapacity.ToString() + " Ah");
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_manufacturer), ((InstallerSettings)HardwareSettings.Instance).BatteryManufacturer.ToString());
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_model), ((InstallerSettings)HardwareSettings.Instance).BatteryModel.ToString());
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_capacity), ((InstallerSettings)HardwareSettings.Instance).BatteryCapacity.ToString() + " Ah");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_charge_voltage), HardwareSettings.Instance.ChargeMaxVoltage.ToString() + " V");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_charge_current), HardwareSettings.Instance.ChargeMaxCurrent.ToString() + " A");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_min_discharge_voltage), HardwareSettings.Instance.DischargeMinVoltage.ToString() + " V");

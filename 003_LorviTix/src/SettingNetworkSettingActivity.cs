@@ -115,8 +115,6 @@ namespace LorviTix
                         {
                             if (reply.CMD != SocketConnectionCMD.INVALID)
                             {
-                                // If the reply is INVALID, nothing is stored and the loading
-                                // dialog is not dismissed.
                                 m_isBufferedInstallerSetting = reply.InstallerSetting;
 
                                 // A missing (null) IoTConnectionSetup is shown as off.
@@ -126,6 +124,12 @@ namespace LorviTix
                                     dialog.Dismiss();
                                     FindViewById<Switch>(Resource.Id.switch_connection_enable).Checked = is_on;
                                 });
+                            }
+                            else
+                            {
+                                // Thrown so the socket handler passes it to the error callback
+                                // below, which closes the loading dialog.
+                                throw new Exception("Error!");
                             }
 
                             return;
@@ -170,9 +174,8 @@ namespace LorviTix
         }
 
         /// <summary>
-        /// Builds the IoT hub connection string when the switch is on, then saves the flag and
-        /// timestamp to the controller. The string itself is only checked for being non-empty and
-        /// is not sent.
+        /// Builds the IoT hub connection string when the switch is on, then sends it to the
+        /// controller with the flag and timestamp.
         /// </summary>
         private async void ApplyNetworkSetting()
         {
@@ -206,10 +209,24 @@ namespace LorviTix
                 m_isBufferedInstallerSetting.DateTimeUpdated = DateTime.UtcNow;
                 m_isBufferedInstallerSetting.IoTConnectionSetup = iot_connection_enabled;
 
+                Action<Exception> on_fail = (e) =>
+                {
+                    new Handler(Looper.MainLooper).Post(() =>
+                    {
+                        dialog.Dismiss();
+                        MessageDialogHandler.ShowMessageWithOneButton(
+                            this.GetString(Resource.String.title_timeout),
+                            this.GetString(Resource.String.message_socket_fail),
+                            this.GetString(Resource.String.text_btn_ok),
+                            null,
+                            is_cancelable: true);
+                    });
+                };
+
                 SocketConnectionHandler.ConnectToSocket(
                     ConfigData.Instance.ServerIP,
                     ConfigData.Instance.ServerPort,
-                    new SocketConnectionMessage() { CMD = SocketConnectionCMD.REQUEST_UPDATE_SETTING_INSTALLER, InstallerSetting = m_isBufferedInstallerSetting },
+                    new SocketConnectionMessage() { CMD = SocketConnectionCMD.REQUEST_UPDATE_SETTING_INSTALLER, InstallerSetting = m_isBufferedInstallerSetting, IoTConnectionString = iotconnection },
                     async (reply) =>
                     {
                         if (reply.CMD != SocketConnectionCMD.INVALID)
@@ -232,15 +249,14 @@ namespace LorviTix
                                 });
                             });
                         }
+                        else
+                        {
+                            on_fail(null);
+                        }
 
                         return;
                     },
-                    (e) =>
-                    {
-                        // This throw happens inside the socket error callback, outside this
-                        // method's try, so the catches below do not see it.
-                        throw new Exception("Error!");
-                    });
+                    on_fail);
             }
             catch (NoInstallationException e)
             {

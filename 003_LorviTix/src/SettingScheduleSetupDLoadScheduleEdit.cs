@@ -426,12 +426,12 @@ namespace LorviTix
 
         #region EVENTS
         /// <summary>
-        /// The right-button text is overridden before base.OnCreate, which presumably builds the
-        /// two-button bar from it.
+        /// The right button saves, so it reads OK; deleting is the delete row's button. Its text
+        /// is set before base.OnCreate, which builds the two-button bar from it.
         /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
         {
-            OverrideTextOnRight(GetString(Resource.String.action_global_delete));
+            OverrideTextOnRight(GetString(Resource.String.common_ok));
             base.OnCreate(savedInstanceState);
 
             SetContentView(Resource.Layout.SettingScheduleSetupDLoadScheduleEdit);

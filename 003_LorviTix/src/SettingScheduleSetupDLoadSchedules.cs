@@ -66,7 +66,7 @@ namespace LorviTix
             // order the editor will see.
             if (ConfigData.Instance.CurrentSelectedDLoad_Relay != null)
             {
-                var relay_schs = (List<DispatchableLoadSchedule>)ConfigData.Instance.CurrentSelectedDLoad_Relay.ManualSchedules;
+                var relay_schs = ConfigData.Instance.CurrentSelectedDLoad_Relay.ManualSchedules;
                 relay_schs.Sort(new ComparerDispatchableLoad_Relay());
 
                 for (int i = 0; i < relay_schs.Count; i++)
@@ -76,7 +76,7 @@ namespace LorviTix
             }
             else
             {
-                var iot_schs = (List<IoTDeviceSchedule>)ConfigData.Instance.CurrentSelectedDLoad_IoT.IoTDeviceSchedules;
+                var iot_schs = ConfigData.Instance.CurrentSelectedDLoad_IoT.IoTDeviceSchedules;
                 iot_schs.Sort(new ComparerDispatchableLoad_IoT());
 
                 for (int i = 0; i < iot_schs.Count; i++)

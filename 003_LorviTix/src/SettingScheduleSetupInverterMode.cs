@@ -75,12 +75,12 @@ namespace LorviTix
                     inverterModePowerRow.Visibility = type.Equals("Set") && mode.Equals("Auto") == false && mode.Equals("Conserve") == false ? Android.Views.ViewStates.Visible : Android.Views.ViewStates.Gone;
                 };
                 var modeBTN = FindViewById<Button>(Resource.Id.invertermode_mode_submit);
-                // Stores the displayed mode text as Mode, while the back button stores the
-                // internal mode value looked up by index.
+                // Stores the internal mode value at the displayed mode's position, as the back
+                // button does.
                 modeBTN.Click += (sender, e) =>
                 {
                     ConfigData.Instance.DeviceConfigs.InverterOperation.Type = (string)inverterModeSpinner.SelectedItem;
-                    ConfigData.Instance.DeviceConfigs.InverterOperation.Mode = (string)inverterModeOperSpinner.SelectedItem;
+                    ConfigData.Instance.DeviceConfigs.InverterOperation.Mode = ListDataGenerator.Instance.GetInverterModeList_Set()[inverterModeOperSpinner.SelectedItemPosition];
 
                     var intentSetupInverterModewSchedule = new Intent(this, typeof(SettingScheduleSetupInverterModeSchedules));
                     StartActivity(intentSetupInverterModewSchedule);
@@ -155,35 +155,35 @@ namespace LorviTix
                 var inverterModeOperSpinner = FindViewById<Spinner>(Resource.Id.inverterModeOperationSpinner);
                 var inverterModePowerRate = FindViewById<EditText>(Resource.Id.invertermode_mode_input);
 
-                ConfigData.Instance.DeviceConfigs.InverterOperation.Type = (string)inverterModeSpinner.SelectedItem;
-                // Maps the displayed mode to its internal value by position, e.g. display entry 2
-                // gives internal entry 2. An unmatched display text falls back to internal entry
-                // 0.
-                var index = ListDataGenerator.Instance.GetInverterModeDisplayList_Set().IndexOf((string)inverterModeOperSpinner.SelectedItem);
-                ConfigData.Instance.DeviceConfigs.InverterOperation.Mode = ListDataGenerator.Instance.GetInverterModeList_Set()[index >= 0 ? index : 0];
-
                 int powerRate = 0;
-                // Text that is empty or not a whole number is saved as 0, and powerRate is 0 for
-                // the checks below.
-                ConfigData.Instance.DeviceConfigs.InverterOperation.PowerInWatts = int.TryParse(inverterModePowerRate.Text, out powerRate) ? powerRate : 0;
+                // Text that is empty or not a whole number counts as 0.
+                int.TryParse(inverterModePowerRate.Text, out powerRate);
 
                 //Sub Validation
                 string mode = (string)inverterModeOperSpinner.SelectedItem;
 
-                bool isSetMode = ConfigData.Instance.DeviceConfigs.InverterOperation.Type.Equals("Set");
+                bool isSetMode = ((string)inverterModeSpinner.SelectedItem).Equals("Set");
                 // Only "Charge Battery" and "Discharge Battery" under "Set" need a rate; it must
-                // be at least 1 and at most MAX_INVERTERMODE_POWER. The values are already stored
-                // before these checks run.
+                // be at least 1 and at most MAX_INVERTERMODE_POWER. A refused rate keeps the
+                // screen open and stores nothing.
                 if (isSetMode && (mode.Equals("Charge Battery") || mode.Equals("Discharge Battery")) && powerRate <= 0)
                 {
                     MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
+                    return true;
                 }
                 else if(isSetMode && (mode.Equals("Charge Battery") || mode.Equals("Discharge Battery")) && powerRate > Setting.SCHEDULE_SETTING.MAX_INVERTERMODE_POWER)
                 {
                     MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), string.Format(GetString(Resource.String.message_FAIL_SET_INV_MODE_RATE_MAX), Setting.SCHEDULE_SETTING.MAX_INVERTERMODE_POWER), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
+                    return true;
                 }
                 else
                 {
+                    ConfigData.Instance.DeviceConfigs.InverterOperation.Type = (string)inverterModeSpinner.SelectedItem;
+                    // Maps the displayed mode to its internal value by position, e.g. display
+                    // entry 2 gives internal entry 2.
+                    ConfigData.Instance.DeviceConfigs.InverterOperation.Mode = ListDataGenerator.Instance.GetInverterModeList_Set()[inverterModeOperSpinner.SelectedItemPosition];
+                    ConfigData.Instance.DeviceConfigs.InverterOperation.PowerInWatts = powerRate;
+
                     var intentUserSetting = new Intent(this, typeof(SettingUserSettingActivity));
                     StartActivity(intentUserSetting);
                 }
@@ -193,7 +193,6 @@ namespace LorviTix
                 SeldeNex.App.Exceptions.ExceptionHandler.HandleException(new SeldeNex.App.Exceptions.ExceptionProperties { ThrownException = ex, ExceptionLocation = new SeldeNex.App.Exceptions.ExceptionLocation { Method = "OnBackButtonPressed", Class = "SettingScheduleSetupInverterMode", NameSpace = "LorviTix" } });
                 MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.message_title_alert), GetString(Resource.String.message_FAIL_DATA_SAVE), GetString(Resource.String.message_CONFIRM), null, is_cancelable: true);
             }
-            // The base back handler runs on every path, including after an error dialog.
             return base.OnBackButtonPressed();
         }
     }

@@ -88,9 +88,12 @@ namespace LorviTix
                     });
                 }),new Action(()=> 
                 {
-                    // Unlike the other callbacks this one is not posted to the main looper and
-                    // does not dismiss the progress dialog.
-                    MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.general_retrieve_fail_title), GetString(Resource.String.setting_domain_failed_locked_out_password),GetString(Resource.String.button_close),null, true);
+                    new Handler(Looper.MainLooper).Post(()=>
+                    {
+                        dialog.Dismiss();
+
+                        MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.general_retrieve_fail_title), GetString(Resource.String.setting_domain_failed_locked_out_password),GetString(Resource.String.button_close),null, true);
+                    });
                 }),new Action(()=>
                 {
                     new Handler(Looper.MainLooper).Post(()=>

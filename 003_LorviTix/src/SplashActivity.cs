@@ -54,8 +54,7 @@ namespace LorviTix
                 });
             };
 
-            // The callback receives (exception, function, class, namespace), and the names are
-            // stored under Class, Method and NameSpace in exactly the order written below.
+            // The callback receives (exception, function, class, namespace).
             LowLevelExceptionHandler.SetupAction((e, func_name, class_name, namespace_name) =>
             {
                 ExceptionHandler.HandleException(new ExceptionProperties
@@ -66,8 +65,8 @@ namespace LorviTix
                     LogException = true,
                     ExceptionLocation = new ExceptionLocation
                     {
-                        Class = func_name,
-                        Method = class_name,
+                        Class = class_name,
+                        Method = func_name,
                         NameSpace = namespace_name,
                     },
                 });
@@ -312,8 +311,10 @@ namespace LorviTix
                                            async () =>
                                            {
                                                // Cloud access is turned off before the wait so no
-                                               // requests are sent during the lockout.
+                                               // requests are sent during the lockout; the call
+                                               // that waits on the block is cancelled, not resent.
                                                HardwareStatusHandler.Instance.DisableCloud();
+                                               NetworkConnect.CancelCurrentWebAPISession();
                                                NetworkConnect.ReleaseWebAPICall();
                                                await Task.Delay(TimeSpan.FromMinutes(NetworkConnect.s_int_current_lockout_min_left));
                                                HardwareStatusHandler.Instance.StartCloudUpdate();

@@ -227,7 +227,7 @@ namespace AndroidHost
                     }
                     Print(screen, top.Content, 1);
                 }
-                foreach (var dialog in ActivityThread.Dialogs)
+                foreach (var dialog in ActivityThread.Dialogs.Where(Shown))
                 {
                     screen.AppendLine("dialog" + (dialog.Title != null ? " \"" + dialog.Title + "\"" : "") + (dialog.GetType() != typeof(AlertDialog) ? " (" + dialog.GetType().Name + ")" : ""));
                     if (dialog.Message != null)
@@ -303,7 +303,13 @@ namespace AndroidHost
 
         static Dialog TopDialog()
         {
-            return ActivityThread.Dialogs.LastOrDefault();
+            return ActivityThread.Dialogs.LastOrDefault(Shown);
+        }
+
+        /// <summary>A dialog is a window of its activity: one whose activity has another on top of it is hidden.</summary>
+        static bool Shown(Dialog dialog)
+        {
+            return dialog.Owner == ActivityThread.Top || !ActivityThread.Stack.Contains(dialog.Owner);
         }
 
         static List<TextView> Fields(Dialog dialog)

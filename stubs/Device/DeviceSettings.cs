@@ -34,6 +34,9 @@ namespace Device
         /// <summary>LORVITIX_DEVICE_UPDATE_SECONDS: how long a firmware update runs.</summary>
         public int UpdateSeconds { get; set; } = 30;
 
+        /// <summary>LORVITIX_DEVICE_PV_STRINGS: the number of PV strings (arrays), 1 or 2.</summary>
+        public int PVStrings { get; set; } = 2;
+
         /// <summary>LORVITIX_DEVICE_TIMEZONE: the controller's time zone (a Windows id).</summary>
         public string TimeZone { get; set; } = "AUS Eastern Standard Time";
 
@@ -53,6 +56,7 @@ namespace Device
             settings.NewFirmwareVersion = Setting("LORVITIX_DEVICE_FIRMWARE_NEW", settings.NewFirmwareVersion);
             settings.UpdateSeconds = int.Parse(Setting("LORVITIX_DEVICE_UPDATE_SECONDS", settings.UpdateSeconds.ToString()));
             settings.TimeZone = Setting("LORVITIX_DEVICE_TIMEZONE", settings.TimeZone);
+            settings.PVStrings = int.Parse(Setting("LORVITIX_DEVICE_PV_STRINGS", settings.PVStrings.ToString()));
             return settings;
         }
 

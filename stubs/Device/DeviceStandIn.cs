@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using SeldeNex.App.AppData;
 using SeldeNex.SocketConnections;
 
 namespace Device
@@ -12,7 +13,8 @@ namespace Device
     /// The device on the LAN. TCP on all addresses at the settings' port: one framed request, one
     /// framed reply a connection ([uint32 length][Base64 of the encrypted JSON], through 001's
     /// SocketConnectionMessage); a connection closed without a request (a probe) is let go. UDP
-    /// 224.5.6.7:28081: a PING is answered with a PONG to the sender's port 28082.
+    /// 224.5.6.7:28081: a PING is answered with a PONG to the sender's port 28082. SSH for the
+    /// controller's account at ConfigData's SSH port (DeviceSshServer).
     /// </summary>
     public class DeviceStandIn : IDisposable
     {
@@ -21,9 +23,14 @@ namespace Device
         private const int const_int_max_body = 65536;
         private static readonly IPAddress s_discovery_group = IPAddress.Parse("224.5.6.7");
 
-        private readonly CancellationTokenSource m_stop = new CancellationTokenSource();
+        // How long a restart keeps the controller off the LAN.
+        private const int const_int_restart_ms = 3000;
+
+        private CancellationTokenSource m_stop;
         private TcpListener m_listener;
         private UdpClient m_discovery;
+        private DeviceSshServer m_ssh;
+        private bool m_disposed;
         private int m_pings_received;
 
         public DeviceStandIn(DeviceSettings settings)
@@ -43,6 +50,7 @@ namespace Device
 
         public void Start()
         {
+            m_stop = new CancellationTokenSource();
             m_listener = new TcpListener(IPAddress.Any, Settings.Port);
             m_listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             m_listener.Start();
@@ -53,13 +61,47 @@ namespace Device
             m_discovery.Client.Bind(new IPEndPoint(IPAddress.Any, s_int_discovery_port));
             m_discovery.JoinMulticastGroup(s_discovery_group);
             Task.Run(DiscoveryLoop);
+
+            m_ssh = new DeviceSshServer(this, ConfigData.s_string_ROSS_ssh_account, ConfigData.s_string_ROSS_ssh_pwd);
+            m_ssh.Start(ConfigData.s_int_ROSS_ssh_port);
         }
 
         public void Dispose()
         {
+            m_disposed = true;
+            Stop();
+        }
+
+        private void Stop()
+        {
             m_stop.Cancel();
             m_listener?.Stop();
             m_discovery?.Dispose();
+            m_ssh?.Dispose();
+        }
+
+        /// <summary>
+        /// shutdown /r /t N: after N seconds the services stop, and they start again when the
+        /// restart is over. The state stays.
+        /// </summary>
+        public void Restart(int delay_seconds)
+        {
+            Task.Run(async () =>
+            {
+                await Task.Delay(delay_seconds * 1000);
+                if (m_disposed)
+                    return;
+                Stop();
+                Log?.Invoke("restarting");
+                await Task.Delay(const_int_restart_ms);
+                if (!m_disposed)
+                    Start();
+            });
+        }
+
+        internal void Report(string line)
+        {
+            Log?.Invoke(line);
         }
 
         private async Task AcceptLoop()

@@ -36,6 +36,7 @@ namespace Device
         private InstallerSettings m_installer_setting;
         private DeviceConfiguration m_device_configuration;
         private List<IoTDevice> m_iot_devices;
+        private string m_iot_connection_string;
         private string m_joined_wifi;
         private string m_time_zone;
         private TimeSpan m_clock_offset = TimeSpan.Zero;
@@ -43,6 +44,14 @@ namespace Device
         private string m_firmware_version;
         private DateTime? m_update_started;
         private string m_update_version;
+        private bool m_update_fails;
+        // The controller's scheduled tasks (name: program) and the files copied to it (Windows path: bytes).
+        private readonly Dictionary<string, string> m_tasks = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "RBEnvSetup", @"c:\Data\Users\Administrator\Documents\EnvSetup.cmd" },
+            { "RBCommandInvoker", @"c:\Data\Users\Administrator\Documents\CommandInvoker.exe" }
+        };
+        private readonly Dictionary<string, byte[]> m_files = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
 
         // Simulation: battery charge, energy counters, relay run time.
         private DateTime m_last_tick;
@@ -75,6 +84,8 @@ namespace Device
                 BatteryDischargeSettingsAuto = new BattChargeSettings() { Voltage = 45.2, Current = 119 },
                 BatteryChargeSettingsCustom = new BattChargeSettings() { Voltage = 58.1, Current = 119 },
                 BatteryDischargeSettingsCustom = new BattChargeSettings() { Voltage = 45.2, Current = 119 },
+                ChargeCurrentOverride = 0,
+                DischargeCurrentOverride = 0,
                 MinimumSoC = 30,
                 MinimumSoCOffGrid = 10,
                 PowerFactor = 1.0,
@@ -117,6 +128,9 @@ namespace Device
 
         public string SerialNumber => m_settings.SerialNumber;
 
+        /// <summary>The IoT hub connection string the app last sent with its installer settings.</summary>
+        public string IoTConnectionString => m_iot_connection_string;
+
         /// <summary>
         /// The reply to one request, as the device gives it: the PIN gate first, then the command.
         /// </summary>
@@ -146,6 +160,7 @@ namespace Device
                         if (request.InstallerSetting == null)
                             return Fail();
                         ApplyInstallerSetting(request.InstallerSetting);
+                        m_iot_connection_string = request.IoTConnectionString ?? m_iot_connection_string;
                         return new SocketConnectionMessage() { CMD = SocketConnectionCMD.ApplyInstallerSettingCommandAck, InstallerSetting = Copy(m_installer_setting) };
                     case SocketConnectionCMD.GetDeviceConfiguration_Req:
                         return new SocketConnectionMessage() { CMD = request.CMD, DeviceConfiguration = Copy(m_device_configuration) };
@@ -190,7 +205,8 @@ namespace Device
                         m_pin_enabled = false;
                         return new SocketConnectionMessage() { CMD = SocketConnectionCMD.PIN_INACTIVE_CONFIRM_SOCKET, PINInfo = new PINInfo() { IsPINEnable = IsPINActive } };
                     case SocketConnectionCMD.CMD_Control_SyncTime:
-                        if (request.SetTimeInfo == null)
+                        // Windows refuses a zone it does not know.
+                        if (request.SetTimeInfo == null || (!string.IsNullOrEmpty(request.SetTimeInfo.ZoneToSet) && !TimeZoneInfo.TryFindSystemTimeZoneById(request.SetTimeInfo.ZoneToSet, out _)))
                             return Fail();
                         SetClock(request.SetTimeInfo.TimeToSet, request.SetTimeInfo.ZoneToSet);
                         return new SocketConnectionMessage() { CMD = SocketConnectionCMD.CMD_Response_Success };
@@ -271,8 +287,9 @@ namespace Device
                     case "status":
                         return Describe();
                     case "update":
-                        return BeginFirmwareUpdate(words.Length > 1 ? words[1] : null)
-                            ? $"firmware update to {m_update_version} started ({m_settings.UpdateSeconds} s)"
+                        bool fails = words.Length > 1 && words[1] == "fail";
+                        return BeginFirmwareUpdate(words.Length > 1 && !fails ? words[1] : null, fails)
+                            ? $"firmware update to {m_update_version} started ({m_settings.UpdateSeconds} s{(fails ? ", fails" : string.Empty)})"
                             : "a firmware update is running already";
                     case "pin":
                         if (words.Length > 1 && words[1] == "off")
@@ -289,7 +306,7 @@ namespace Device
                         }
                         return "usage: pin NNNN | pin off";
                     default:
-                        return "commands: status | update [VERSION] | pin NNNN | pin off | quit";
+                        return "commands: status | update [VERSION|fail] | pin NNNN | pin off | quit";
                 }
             }
         }
@@ -304,13 +321,55 @@ namespace Device
             text.AppendLine($"PV {s.PV.P:0} W  battery {s.Battery.P:0} W ({s.Battery.Status}, SoC {s.Battery.SoC:0.0}%)  grid {s.Grid.P:0} W ({s.Grid.Status})");
             text.AppendLine($"load {s.ACLoad.P:0} W  backup {s.BackupLoad.P:0} W  mode {s.Inverter.InverterMode}");
             text.AppendLine("relays " + string.Join(", ", s.Relays.Select(r => $"{r.Name}: {r.Status}")));
-            text.Append("IoT " + string.Join(", ", s.IoTDevices.Select(d => $"{d.ID} '{d.Name}': {d.Status} {d.P:0} W")));
+            text.AppendLine("IoT " + string.Join(", ", s.IoTDevices.Select(d => $"{d.ID} '{d.Name}': {d.Status} {d.P:0} W")));
+            text.AppendLine("tasks " + string.Join(", ", m_tasks.Select(t => $"{t.Key}: {t.Value}")));
+            text.Append("files " + string.Join(", ", m_files.Select(f => $"{f.Key} ({f.Value.Length} bytes)")));
             return text.ToString();
         }
 
         #endregion
 
         #region Clock and firmware update
+
+        /// <summary>tzutil /s: false for a zone Windows does not know.</summary>
+        public bool SetTimeZone(string zone)
+        {
+            lock (m_lock)
+            {
+                if (!TimeZoneInfo.TryFindSystemTimeZoneById(zone, out _))
+                    return false;
+                m_time_zone = zone;
+                m_device_configuration.TimeZoneId = zone;
+                return true;
+            }
+        }
+
+        /// <summary>schtasks /Delete: false when there is no such task.</summary>
+        public bool DeleteTask(string name)
+        {
+            lock (m_lock)
+            {
+                return m_tasks.Remove(name);
+            }
+        }
+
+        /// <summary>schtasks /Create: the task runs the program.</summary>
+        public void CreateTask(string name, string program)
+        {
+            lock (m_lock)
+            {
+                m_tasks[name] = program;
+            }
+        }
+
+        /// <summary>A file copied to the controller, replacing any at its path.</summary>
+        public void StoreFile(string path, byte[] data)
+        {
+            lock (m_lock)
+            {
+                m_files[path] = data;
+            }
+        }
 
         private void SetClock(DateTime time, string zone)
         {
@@ -337,18 +396,20 @@ namespace Device
             }
         }
 
-        private bool BeginFirmwareUpdate(string version)
+        private bool BeginFirmwareUpdate(string version, bool fails = false)
         {
             if (m_update_started != null)
                 return false;
             m_update_started = DateTime.UtcNow;
             m_update_version = version ?? m_settings.NewFirmwareVersion;
+            m_update_fails = fails;
             return true;
         }
 
         /// <summary>
         /// An update goes Preparing, Connecting, Updating, Processing, Rebooting (Try1-Try5) with its
-        /// percentage, then idle again with the new version.
+        /// percentage, then idle again with the new version. One that fails reports Failed from 70 %
+        /// on, then idle again with the old version.
         /// </summary>
         private void UpdateProgress(DateTime now, out SystemStatusEnums.UpdateStatus status, out int percentage)
         {
@@ -361,14 +422,16 @@ namespace Device
             if (fraction < 1)
             {
                 percentage = (int)(fraction * 100);
-                status = fraction < 0.1 ? SystemStatusEnums.UpdateStatus.Try1
+                status = m_update_fails && fraction >= 0.7 ? SystemStatusEnums.UpdateStatus.UpdateFailed
+                    : fraction < 0.1 ? SystemStatusEnums.UpdateStatus.Try1
                     : fraction < 0.2 ? SystemStatusEnums.UpdateStatus.Try2
                     : fraction < 0.7 ? SystemStatusEnums.UpdateStatus.Try3
                     : fraction < 0.85 ? SystemStatusEnums.UpdateStatus.Try4
                     : SystemStatusEnums.UpdateStatus.Try5;
                 return;
             }
-            m_firmware_version = m_update_version;
+            if (!m_update_fails)
+                m_firmware_version = m_update_version;
             m_update_started = null;
         }
 
@@ -503,7 +566,7 @@ namespace Device
                 }
             };
             var pv_strings = new List<PV>();
-            foreach (double share in new[] { 0.55, 0.45 })
+            foreach (double share in m_settings.PVStrings == 1 ? new[] { 1.0 } : new[] { 0.55, 0.45 })
             {
                 double p = pv * share;
                 double v = p > 1 ? 330 + 60 * sun : 0;

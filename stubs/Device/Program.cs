@@ -8,7 +8,7 @@ namespace Device
     {
         /// <summary>
         /// Runs the device stand-in with the settings from the environment (see DeviceSettings),
-        /// then takes console commands, one a line: status, update [VERSION], pin NNNN, pin off,
+        /// then takes console commands, one a line: status, update [VERSION|fail], pin NNNN, pin off,
         /// quit. At the end of input it keeps running until stopped.
         /// </summary>
         public static int Main(string[] args)

@@ -1,5 +1,5 @@
 // Stand-in for Plugin.BLE 2.x, which can't be had here (no Bluetooth radio): the contract types the
-// app uses, and an adapter over the devices in CrossBluetoothLE.Current.Adapter.
+// app uses, and an adapter over the devices in range (the simulated inverter, SimulatedInverter.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,6 +116,15 @@ namespace Plugin.BLE
         private readonly List<IDevice> connected = new List<IDevice>();
         private CancellationTokenSource scan;
 
+        public Adapter()
+        {
+            // The simulated inverter is in range.
+            if (DevicesInRange.Count == 0)
+            {
+                DevicesInRange.Add((SimulatedInverter.FromEnvironment(), new[] { SimulatedInverter.ServiceUuid }));
+            }
+        }
+
         public event EventHandler<DeviceEventArgs> DeviceDiscovered;
         public bool IsScanning => scan != null;
         public int ScanTimeout { get; set; } = 10000;
@@ -125,7 +134,7 @@ namespace Plugin.BLE
 
         public async Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, Func<IDevice, bool> deviceFilter = null, bool allowDuplicatesKey = false, CancellationToken cancellationToken = default)
         {
-            scan = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            var current = scan = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
             discovered.Clear();
             try
             {
@@ -133,24 +142,25 @@ namespace Plugin.BLE
                 {
                     if (serviceUuids != null && serviceUuids.Length > 0 && !serviceUuids.Intersect(services).Any()) continue;
                     if (deviceFilter != null && !deviceFilter(device)) continue;
-                    await Task.Delay(200, scan.Token);
+                    await Task.Delay(200, current.Token);
                     discovered.Add(device);
                     DeviceDiscovered?.Invoke(this, new DeviceEventArgs() { Device = device });
                 }
-                await Task.Delay(ScanTimeout, scan.Token);
+                await Task.Delay(ScanTimeout, current.Token);
             }
             catch (OperationCanceledException)
             {
             }
             finally
             {
-                scan = null;
+                if (scan == current) scan = null;
             }
         }
 
         public Task StopScanningForDevicesAsync()
         {
             scan?.Cancel();
+            scan = null;
             return Task.CompletedTask;
         }
 

@@ -264,7 +264,7 @@ namespace Mobile.Services.BleOnboarding
             // BitConverter reads in the machine's byte order, and the status is treated as
             // little-endian.
             if (!BitConverter.IsLittleEndian)
-                orderedOnboardingStatus.Reverse();
+                orderedOnboardingStatus = onboardingStatus.Take(4).Reverse().ToArray();
             // Needs at least four bytes, or ToInt32 throws.
             var disco = BitConverter.ToInt32(orderedOnboardingStatus, 0);
 

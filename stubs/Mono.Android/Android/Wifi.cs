@@ -12,7 +12,7 @@ namespace Android.Net.Wifi
     /// </summary>
     public class WifiManager : Java.Lang.Object
     {
-        internal const string DefaultNetworks = "HomeWiFi:homewifi123:-45,Quanotia_0001:quanotia123:-60";
+        internal const string DefaultNetworks = "HomeWiFi:sunshine42:-45,Quanotia_0001:quanotia123:-60";
 
         internal static readonly WifiManager Instance = new WifiManager();
 

@@ -54,6 +54,42 @@ namespace SeldeNex.App.Setting
                             return new SimpliPHi_3_4Default();
                         }
                     }
+                case BatteryManufacturer.LG:
+                    {
+                        // Any other LG model gets the RESU 10 profile.
+                        if (model == BatteryModel.LG_RESU_3_3)
+                        {
+                            return new LGRESU3_3Default();
+                        }
+                        else if (model == BatteryModel.LG_RESU_6_4Ex)
+                        {
+                            return new LGRESU6_4Default();
+                        }
+                        else if (model == BatteryModel.LG_RESU_6_5)
+                        {
+                            return new LGRESU6_5Default();
+                        }
+                        else if (model == BatteryModel.LG_RESU_Plus)
+                        {
+                            return new LGRESUPlusDefault();
+                        }
+                        else if (model == BatteryModel.LG_M48063P3S)
+                        {
+                            return new LGM48063P3SDefault();
+                        }
+                        else if (model == BatteryModel.LG_M48126P3S)
+                        {
+                            return new LGM48126P3SDefault();
+                        }
+                        else
+                        {
+                            return new LGRESU10Default();
+                        }
+                    }
+                case BatteryManufacturer.Pylon:
+                    {
+                        return new PylonU2000ADefault();
+                    }
                 default:
                     {
                         // none or not supported

@@ -53,6 +53,7 @@ namespace SeldeNex.App.Setting
             return new HardwareSettings() { UpdateFirmware = true };
         }
         
+        [JsonIgnore]
         public string LegacyBatteryType
         {
             get
@@ -69,6 +70,7 @@ namespace SeldeNex.App.Setting
             }
         }
         
+        [JsonIgnore]
         public string BatteryFan
         {
             get
@@ -85,6 +87,7 @@ namespace SeldeNex.App.Setting
             }
         }
         
+        [JsonIgnore]
         public double ChargeMaxVoltage
         {
             get
@@ -116,6 +119,7 @@ namespace SeldeNex.App.Setting
             }
         }
         
+        [JsonIgnore]
         public double ChargeMaxCurrent
         {
             get
@@ -148,6 +152,7 @@ namespace SeldeNex.App.Setting
                 }
             }
         }
+        [JsonIgnore]
         public double FloatVoltage
         {
             get { return SetBatteryFloat.Voltage ?? 0; }
@@ -163,6 +168,7 @@ namespace SeldeNex.App.Setting
             }
         }
 
+        [JsonIgnore]
         public double FloatCurrent
         {
             get { return SetBatteryFloat.Current ?? 0; }
@@ -175,6 +181,7 @@ namespace SeldeNex.App.Setting
             }
         }
 
+        [JsonIgnore]
         public int FloatTime
         {
             get { return SetBatteryFloat.Time ?? 0; }
@@ -187,6 +194,7 @@ namespace SeldeNex.App.Setting
             }
         }
         
+        [JsonIgnore]
         public double DischargeMinVoltage
         {
             get
@@ -214,6 +222,7 @@ namespace SeldeNex.App.Setting
         }
 
         
+        [JsonIgnore]
         public double DischargeMaxCurrent
         {
             get
@@ -247,6 +256,7 @@ namespace SeldeNex.App.Setting
         
 
         
+        [JsonIgnore]
         public int DischargeDepth
         {
             get
@@ -260,6 +270,7 @@ namespace SeldeNex.App.Setting
                 MinimumSoC = value;
             }
         }
+        [JsonIgnore]
         public int LimitExportPowerValue 
         {
             get

@@ -121,6 +121,10 @@ namespace SeldeNex.App.Framework.Commons
         // asynchronously update current inverter and battery status
         private bool _bGUpdateIsRunning;
 
+        // Set, under is_running_lock, when the loop has left on a pause; ContinueBackgroundUpdate
+        // then starts it again.
+        private bool _bGUpdateLoopEnded;
+
         private HardwareStatusHandler()
         {
             m_dbhHSBufferHandler = new DoubleBufferHandler<SystemStatus>();
@@ -185,7 +189,11 @@ namespace SeldeNex.App.Framework.Commons
         /// </summary>
         public async void StartHandling()
         {
-            ISBGUpdateIsRunning = true;
+            lock ( is_running_lock )
+            {
+                _bGUpdateIsRunning = true;
+                _bGUpdateLoopEnded = false;
+            }
 
             await Task.Run( async () =>
             {
@@ -196,9 +204,8 @@ namespace SeldeNex.App.Framework.Commons
                 int int_cloud_connection_retry = 0;
 
                 // The flag is read only here, so a pause takes effect after the current tick and
-                // its 5 s delay. Once the loop has exited, ContinueBackgroundUpdate alone does not
-                // restart it.
-                while ( ISBGUpdateIsRunning )
+                // its 5 s delay. Once the loop has exited, ContinueBackgroundUpdate starts it again.
+                while ( IsLoopToGoOn() )
                 {
                     // admin setting switch!!
                     var IsAllowDirectConnect = ConfigData.Instance.ShouldUseDirectConnect;
@@ -397,6 +404,15 @@ namespace SeldeNex.App.Framework.Commons
                     await Task.Delay( const_int_tick_time );
                 }
             } );
+        }
+
+        private bool IsLoopToGoOn()
+        {
+            lock ( is_running_lock )
+            {
+                _bGUpdateLoopEnded = !_bGUpdateIsRunning;
+                return _bGUpdateIsRunning;
+            }
         }
 
         private bool CheckFirmwareUpdateCompatibility( SystemStatus status )
@@ -684,7 +700,18 @@ namespace SeldeNex.App.Framework.Commons
 
         public void ContinueBackgroundUpdate()
         {
-            ISBGUpdateIsRunning = true;
+            bool restart;
+            lock ( is_running_lock )
+            {
+                _bGUpdateIsRunning = true;
+                restart = _bGUpdateLoopEnded;
+                _bGUpdateLoopEnded = false;
+            }
+
+            if ( restart )
+            {
+                StartHandling();
+            }
         }
 
         #endregion

@@ -61,6 +61,19 @@ namespace SeldeNex.App.Framework.Commons
             }
         }
 
+        /// <summary>
+        /// Sets the lock; false when another call holds it already, so its user is being asked.
+        /// </summary>
+        private static bool TakeLock()
+        {
+            lock (_lock)
+            {
+                bool taken = !s_process_locked;
+                s_process_locked = true;
+                return taken;
+            }
+        }
+
         private static CancellationTokenSource m_cancelToken;
         public static void CancelCurrentPINSession()
         {
@@ -151,7 +164,6 @@ namespace SeldeNex.App.Framework.Commons
         {
             try
             {
-                Locked = true;
                 // One token source is shared by all calls and lives until a cancellation, which
                 // disposes it and sets it to null.
                 if (m_cancelToken == null)
@@ -161,18 +173,23 @@ namespace SeldeNex.App.Framework.Commons
                 #region check error
                 switch (message.CMD)
                 {
+                    // Only the call that takes the lock asks the user; another that gets the same
+                    // reply meanwhile waits for that answer, so one wrong PIN counts once.
                     case SocketConnectionCMD.NoPIN:
-                        cb_nopin_func?.Invoke();
+                        if (TakeLock())
+                            cb_nopin_func?.Invoke();
                         result = PINCheckResult.RESEND_MESSAGE;
                         break;
                     case SocketConnectionCMD.IncorrectPIN:
                         // Passes the count as it stands; it only goes up when
                         // LockScreenIncorrectPIN is read.
-                        cb_incorrectpin_func?.Invoke(IncorrectPINInputCount);
+                        if (TakeLock())
+                            cb_incorrectpin_func?.Invoke(IncorrectPINInputCount);
                         result = PINCheckResult.RESEND_MESSAGE;
                         break;
                     case SocketConnectionCMD.PINError:
-                        cb_pinerror_func?.Invoke();
+                        if (TakeLock())
+                            cb_pinerror_func?.Invoke();
                         result = PINCheckResult.ERROR;
                         break;
                     default:

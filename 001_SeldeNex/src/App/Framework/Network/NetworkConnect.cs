@@ -309,11 +309,12 @@ namespace SeldeNex.App.Framework.Network
         /// </summary>
         public static int s_int_current_lockout_min_left;
 
+        // Declared first: static fields are set in the order written.
+        private static readonly int s_int_reset_pin_retry_allow = 3;
         /// <summary>
         /// Wrong passwords a PIN reset still allows before the account locks.
         /// </summary>
         public static int s_int_remaining_retry_count = s_int_reset_pin_retry_allow;
-        private static readonly int s_int_reset_pin_retry_allow = 3;
         /// <summary>
         /// One source is shared by every ContactWebAPI call, so cancelling it stops all calls in
         /// flight, not only the one that created it.
