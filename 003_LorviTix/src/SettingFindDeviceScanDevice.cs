@@ -4,6 +4,7 @@ using SeldeNex.App.Framework.Commons;
 using SeldeNex.App.Framework.IO;
 using SeldeNex.App.Framework.Network;
 using System;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -22,6 +23,9 @@ namespace LorviTix
     [Activity(Label = "@string/btn_setting_network_scan", ScreenOrientation = ScreenOrientation.Portrait)]
     public class SettingFindDeviceScanDevice : ActivityWithBackButton
     {
+        // The address sweep in flight; it is stopped with the broadcaster when the screen is left.
+        private CancellationTokenSource m_scan_cancel;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -37,9 +41,10 @@ namespace LorviTix
         {
             base.OnStop();
 
-            // Stops any broadcast still running so results do not arrive after the screen is no
-            // longer visible.
+            // Stops any broadcast and sweep still running so results do not arrive after the
+            // screen is no longer visible.
             DevicePairingHandler.CancelBroadcast();
+            m_scan_cancel?.Cancel();
         }
 
         /// <summary>
@@ -63,6 +68,7 @@ namespace LorviTix
             listView.RemoveAllViews();
 
             AddLabelItem(listView, GetString(Resource.String.label_scanning));
+            m_scan_cancel = new CancellationTokenSource();
 
             // Both callbacks can run off the UI thread, so each posts its view work to the main
             // looper.
@@ -90,7 +96,7 @@ namespace LorviTix
                             StartActivity(intent);
                         }, true);
                     });
-                });
+                }, m_scan_cancel.Token);
 
             // Runs after the scan finishes. Found devices are inserted at index 0, so the
             // "scanning" label is always the last child, and removing the last child removes that

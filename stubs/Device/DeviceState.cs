@@ -408,7 +408,7 @@ namespace Device
 
         /// <summary>
         /// An update goes Preparing, Connecting, Updating, Processing, Rebooting (Try1-Try5) with its
-        /// percentage, then idle again with the new version. One that fails reports Failed from 70 %
+        /// percentage, then idle again with the new version. One that fails reports Failed from 40 %
         /// on, then idle again with the old version.
         /// </summary>
         private void UpdateProgress(DateTime now, out SystemStatusEnums.UpdateStatus status, out int percentage)
@@ -422,7 +422,7 @@ namespace Device
             if (fraction < 1)
             {
                 percentage = (int)(fraction * 100);
-                status = m_update_fails && fraction >= 0.7 ? SystemStatusEnums.UpdateStatus.UpdateFailed
+                status = m_update_fails && fraction >= 0.4 ? SystemStatusEnums.UpdateStatus.UpdateFailed
                     : fraction < 0.1 ? SystemStatusEnums.UpdateStatus.Try1
                     : fraction < 0.2 ? SystemStatusEnums.UpdateStatus.Try2
                     : fraction < 0.7 ? SystemStatusEnums.UpdateStatus.Try3

@@ -80,38 +80,62 @@ namespace LorviTix.Tests
         [Fact]
         public void LanScanFindsPicksAndScansAgain()
         {
-            // The sweep probes each address of lan0's /24 on a thread of its own; with the thread
-            // pool's slow growth the two sweeps take over a minute, so it starts with enough threads.
+            SaveConfigWithoutDevice(with_history: false);
+            Start();
+            OpenFindDevice();
+            Run("tap \"Find an existing device\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'Find an existing device'');");
+            Run("dialog \"Search the local network\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Search the local network'');");
+            Assert.Contains("Scanning...", Run("dialog \"Yes\""));
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Scanning...', Run('dialog 'Yes''));");
+            WaitFor("RB000123 at 10.77.0.1");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('RB000123 at 10.77.0.1');");
+            Assert.True(Device.PingsReceived > 0);
+
+            // Picked while the sweep still runs: leaving the screen stops it, so the dashboard's
+            // polling gets threads and shows the device at once.
+            Run("tap \"RB000123 at 10.77.0.1\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'RB000123 at 10.77.0.1'');");
+            Assert.Contains("== MainActivity", Run("dialog \"OK\""));
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('== MainActivity', Run('dialog 'OK''));");
+            WaitFor("[Later]");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('[Later]');");
+            Run("dialog \"Later\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Later'');");
+            Assert.Contains("Connected by Wi-Fi", WaitFor("kW\"", 8000));
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Connected by Wi-Fi', WaitFor('kW'', 8000));");
+            var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigData>(SavedConfig());
+            Assert.Equal(DeviceConnectionType.WIFI, saved.DeviceConnectionType);
+            Assert.Contains(saved.ConnectedDeviceHistoryList, d => d.SerialNumber == "RB000123" && d.IPAddress == DeviceIP && d.Port == "18081");
+
+            // Off the scan screen the discovery broadcaster is stopped.
+            int pings = Device.PingsReceived;
+            Run("wait 2500");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('wait 2500');");
+            Assert.Equal(pings, Device.PingsReceived);
+
+            // A whole scan probes each address of lan0's /24 on a pool thread; with the pool's
+            // slow growth the two sweeps take over a minute, so this one starts with enough threads.
             ThreadPool.GetMinThreads(out int workers, out int io);
             ThreadPool.SetMinThreads(1100, io);
             try
             {
-                SaveConfigWithoutDevice(with_history: false);
-                Start();
                 OpenFindDevice();
                 Run("tap \"Find an existing device\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'Find an existing device'');");
                 Run("dialog \"Search the local network\"");
-                Assert.Contains("Scanning...", Run("dialog \"Yes\""));
-                WaitFor("RB000123 at 10.77.0.1");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Search the local network'');");
+                Run("dialog \"Yes\"");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Yes'');");
                 Assert.DoesNotContain("Scanning...", WaitFor("Scan again"));
-                Assert.True(Device.PingsReceived > 0);
-
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.DoesNotContain('Scanning...', WaitFor('Scan again'));");
                 Assert.Contains("Scanning...", Run("tap \"Scan again\""));
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Scanning...', Run('tap 'Scan again''));");
                 WaitFor("RB000123 at 10.77.0.1");
-                Run("tap \"RB000123 at 10.77.0.1\"");
-                Assert.Contains("== MainActivity", Run("dialog \"OK\""));
-                WaitFor("[Later]");
-                Run("dialog \"Later\"");
-                Assert.Contains("Connected by Wi-Fi", WaitFor("kW\""));
-
-                // Off the scan screen the discovery broadcaster is stopped.
-                int pings = Device.PingsReceived;
-                Run("wait 2500");
-                Assert.Equal(pings, Device.PingsReceived);
-
-                var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigData>(SavedConfig());
-                Assert.Equal(DeviceConnectionType.WIFI, saved.DeviceConnectionType);
-                Assert.Contains(saved.ConnectedDeviceHistoryList, d => d.SerialNumber == "RB000123" && d.IPAddress == DeviceIP && d.Port == "18081");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('RB000123 at 10.77.0.1');");
+                WaitFor("Scan again");
+            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('Scan again');");
             }
             finally
             {
@@ -122,17 +146,16 @@ namespace LorviTix.Tests
         [Fact]
         public void CloudPickUsesTheCloudAndSurvivesRestart()
         {
-            ConfigData.DeserializeFromJson("{}");
+            SaveConfigWithoutDevice(with_history: false);
             Start();
-            Run("dialog \"OK\"");
+            Run("tab 3");
+            Run("tap btn_setting_account_setup");
             Run("type UserNameValue " + Installer);
             Run("type PasswordValue " + InstallerPassword);
             Run("tap NextButton");
             WaitFor("You are logged in.");
             Run("dialog \"OK\"");
-            WaitFor("No device is chosen yet.");
-            Run("dialog \"OK\"");
-            WaitFor("Find an existing device");
+            OpenFindDevice();
             Run("tap \"Find an existing device\"");
             Run("dialog \"Search the cloud\"");
 

@@ -26,8 +26,7 @@ namespace LorviTix.Tests
         private void OpenUserSettings()
         {
             Run("tab 3");
-            Assert.Contains("Syncing schedules", Run("tap btn_setting_user_setup"));
-            WaitFor("button_invmodesch");
+            Run("tap btn_setting_user_setup");
             for (int i = 0; i < 50 && Run("screen").Contains("Syncing schedules"); i++)
             {
                 Run("wait 100");

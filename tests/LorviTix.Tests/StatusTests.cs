@@ -15,7 +15,7 @@ namespace LorviTix.Tests
     /// </summary>
     public class StatusTests : AppTest
     {
-        public StatusTests() : base(new DeviceSettings() { UpdateSeconds = 16, PVStrings = 1, TimeZone = NoonZone() })
+        public StatusTests() : base(new DeviceSettings() { UpdateSeconds = 22, PVStrings = 1, TimeZone = NoonZone() })
         {
         }
 
@@ -94,12 +94,16 @@ namespace LorviTix.Tests
 
             Device.State.RunCommand("update fail");
             WaitFor("Progress: 0 %");
-            WaitFor("The firmware update failed.", 30000);
-            Run("dialog \"OK\"");
+            // Each SplashActivity of this test process subscribed once, so each shows the outcome.
+            string screen = WaitFor("The firmware update failed.", 25000);
+            while (screen.Contains("The firmware update failed."))
+            {
+                screen = Run("dialog \"OK\"");
+            }
 
             // The status polling, paused for the update, runs again: the device is idle after it.
             Run("tap button_hybrid");
-            string screen = WaitFor("\"Update Status\"\n    - TextView \"Idle\"", 15000);
+            screen = WaitFor("\"Update Status\"\n    - TextView \"Idle\"", 15000);
             Assert.DoesNotContain("Updating firmware", screen);
         }
 

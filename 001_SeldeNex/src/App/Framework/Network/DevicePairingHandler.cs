@@ -250,8 +250,8 @@ namespace SeldeNex.App.Framework.Network
           };
           NetworkConnect.WebAPIReceivedData response =
             await NetworkConnect.ContactWebAPI(NetworkConnect.APIType.GET_USER_SERIALNUMBER, req);
-          // A null response is reported as an empty list, not as an error.
-          if (response != null) {
+          // A null or cancelled response is reported as an empty list, not as an error.
+          if (response != null && response.Success) {
             List<string> serial_nums = new List<string>();
             foreach (var sn in response.ProductsInfo) {
               serial_nums.Add(sn.SerialNumber);
@@ -401,10 +401,10 @@ namespace SeldeNex.App.Framework.Network
             }
           }
 
-          // The loop polls once a second until every probe task has finished. Cancelling the token
-          // makes Task.Delay throw, and that is handled by the catch below.
-          while (PingCount > 0) {
-            await Task.Delay(1000, ct);
+          // The loop polls once a second until every probe task has finished. A cancelled scan
+          // ends here without a report, as the loops above do; probes not yet started never run.
+          while (PingCount > 0 && !ct.IsCancellationRequested) {
+            await Task.Delay(1000);
           }
 
           to_return = true;
