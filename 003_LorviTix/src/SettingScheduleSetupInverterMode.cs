@@ -144,8 +144,8 @@ namespace LorviTix
         }
 
         /// <summary>
-        /// Saves type, mode and power rate into ConfigData, then checks the rate and either shows
-        /// an error or opens the user settings screen.
+        /// Checks the rate and either shows an error and stays, or saves type, mode and power rate
+        /// into ConfigData and opens the user settings screen.
         /// </summary>
         protected override bool OnBackButtonPressed()
         {

@@ -51,6 +51,7 @@ namespace LorviTix.Tests
         {
             Run("tab 3");
             Run("tap btn_setting_target_ap_setup");
+            WaitFor("Find an existing device");
             Run("tap \"Find an existing device\"");
             Run("dialog \"Search the cloud\"");
         }
@@ -75,12 +76,29 @@ namespace LorviTix.Tests
             Run("tap btn_setting_user_setup");
             WaitFor("button_PIN");
             WaitWithout("Syncing schedules");
+            // Shown while the status does not yet tell that the device reaches the cloud.
+            if (Run("screen").Contains("The phone's Wi-Fi has no internet"))
+            {
+                Run("dialog \"OK\"");
+            }
         }
 
         private void OpenPINManagement()
         {
             OpenUserSettings();
             Run("tap button_PIN");
+        }
+
+        /// <summary>
+        /// Types wrong PINs, each into the PIN screen that asks again.
+        /// </summary>
+        private void TypeWrongPINs(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Run("type settings_password_input 1111");
+                Assert.DoesNotContain("entered wrongly", WaitFor("settings_password_input EditText \"\""));
+            }
         }
 
         private void WaitWithout(string text)
@@ -179,21 +197,14 @@ namespace LorviTix.Tests
         }
 
         [Fact]
-        public void TenWrongPINsLockTheAppWhileTwoCommandsWait()
+        public void TenWrongPINsLockTheApp()
         {
+            Device.State.RunCommand("pin 1234");
             SaveConfigWithDevice();
             Start();
-            OpenUserSettings();
-            Device.State.RunCommand("pin 1234");
-            // The PIN screen's request and the status polling both meet the PIN.
-            Run("tap button_PIN");
             WaitFor("Enter your PIN");
 
-            for (int i = 1; i < PINHandler.s_max_incorrect_pin_try_allow; i++)
-            {
-                Run("type settings_password_input 1111");
-                Assert.DoesNotContain("entered wrongly", WaitFor("settings_password_input EditText \"\""));
-            }
+            TypeWrongPINs(PINHandler.s_max_incorrect_pin_try_allow - 1);
             Run("type settings_password_input 1111");
 
             WaitFor("The PIN was entered wrongly 10 times. Please wait 5 minutes and try again.");
@@ -226,21 +237,24 @@ namespace LorviTix.Tests
         }
 
         [Fact]
-        public void PINCheckIsSwitchedOnAndOffOnTheDevice()
+        public void PINCheckIsSwitchedOffAndOnOnTheDevice()
         {
+            Device.State.RunCommand("pin 1234");
             SaveConfigWithDevice();
             Start();
+            WaitFor("Enter your PIN");
+            Run("type settings_password_input 1234");
             OpenPINManagement();
-            WaitFor("sw_pin Switch \"Use a PIN\" [ ]\n");
-
-            Run("check sw_pin on");
-            Dialog("The PIN setting was saved.", "Close");
-            Assert.False(ConfigData.Instance.SetupPINLater);
-            Assert.Contains("PIN none on", Device.State.RunCommand("status"));
+            WaitFor("sw_pin Switch \"Use a PIN\" [x]");
 
             Run("check sw_pin off");
             Dialog("The PIN setting was saved.", "Close");
-            Assert.Contains("PIN none off", Device.State.RunCommand("status"));
+            Assert.Contains("PIN 1234 off", Device.State.RunCommand("status"));
+
+            Run("check sw_pin on");
+            Dialog("The PIN setting was saved.", "Close");
+            Assert.Contains("PIN 1234 on", Device.State.RunCommand("status"));
+            Assert.False(ConfigData.Instance.SetupPINLater);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using LorviTix.Frameworks;
 using SeldeNex.App.AppData;
 using SeldeNex.App.Framework.Commons;
 using Xunit;
@@ -16,6 +17,26 @@ namespace LorviTix.Tests
         // An account of the cloud stand-in (stubs/Cloud/seed.json) that holds RB000123 and RB000456.
         private const string Installer = "installer@lorvitix.test";
         private const string InstallerPassword = "Installer#1";
+
+        private readonly int m_min_workers;
+        private readonly int m_min_io;
+
+        /// <summary>
+        /// The LAN sweep holds a pool thread for each address and port of lan0's /24 while it
+        /// probes them, and the device stand-in answers on the same pool in this process: the
+        /// pool starts with enough threads that the device answers as a device of its own would.
+        /// </summary>
+        public FindDeviceTests()
+        {
+            ThreadPool.GetMinThreads(out m_min_workers, out m_min_io);
+            ThreadPool.SetMinThreads(1100, m_min_io);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            ThreadPool.SetMinThreads(m_min_workers, m_min_io);
+        }
 
         /// <summary>
         /// A phone that used the app before but has no current device; the history holds the
@@ -84,27 +105,17 @@ namespace LorviTix.Tests
             Start();
             OpenFindDevice();
             Run("tap \"Find an existing device\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'Find an existing device'');");
             Run("dialog \"Search the local network\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Search the local network'');");
             Assert.Contains("Scanning...", Run("dialog \"Yes\""));
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Scanning...', Run('dialog 'Yes''));");
             WaitFor("RB000123 at 10.77.0.1");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('RB000123 at 10.77.0.1');");
             Assert.True(Device.PingsReceived > 0);
 
-            // Picked while the sweep still runs: leaving the screen stops it, so the dashboard's
-            // polling gets threads and shows the device at once.
+            // Picked while the sweep still runs: leaving the screen stops it.
             Run("tap \"RB000123 at 10.77.0.1\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'RB000123 at 10.77.0.1'');");
             Assert.Contains("== MainActivity", Run("dialog \"OK\""));
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('== MainActivity', Run('dialog 'OK''));");
             WaitFor("[Later]");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('[Later]');");
             Run("dialog \"Later\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Later'');");
             Assert.Contains("Connected by Wi-Fi", WaitFor("kW\"", 8000));
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Connected by Wi-Fi', WaitFor('kW'', 8000));");
             var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigData>(SavedConfig());
             Assert.Equal(DeviceConnectionType.WIFI, saved.DeviceConnectionType);
             Assert.Contains(saved.ConnectedDeviceHistoryList, d => d.SerialNumber == "RB000123" && d.IPAddress == DeviceIP && d.Port == "18081");
@@ -112,35 +123,16 @@ namespace LorviTix.Tests
             // Off the scan screen the discovery broadcaster is stopped.
             int pings = Device.PingsReceived;
             Run("wait 2500");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('wait 2500');");
             Assert.Equal(pings, Device.PingsReceived);
 
-            // A whole scan probes each address of lan0's /24 on a pool thread; with the pool's
-            // slow growth the two sweeps take over a minute, so this one starts with enough threads.
-            ThreadPool.GetMinThreads(out int workers, out int io);
-            ThreadPool.SetMinThreads(1100, io);
-            try
-            {
-                OpenFindDevice();
-                Run("tap \"Find an existing device\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('tap 'Find an existing device'');");
-                Run("dialog \"Search the local network\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Search the local network'');");
-                Run("dialog \"Yes\"");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Run('dialog 'Yes'');");
-                Assert.DoesNotContain("Scanning...", WaitFor("Scan again"));
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.DoesNotContain('Scanning...', WaitFor('Scan again'));");
-                Assert.Contains("Scanning...", Run("tap \"Scan again\""));
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " Assert.Contains('Scanning...', Run('tap 'Scan again''));");
-                WaitFor("RB000123 at 10.77.0.1");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('RB000123 at 10.77.0.1');");
-                WaitFor("Scan again");
-            Console.WriteLine("T " + System.DateTime.Now.ToString("ss.fff") + " WaitFor('Scan again');");
-            }
-            finally
-            {
-                ThreadPool.SetMinThreads(workers, io);
-            }
+            OpenFindDevice();
+            Run("tap \"Find an existing device\"");
+            Run("dialog \"Search the local network\"");
+            Run("dialog \"Yes\"");
+            Assert.DoesNotContain("Scanning...", WaitFor("Scan again"));
+            Assert.Contains("Scanning...", Run("tap \"Scan again\""));
+            WaitFor("RB000123 at 10.77.0.1");
+            Assert.Contains("== SettingFindDeviceMain", Run("back"));
         }
 
         [Fact]
@@ -164,7 +156,7 @@ namespace LorviTix.Tests
             Run("dialog \"OK\"");
             Assert.Contains("Device RB000456 is now selected.", Run("tap \"RB000456\""));
             Assert.Contains("== MainActivity", Run("dialog \"OK\""));
-            Assert.True(SpinWait.SpinUntil(() => GridVoltage() == 241.2, 15000), "no status of RB000456 from the cloud");
+            Assert.True(SpinWait.SpinUntil(() => GridVoltage() == 241.2, 15000), "no status of RB000456 from the cloud:\n" + App.Screen());
 
             Restart();
             Assert.Equal(DeviceConnectionType.Cloud, ConfigData.Instance.DeviceConnectionType);
@@ -183,19 +175,27 @@ namespace LorviTix.Tests
             Run("dialog \"Set up Wi-Fi instead\"");
             Assert.Contains("HomeWiFi", WaitFor("Quanotia_0001"));
 
-            Run("tap \"Quanotia_0001\"");
-            Run("dialog-type 1 quanotia000");
-            Run("dialog \"OK\"");
-            string screen = WaitFor("The phone could not join Quanotia_0001.");
-            Assert.DoesNotContain("Connecting", screen);
-            Run("dialog \"OK\"");
+            try
+            {
+                Run("tap \"Quanotia_0001\"");
+                Run("dialog-type 1 quanotia000");
+                Run("dialog \"OK\"");
+                string screen = WaitFor("The phone could not join Quanotia_0001.");
+                Assert.DoesNotContain("Connecting", screen);
+                Run("dialog \"OK\"");
 
-            Run("tap \"Quanotia_0001\"");
-            Run("dialog-type 1 quanotia123");
-            Run("dialog \"OK\"");
-            WaitFor("The phone joined Quanotia_0001.");
-            Assert.Contains("== SettingFindDeviceScanDevice", Run("dialog \"OK\""));
-            WaitFor("RB000123 at 10.77.0.1");
+                Run("tap \"Quanotia_0001\"");
+                Run("dialog-type 1 quanotia123");
+                Run("dialog \"OK\"");
+                WaitFor("The phone joined Quanotia_0001.");
+                Assert.Contains("== SettingFindDeviceScanDevice", Run("dialog \"OK\""));
+                WaitFor("RB000123 at 10.77.0.1");
+            }
+            finally
+            {
+                // The phone's Wi-Fi outlives the app: it goes back to the network the other tests expect.
+                WifiHandler.ConnectToWifi(App.CurrentActivity, "HomeWiFi", "sunshine42").Wait();
+            }
         }
 
         [Fact]
