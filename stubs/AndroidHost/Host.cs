@@ -138,7 +138,7 @@ namespace AndroidHost
                         var button = dialog.Buttons.FirstOrDefault(b => b.Text == text);
                         if (button.Press == null)
                         {
-                            throw new HostCommandException("the dialog has no button \"" + text + "\"");
+                            throw new HostCommandException("the dialog has no button \"" + text + "\": " + dialog.Title + " " + dialog.Message);
                         }
                         button.Press();
                     });

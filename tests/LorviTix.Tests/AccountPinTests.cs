@@ -1,4 +1,3 @@
-using System.Reflection;
 using SeldeNex.App.AppData;
 using SeldeNex.App.Framework.Commons;
 using SeldeNex.App.Framework.Network;
@@ -20,14 +19,6 @@ namespace LorviTix.Tests
         private const string OwnerPassword = "Owner#1";
         private const string Tenant = "tenant@lorvitix.test";
         private const string TenantPassword = "Tenant#1";
-
-        public AccountPinTests()
-        {
-            // As a new app process: no PIN typed yet, and only this start's splash hears the web API.
-            PINHandler.CurrentPIN = string.Empty;
-            PINHandler.ResetIncorrectPINCount();
-            typeof(NetworkConnect).GetField(nameof(NetworkConnect.EventCannotAccessWebAPI), BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
 
         /// <summary>
         /// The config of a phone whose user logged in to the cloud before; its token is no longer

@@ -16,6 +16,9 @@ namespace LorviTix.Tests
         {
             SaveConfigWithDevice();
             Start();
+            // The screen reads the controller's zone from the status once: open it when the
+            // dashboard shows the device.
+            WaitFor("kW\"");
             Run("tab 3");
             Run("tap btn_setting_advanced_support");
             return WaitFor("Controller time zone: AUS Eastern Standard Time");

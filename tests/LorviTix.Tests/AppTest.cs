@@ -1,9 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using AndroidHost;
 using Device;
 using SeldeNex.App.AppData;
+using SeldeNex.App.Framework.Commons;
+using SeldeNex.App.Framework.Network;
 using Xunit;
 
 namespace LorviTix.Tests
@@ -47,6 +50,15 @@ namespace LorviTix.Tests
 
         protected string Start()
         {
+            // As a new app process: no PIN typed yet, and only this start's splash hears the web
+            // API and the firmware update.
+            PINHandler.CurrentPIN = string.Empty;
+            PINHandler.ResetIncorrectPINCount();
+            foreach (var (type, name) in new[] { (typeof(NetworkConnect), nameof(NetworkConnect.EventCannotAccessWebAPI)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnWaitSystemReady)),
+                (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateSucc)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateFail)) })
+            {
+                type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
             App = Host.Start(typeof(SplashActivity));
             return App.Screen();
         }

@@ -141,10 +141,11 @@ namespace LorviTix.Tests
         [Fact]
         public void ThroughTheCloudTheBatteryDefaultsAreAppliedAndReadBack()
         {
-            SaveConfigWithDevice(config => config.PreferCloudConnection = true);
+            // The app is not to ask for the login by itself: the user logs in from the settings.
+            SaveConfigWithDevice(config => { config.PreferCloudConnection = true; config.NeedToAskLogin = false; });
             Start();
-            WaitFor("Please log in first.");
-            Assert.Contains("== SettingAccountSetup", Run("dialog \"OK\""));
+            Run("tab 3");
+            Assert.Contains("== SettingAccountSetup", Run("tap btn_setting_account_setup"));
             LogIn();
             WaitForStatus();
 
