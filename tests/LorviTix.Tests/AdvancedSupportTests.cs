@@ -16,12 +16,22 @@ namespace LorviTix.Tests
         {
             SaveConfigWithDevice();
             Start();
-            // The screen reads the controller's zone from the status once: open it when the
-            // dashboard shows the device.
-            WaitFor("kW\"");
+            // The screen reads the controller's zone from the status once: open it when the app
+            // holds this device's status (an earlier test's device may have had another zone).
+            for (int i = 0; i < 100 && ReadyZone() != Device.Settings.TimeZone; i++)
+            {
+                Run("wait 200");
+            }
             Run("tab 3");
             Run("tap btn_setting_advanced_support");
             return WaitFor("Controller time zone: AUS Eastern Standard Time");
+        }
+
+        private static string ReadyZone()
+        {
+            string zone = null;
+            SeldeNex.App.Framework.Commons.HardwareStatusHandler.Instance.WorkWithReadyStatus(status => zone = status?.OuijaBoard?.TimeZone);
+            return zone;
         }
 
         private static string PhoneZone()
