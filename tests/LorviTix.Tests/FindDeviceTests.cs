@@ -18,25 +18,6 @@ namespace LorviTix.Tests
         private const string Installer = "installer@lorvitix.test";
         private const string InstallerPassword = "Installer#1";
 
-        private readonly int m_min_workers;
-        private readonly int m_min_io;
-
-        /// <summary>
-        /// The LAN sweep holds a pool thread for each address and port of lan0's /24 while it
-        /// probes them, and the device stand-in answers on the same pool in this process: the
-        /// pool starts with enough threads that the device answers as a device of its own would.
-        /// </summary>
-        public FindDeviceTests()
-        {
-            ThreadPool.GetMinThreads(out m_min_workers, out m_min_io);
-            ThreadPool.SetMinThreads(1100, m_min_io);
-        }
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            ThreadPool.SetMinThreads(m_min_workers, m_min_io);
-        }
 
         /// <summary>
         /// A phone that used the app before but has no current device; the history holds the
