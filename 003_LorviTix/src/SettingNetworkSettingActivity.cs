@@ -183,6 +183,22 @@ namespace LorviTix
                 this.GetString(Resource.String.title_processing),
                 this.GetString(Resource.String.message_loading));
 
+            // Cannot connect to the controller: the same message for a failed call, a refused
+            // reply and any other error.
+            Action<Exception> on_fail = (e) =>
+            {
+                new Handler(Looper.MainLooper).Post(() =>
+                {
+                    dialog.Dismiss();
+                    MessageDialogHandler.ShowMessageWithOneButton(
+                        this.GetString(Resource.String.title_timeout),
+                        this.GetString(Resource.String.message_socket_fail),
+                        this.GetString(Resource.String.text_btn_ok),
+                        null,
+                        is_cancelable: true);
+                });
+            };
+
             try
             {
                 // A fixed 5 s wait before reading the switch, with the processing dialog shown
@@ -208,20 +224,6 @@ namespace LorviTix
                 // reply, and that case lands in the generic catch.
                 m_isBufferedInstallerSetting.DateTimeUpdated = DateTime.UtcNow;
                 m_isBufferedInstallerSetting.IoTConnectionSetup = iot_connection_enabled;
-
-                Action<Exception> on_fail = (e) =>
-                {
-                    new Handler(Looper.MainLooper).Post(() =>
-                    {
-                        dialog.Dismiss();
-                        MessageDialogHandler.ShowMessageWithOneButton(
-                            this.GetString(Resource.String.title_timeout),
-                            this.GetString(Resource.String.message_socket_fail),
-                            this.GetString(Resource.String.text_btn_ok),
-                            null,
-                            is_cancelable: true);
-                    });
-                };
 
                 SocketConnectionHandler.ConnectToSocket(
                     ConfigData.Instance.ServerIP,
@@ -291,20 +293,9 @@ namespace LorviTix
 
                 });
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                new Handler(Looper.MainLooper).Post(() =>
-                {
-                    dialog.Dismiss();
-                    //Cannot connect to server
-                    MessageDialogHandler.ShowMessageWithOneButton(
-                        this.GetString(Resource.String.title_timeout),
-                        this.GetString(Resource.String.message_socket_fail),
-                        this.GetString(Resource.String.text_btn_ok),
-                        null,
-                        is_cancelable: true);
-                });
-
+                on_fail(e);
             }
         }
 
