@@ -50,10 +50,11 @@ namespace LorviTix.Tests
 
         protected string Start()
         {
-            // As a new app process: no status read yet, no PIN typed yet, and only this start's
-            // splash hears the web API and the firmware update.
+            // As a new app process: no status read yet, the cloud polled, no PIN typed yet, and only
+            // this start's splash hears the web API and the firmware update.
             var status_buffer = (DoubleBufferHandler<SeldeNex.SystemStatus>)typeof(HardwareStatusHandler).GetField("m_dbhHSBufferHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HardwareStatusHandler.Instance);
             status_buffer.Initialize(null, new SeldeNex.SystemStatus());
+            HardwareStatusHandler.Instance.StartCloudUpdate();
             PINHandler.CurrentPIN = string.Empty;
             PINHandler.ResetIncorrectPINCount();
             foreach (var (type, name) in new[] { (typeof(NetworkConnect), nameof(NetworkConnect.EventCannotAccessWebAPI)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnWaitSystemReady)),
