@@ -77,16 +77,7 @@ namespace LorviTix
         protected override void OnNextButtonPressed()
         {
             base.OnNextButtonPressed();
-
-            string type = (string)m_spinnerType.SelectedItem;
-            if (ConfigData.Instance.CurrentSelectedDLoad_Relay != null)
-            {
-                ConfigData.Instance.CurrentSelectedDLoad_Relay.Type = type;
-            }
-            else
-            {
-                ConfigData.Instance.CurrentSelectedDLoad_IoT.Type = type;
-            }
+            StoreType();
 
             AlertDialog dialog = MessageDialogHandler.ShowMessageWithoutButton(GetString(Resource.String.dred_wait_push_config), GetString(Resource.String.common_processing), false, null);
             ConfigData.Instance.DeviceConfigs.DateTimeUpdated = ObviVex.App.Framework.Commons.CompatibilityHandler.Instance.GetDateTimeUpdated_DeviceConfig();
@@ -124,6 +115,19 @@ namespace LorviTix
                         GetString(succ ? Resource.String.dred_success_push_config : Resource.String.dred_failed_push_config), GetString(Resource.String.common_ok), null, true);
                 });
             });
+        }
+
+        private void StoreType()
+        {
+            string type = (string)m_spinnerType.SelectedItem;
+            if (ConfigData.Instance.CurrentSelectedDLoad_Relay != null)
+            {
+                ConfigData.Instance.CurrentSelectedDLoad_Relay.Type = type;
+            }
+            else
+            {
+                ConfigData.Instance.CurrentSelectedDLoad_IoT.Type = type;
+            }
         }
 
         /// <summary>
@@ -176,6 +180,9 @@ namespace LorviTix
             btn_schedules.Text = GetString(Resource.String.settingpinactivity_button_dload_sched);
             btn_schedules.Click += (sender, e) =>
             {
+                // The picked type is kept for the screen that opens again after the schedules,
+                // as the inverter mode screen keeps its mode.
+                StoreType();
                 Intent intent = new Intent(this, typeof(SettingScheduleSetupDLoadSchedules));
                 StartActivity(intent);
             };

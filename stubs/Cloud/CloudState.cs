@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Device;
 using Newtonsoft.Json;
 using SeldeNex;
 
@@ -32,12 +33,14 @@ namespace Cloud
             public string SerialNumber { get; set; }
             public string IoTHubHostName { get; set; }
             public string IoTHubPrimaryKey { get; set; }
-            public SystemStatus Status { get; set; } = new SystemStatus();
             public DeviceConfiguration DeviceConfiguration { get; set; } = new DeviceConfiguration();
             public InstallerSettings ElectricalConfiguration { get; set; } = new InstallerSettings();
 
             [JsonIgnore]
             public int PinResetTriesLeft { get; set; }
+            // Its status, computed as the device stand-in computes its own.
+            [JsonIgnore]
+            public DeviceState State { get; set; }
         }
 
         public List<Account> Accounts { get; set; } = new List<Account>();
@@ -63,6 +66,7 @@ namespace Cloud
             foreach (var device in state.Devices)
             {
                 device.PinResetTriesLeft = pin_reset_tries;
+                device.State = new DeviceState(new DeviceSettings() { SerialNumber = device.SerialNumber, TimeZone = device.DeviceConfiguration.TimeZoneId });
             }
             return state;
         }

@@ -90,11 +90,7 @@ namespace Cloud
                 new { Success = true, ErrorMessage = (string)null, ProductsInfo = account.Devices.Select(sn => new NetworkConnect.ProductApiDto { SerialNumber = sn }).ToList() });
 
             MapDevice(app, state, "GET", "systemstatus", (body, account, device) =>
-            {
-                device.Status.Date = DateTime.UtcNow;
-                device.Status.Epoch = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                return new { Success = true, ErrorMessage = (string)null, SystemStatus = device.Status };
-            });
+                new { Success = true, ErrorMessage = (string)null, SystemStatus = device.State.Status(device.ElectricalConfiguration, device.DeviceConfiguration) });
 
             MapDevice(app, state, "GET", "iothubkey", (body, account, device) =>
                 new { Success = true, ErrorMessage = (string)null, ProductIoTHubInfoDTO = new NetworkConnect.LeiaIoTHubInfoDTO { HostName = device.IoTHubHostName, IotHubPrimaryKey = device.IoTHubPrimaryKey } });

@@ -440,6 +440,20 @@ namespace Device
         #region Status
 
         /// <summary>
+        /// The status now of this device with the electrical and device configuration that another
+        /// holds for it (the cloud stand-in keeps the settings of the devices it knows).
+        /// </summary>
+        public SystemStatus Status(InstallerSettings installer_setting, DeviceConfiguration device_configuration)
+        {
+            lock (m_lock)
+            {
+                m_installer_setting = installer_setting;
+                m_device_configuration = device_configuration;
+                return Snapshot();
+            }
+        }
+
+        /// <summary>
         /// The status now. Power flows add up: PV + battery discharge + grid import = AC load +
         /// backup load + battery charge + grid export. Battery P is positive when charging, grid P
         /// positive when importing. Day and total energies (kWh) and the battery's charge follow

@@ -92,15 +92,6 @@ namespace LorviTix.Tests
             }
         }
 
-        private void WaitWithout(string text)
-        {
-            for (int i = 0; i < 100 && Run("screen").Contains(text); i++)
-            {
-                Run("wait 200");
-            }
-            Assert.DoesNotContain(text, Run("screen"));
-        }
-
         private string Dialog(string text, string button)
         {
             WaitFor(text);
@@ -133,6 +124,11 @@ namespace LorviTix.Tests
             Run("tap btn_setting_account_setup");
             Assert.Contains("[0 Status]", Run("tap SkipButton"));
             Assert.False(ConfigData.Instance.HasLoggedIn);
+
+            // The next start reads the logout from the saved config.
+            Start();
+            Assert.DoesNotContain("btn_setting_installer_setup", Run("tab 3"));
+            Assert.DoesNotContain("Logged in as", Run("tap btn_setting_account_setup"));
         }
 
         [Fact]

@@ -18,20 +18,10 @@ namespace LorviTix.Tests
             Start();
             // The screen reads the controller's zone from the status once: open it when the app
             // holds this device's status (an earlier test's device may have had another zone).
-            for (int i = 0; i < 100 && ReadyZone() != Device.Settings.TimeZone; i++)
-            {
-                Run("wait 200");
-            }
+            WaitUntil(_ => ReadyStatus(status => status?.OuijaBoard?.TimeZone) == Device.Settings.TimeZone, "no status of this device");
             Run("tab 3");
             Run("tap btn_setting_advanced_support");
             return WaitFor("Controller time zone: AUS Eastern Standard Time");
-        }
-
-        private static string ReadyZone()
-        {
-            string zone = null;
-            SeldeNex.App.Framework.Commons.HardwareStatusHandler.Instance.WorkWithReadyStatus(status => zone = status?.OuijaBoard?.TimeZone);
-            return zone;
         }
 
         private static string PhoneZone()

@@ -66,21 +66,58 @@ namespace LorviTix.Tests
             return App.Screen();
         }
 
-        protected string Run(string command) => App.Run(command);
+        /// <summary>
+        /// Runs a command; one the screen can't carry out fails with the screen.
+        /// </summary>
+        protected string Run(string command)
+        {
+            try
+            {
+                return App.Run(command);
+            }
+            catch (HostCommandException e)
+            {
+                throw new HostCommandException(e.Message + ":\n" + App.Screen());
+            }
+        }
 
         /// <summary>
-        /// Lets the app run until the screen holds the text; fails with the last screen.
+        /// Lets the app run until the screen holds the text; fails with the last screen. The bound
+        /// is generous: CI may be a busy machine with two cores.
         /// </summary>
-        protected string WaitFor(string text, int milliseconds = 20000)
+        protected string WaitFor(string text, int milliseconds = 60000)
+        {
+            return WaitUntil(screen => screen.Contains(text), $"\"{text}\" did not show", milliseconds);
+        }
+
+        protected string WaitWithout(string text)
+        {
+            return WaitUntil(screen => !screen.Contains(text), $"\"{text}\" did not go");
+        }
+
+        /// <summary>
+        /// Lets the app run until the screen (or the app's state) is as the test needs it.
+        /// </summary>
+        protected string WaitUntil(Func<string, bool> done, string failure, int milliseconds = 60000)
         {
             var clock = Stopwatch.StartNew();
             string screen = App.Screen();
-            while (!screen.Contains(text))
+            while (!done(screen))
             {
-                Assert.True(clock.ElapsedMilliseconds < milliseconds, $"\"{text}\" did not show:\n{screen}");
+                Assert.True(clock.ElapsedMilliseconds < milliseconds, $"{failure}:\n{screen}");
                 screen = App.Run("wait 200");
             }
             return screen;
+        }
+
+        /// <summary>
+        /// Reads the status the app holds now.
+        /// </summary>
+        protected static T ReadyStatus<T>(Func<SeldeNex.SystemStatus, T> read)
+        {
+            T value = default(T);
+            HardwareStatusHandler.Instance.WorkWithReadyStatus(status => value = read(status));
+            return value;
         }
 
         public virtual void Dispose()

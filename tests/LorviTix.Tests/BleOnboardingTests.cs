@@ -49,7 +49,7 @@ namespace LorviTix.Tests
             Run("tap \"HomeWiFi\"");
             Run("dialog-type 1 " + password);
             Run("dialog \"Yes\"");
-            WaitFor("== WifiConnectedActivity", 15000);
+            WaitFor("== WifiConnectedActivity");
             // The key fetch finds the login expired and asks for the password again.
             Assert.Contains("Session expired login to continue.", WaitFor("dialog \"Login\""));
             Run("dialog-type 2 " + InstallerPassword);
@@ -62,7 +62,7 @@ namespace LorviTix.Tests
             StartAsInstallerWithExpiredLogin();
             SendWifiPassword("sunshine42");
 
-            string screen = WaitFor("network.✅", 40000);
+            string screen = WaitFor("network.✅");
             Assert.Contains("Getting the device key", screen);
             Assert.Contains("Joining the Wi-Fi network✅", screen);
             Assert.DoesNotContain("(disabled)", screen);
@@ -81,7 +81,7 @@ namespace LorviTix.Tests
             StartAsInstallerWithExpiredLogin();
             SendWifiPassword("wrongpass1");
 
-            string screen = WaitFor("Please connect to HomeWiFi manually using android system settings.", 60000);
+            string screen = WaitFor("Please connect to HomeWiFi manually using android system settings.");
             Assert.Contains("continueButton Button \"Continue\" (disabled)", screen);
             Assert.DoesNotContain("Joining the Wi-Fi network✅", screen);
         }

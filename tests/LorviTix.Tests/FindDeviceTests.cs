@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using System.Threading;
 using LorviTix.Frameworks;
 using SeldeNex.App.AppData;
-using SeldeNex.App.Framework.Commons;
 using Xunit;
 
 namespace LorviTix.Tests
@@ -96,7 +94,7 @@ namespace LorviTix.Tests
             Assert.Contains("== MainActivity", Run("dialog \"OK\""));
             WaitFor("[Later]");
             Run("dialog \"Later\"");
-            Assert.Contains("Connected by Wi-Fi", WaitFor("kW\"", 8000));
+            Assert.Contains("Connected by Wi-Fi", WaitFor("kW\""));
             var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigData>(SavedConfig());
             Assert.Equal(DeviceConnectionType.WIFI, saved.DeviceConnectionType);
             Assert.Contains(saved.ConnectedDeviceHistoryList, d => d.SerialNumber == "RB000123" && d.IPAddress == DeviceIP && d.Port == "18081");
@@ -137,7 +135,7 @@ namespace LorviTix.Tests
             Run("dialog \"OK\"");
             Assert.Contains("Device RB000456 is now selected.", Run("tap \"RB000456\""));
             Assert.Contains("== MainActivity", Run("dialog \"OK\""));
-            Assert.True(SpinWait.SpinUntil(() => GridVoltage() == 241.2, 15000), "no status of RB000456 from the cloud:\n" + App.Screen());
+            WaitUntil(_ => ReadyStatus(status => status?.Inverter?.InverterSN) == "RB000456", "no status of RB000456 from the cloud");
 
             Restart();
             Assert.Equal(DeviceConnectionType.Cloud, ConfigData.Instance.DeviceConnectionType);
@@ -204,13 +202,6 @@ namespace LorviTix.Tests
             WaitFor("The device joined the Wi-Fi network.");
             Assert.Contains("Wi-Fi joined 'Neighbour-5G'", Device.State.RunCommand("status"));
             Assert.Contains("== SettingFindDeviceMain", Run("dialog \"OK\""));
-        }
-
-        private static double GridVoltage()
-        {
-            double volts = 0;
-            HardwareStatusHandler.Instance.WorkWithReadyStatus(status => volts = status?.Grid?.V ?? 0);
-            return volts;
         }
     }
 }

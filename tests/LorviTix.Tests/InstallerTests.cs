@@ -36,29 +36,14 @@ namespace LorviTix.Tests
         /// </summary>
         private void WaitForStatus()
         {
-            for (int i = 0; i < 100 && !HasRelays(); i++)
-            {
-                Run("wait 200");
-            }
-            Assert.True(HasRelays(), "no status of the device arrived");
-        }
-
-        private static bool HasRelays()
-        {
-            bool has_relays = false;
-            SeldeNex.App.Framework.Commons.HardwareStatusHandler.Instance.WorkWithReadyStatus(status => has_relays = status?.Relays != null);
-            return has_relays;
+            WaitUntil(_ => ReadyStatus(status => status?.Relays != null), "no status of the device arrived");
         }
 
         private string OpenInstallerSettings()
         {
             Run("tab 3");
             Run("tap btn_setting_installer_setup");
-            for (int i = 0; i < 50 && Run("screen").Contains("Loading the installer settings"); i++)
-            {
-                Run("wait 100");
-            }
-            return Run("screen");
+            return WaitWithout("Loading the installer settings");
         }
 
         [Fact]
@@ -111,7 +96,7 @@ namespace LorviTix.Tests
                 Assert.Contains(row, screen);
             }
             Run("tap \"Apply\"");
-            WaitFor("The installer settings were applied.", 10000);
+            WaitFor("The installer settings were applied.");
 
             var setting = ReadDevice();
             Assert.Equal(SeldeNex.Enums.SystemStatusEnums.Country.New_Zealand, setting.SafetyCountry);
@@ -161,7 +146,7 @@ namespace LorviTix.Tests
             Run("check toggle_shadow_scan on");
             Assert.Contains("\"Pylon_US2000A\"", Run("tap \"Next\""));
             Run("tap \"Apply\"");
-            WaitFor("The installer settings were applied.", 10000);
+            WaitFor("The installer settings were applied.");
             Run("dialog \"OK\"");
 
             OpenInstallerSettings();

@@ -24,10 +24,7 @@ namespace LorviTix.Tests
         {
             Run("tab 3");
             Run("tap btn_setting_network_setup");
-            for (int i = 0; i < 50 && Run("screen").Contains("dialog \"Loading\""); i++)
-            {
-                Run("wait 100");
-            }
+            WaitWithout("dialog \"Loading\"");
         }
 
         private void LogIn()
@@ -58,7 +55,7 @@ namespace LorviTix.Tests
             OpenNetworkSettings();
             Run("check switch_connection_enable on");
             Run("tap \"Next\"");
-            WaitFor("The setting was applied.", 10000);
+            WaitFor("The setting was applied.");
             Assert.True(AskDevice(SocketConnectionCMD.REQUEST_INSTALLER_SETTING).InstallerSetting.IoTConnectionSetup);
             Assert.Equal("HostName=lorvitix-hub.azure-devices.test;DeviceId=RB000123;SharedAccessKey=c3RhbmQtaW4ga2V5IG9mIFJCMDAwMTIz", Device.State.IoTConnectionString);
             Run("dialog \"OK\"");
@@ -82,7 +79,7 @@ namespace LorviTix.Tests
             Device.Dispose();
             Run("check switch_connection_enable off");
             Run("tap \"Next\"");
-            string screen = WaitFor("The device could not be reached.", 10000);
+            string screen = WaitFor("The device could not be reached.");
             Assert.DoesNotContain("Processing", screen);
             Assert.DoesNotContain("crash:", screen);
         }

@@ -27,11 +27,7 @@ namespace LorviTix.Tests
         {
             Run("tab 3");
             Run("tap btn_setting_user_setup");
-            for (int i = 0; i < 50 && Run("screen").Contains("Syncing schedules"); i++)
-            {
-                Run("wait 100");
-            }
-            string screen = Run("screen");
+            string screen = WaitWithout("Syncing schedules");
             Assert.True(screen.Contains("== SettingUserSettingActivity") && !screen.Contains("dialog"), screen);
         }
 
@@ -173,7 +169,6 @@ namespace LorviTix.Tests
             Run("tap \"Previous\"");
 
             Run("back");
-            Run("select spinner_dload_type \"Schedule\"");
             Run("tap \"Sync\"");
             WaitFor("The settings were sent to the device.");
             Run("dialog \"OK\"");

@@ -1,10 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Device;
 using Mobile.Services.Identity;
 using SeldeNex.App.AppData;
+using SeldeNex.Enums;
 using Xunit;
 
 namespace LorviTix.Tests
@@ -40,11 +40,7 @@ namespace LorviTix.Tests
             // The load changes with every status the device gives.
             string first = Run("tap button_homeload");
             Assert.Contains("\"Backup load\"", first);
-            var clock = Stopwatch.StartNew();
-            while (Run("wait 500") == first)
-            {
-                Assert.True(clock.ElapsedMilliseconds < 12000, "the load screen did not refresh");
-            }
+            WaitUntil(screen => screen != first, "the load screen did not refresh");
             Assert.Contains("== MainActivity", Run("back"));
         }
 
@@ -75,14 +71,11 @@ namespace LorviTix.Tests
             });
             Start();
 
-            string screen = WaitFor("Connected by the cloud");
-            var clock = Stopwatch.StartNew();
-            while (!Shows(screen, "cloud_access"))
-            {
-                Assert.True(clock.ElapsedMilliseconds < 15000, $"no cloud access shown:\n{screen}");
-                screen = Run("wait 200");
-            }
+            WaitFor("Connected by the cloud");
+            string screen = WaitUntil(shown => Shows(shown, "cloud_access"), "no cloud access shown");
             Assert.True(Shows(screen, "wifi_not_connected"));
+            // The cloud's status of the device has its power flows.
+            WaitFor("kW\"");
         }
 
         [Fact]
@@ -94,17 +87,13 @@ namespace LorviTix.Tests
 
             Device.State.RunCommand("update fail");
             WaitFor("Progress: 0 %");
-            // Each SplashActivity of this test process subscribed once, so each shows the outcome.
-            string screen = WaitFor("The firmware update failed.", 25000);
-            while (screen.Contains("The firmware update failed."))
-            {
-                screen = Run("dialog \"OK\"");
-            }
+            WaitFor("The firmware update failed.");
+            Assert.DoesNotContain("The firmware update failed.", Run("dialog \"OK\""));
 
-            // The status polling, paused for the update, runs again: the device is idle after it.
-            Run("tap button_hybrid");
-            screen = WaitFor("\"Update Status\"\n    - TextView \"Idle\"", 15000);
-            Assert.DoesNotContain("Updating firmware", screen);
+            // The status polling, paused for the update, runs again until the device is idle, and
+            // the dashboard starts no second update from a status read before the pause.
+            string screen = WaitUntil(_ => ReadyStatus(status => status?.Inverter?.updateStatus) == SystemStatusEnums.UpdateStatus.NotUpdating, "the device's idle status did not come");
+            Assert.DoesNotContain("\ndialog", screen);
         }
 
         [Fact]

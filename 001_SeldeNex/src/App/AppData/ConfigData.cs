@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using SeldeNex.App.Framework.IO;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,6 +105,8 @@ namespace SeldeNex.App.AppData
             Instance.TypeOfUser = UserTypes.NORMAL;
             Instance.CloudUsername = string.Empty;
             Instance.WebAPIToken = string.Empty;
+            // Kept as a login is (IoTAuthService saves the config after it stores the login).
+            FileHandler.WriteToFile(FileHandler.FileType.LAST_KNOWN, Instance.SerializeToJson());
         }
 
         public static void SetUserAsOffline()

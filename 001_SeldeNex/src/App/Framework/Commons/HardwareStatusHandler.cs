@@ -710,6 +710,9 @@ namespace SeldeNex.App.Framework.Commons
 
             if ( restart )
             {
+                // The status read before the pause is not the device's now (a firmware update
+                // started from it would start again): it is blanked until the loop reads anew.
+                m_dbhHSBufferHandler.WorkWithInProgressInstance( ( ref SystemStatus status ) => { status = new SystemStatus(); }, true );
                 StartHandling();
             }
         }
