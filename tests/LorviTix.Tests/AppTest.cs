@@ -90,6 +90,14 @@ namespace LorviTix.Tests
             return WaitUntil(screen => screen.Contains(text), $"\"{text}\" did not show", milliseconds);
         }
 
+        /// <summary>
+        /// Lets the app run until the screen holds the text with no dialog over it.
+        /// </summary>
+        protected string WaitForReachable(string text)
+        {
+            return WaitUntil(screen => screen.Contains(text) && !screen.Contains("\ndialog"), $"\"{text}\" did not show without a dialog over it");
+        }
+
         protected string WaitWithout(string text)
         {
             return WaitUntil(screen => !screen.Contains(text), $"\"{text}\" did not go");

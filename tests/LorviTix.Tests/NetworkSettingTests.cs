@@ -91,7 +91,7 @@ namespace LorviTix.Tests
             Start();
             WaitFor("kW\"");
             Run("tab 1");
-            WaitFor("Washing machine (Auto)");
+            WaitForReachable("Washing machine (Auto)");
             Run("tap \"Washing machine (Auto)\"");
             Run("tap \"IoT device names\"");
             WaitFor("edittext_iot_setup_name EditText \"Washing machine\"");
@@ -105,7 +105,7 @@ namespace LorviTix.Tests
             Run("dialog \"OK\"");
 
             Run("tab 1");
-            WaitFor("Washing machine (Auto)");
+            WaitForReachable("Washing machine (Auto)");
             Run("tap \"Washing machine (Auto)\"");
             Run("tap \"IoT device names\"");
             WaitFor("edittext_iot_setup_name EditText \"Washing machine\"");

@@ -150,7 +150,7 @@ namespace LorviTix.Tests
             WaitFor("kW\"");
 
             Run("tab 1");
-            WaitFor("Living room AC (Auto)");
+            WaitForReachable("Living room AC (Auto)");
             Assert.Contains("== SettingScheduleSetupDLoadEdit", Run("tap \"Pool pump (Auto)\""));
             Run("select spinner_dload_type \"Schedule\"");
             Run("tap \"Load schedules\"");
@@ -179,7 +179,7 @@ namespace LorviTix.Tests
 
             // Back on the device tab the load is read again from the device, and its window can go.
             Run("tap \"Previous\"");
-            WaitFor("Pool pump (Schedule)");
+            WaitForReachable("Pool pump (Schedule)");
             Run("tap \"Pool pump (Schedule)\"");
             Run("tap \"Load schedules\"");
             Run("tap \"09:00AM -> 11:00AM (Recurring)\"");
