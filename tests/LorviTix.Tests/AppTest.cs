@@ -19,6 +19,8 @@ namespace LorviTix.Tests
     public abstract class AppTest : IDisposable
     {
         protected const string DeviceIP = "10.77.0.1";
+        // How long a test waits for the app's state: generous, as CI may be a busy machine with two cores.
+        private const int const_int_wait_ms = 60000;
 
         private readonly string m_home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
@@ -82,12 +84,11 @@ namespace LorviTix.Tests
         }
 
         /// <summary>
-        /// Lets the app run until the screen holds the text; fails with the last screen. The bound
-        /// is generous: CI may be a busy machine with two cores.
+        /// Lets the app run until the screen holds the text; fails with the last screen.
         /// </summary>
-        protected string WaitFor(string text, int milliseconds = 60000)
+        protected string WaitFor(string text)
         {
-            return WaitUntil(screen => screen.Contains(text), $"\"{text}\" did not show", milliseconds);
+            return WaitUntil(screen => screen.Contains(text), $"\"{text}\" did not show");
         }
 
         /// <summary>
@@ -106,13 +107,13 @@ namespace LorviTix.Tests
         /// <summary>
         /// Lets the app run until the screen (or the app's state) is as the test needs it.
         /// </summary>
-        protected string WaitUntil(Func<string, bool> done, string failure, int milliseconds = 60000)
+        protected string WaitUntil(Func<string, bool> done, string failure)
         {
             var clock = Stopwatch.StartNew();
             string screen = App.Screen();
             while (!done(screen))
             {
-                Assert.True(clock.ElapsedMilliseconds < milliseconds, $"{failure}:\n{screen}");
+                Assert.True(clock.ElapsedMilliseconds < const_int_wait_ms, $"{failure}:\n{screen}");
                 screen = App.Run("wait 200");
             }
             return screen;
