@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using AndroidHost;
 using Device;
 using SeldeNex.App.AppData;
@@ -52,6 +53,7 @@ namespace LorviTix.Tests
 
         protected string Start()
         {
+            EndApp();
             // As a new app process: no status read yet, the cloud polled, no PIN typed yet, and only
             // this start's splash hears the web API and the firmware update.
             var status_buffer = (DoubleBufferHandler<SeldeNex.SystemStatus>)typeof(HardwareStatusHandler).GetField("m_dbhHSBufferHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HardwareStatusHandler.Instance);
@@ -66,6 +68,39 @@ namespace LorviTix.Tests
             }
             App = Host.Start(typeof(SplashActivity));
             return App.Screen();
+        }
+
+        /// <summary>
+        /// Ends what the app started that a new process would not find: a PIN check held for its
+        /// prompt (cancelled, as the prompt's own way out does) and the status loop (paused, and
+        /// waited for until it has left), so the next start polls as a new process does.
+        /// </summary>
+        private static void EndApp()
+        {
+            FieldInfo pin_locked = StaticField(typeof(PINHandler), "s_process_locked");
+            FieldInfo loop_started = StaticField(typeof(MainActivity), "s_is_status_handling_started");
+            FieldInfo loop_ended = typeof(HardwareStatusHandler).GetField("_bGUpdateLoopEnded", BindingFlags.NonPublic | BindingFlags.Instance);
+            var clock = Stopwatch.StartNew();
+            // Looked at again until both have ended, as a screen still closing may ask the loop to
+            // go on, or the device for the PIN again.
+            while ((bool)pin_locked.GetValue(null) || ((bool)loop_started.GetValue(null) && !(bool)loop_ended.GetValue(HardwareStatusHandler.Instance)))
+            {
+                Assert.True(clock.ElapsedMilliseconds < const_int_wait_ms, "The app's PIN check or status loop did not end");
+                HardwareStatusHandler.Instance.PauseBackgroundUpdate();
+                if ((bool)pin_locked.GetValue(null))
+                {
+                    PINHandler.CancelCurrentPINSession();
+                }
+                Thread.Sleep(100);
+            }
+            StaticField(typeof(PINHandler), "m_cancelToken").SetValue(null, null);
+            loop_started.SetValue(null, false);
+            loop_ended.SetValue(HardwareStatusHandler.Instance, false);
+        }
+
+        private static FieldInfo StaticField(Type type, string name)
+        {
+            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
         }
 
         /// <summary>
@@ -131,7 +166,14 @@ namespace LorviTix.Tests
 
         public virtual void Dispose()
         {
-            Device.Dispose();
+            try
+            {
+                EndApp();
+            }
+            finally
+            {
+                Device.Dispose();
+            }
             try
             {
                 Directory.Delete(m_home, true);
