@@ -64,7 +64,7 @@ namespace LorviTix.Tests
             foreach (var (type, name) in new[] { (typeof(NetworkConnect), nameof(NetworkConnect.EventCannotAccessWebAPI)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnWaitSystemReady)),
                 (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateSucc)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateFail)) })
             {
-                type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                StaticField(type, name).SetValue(null, null);
             }
             App = Host.Start(typeof(SplashActivity));
             return App.Screen();
