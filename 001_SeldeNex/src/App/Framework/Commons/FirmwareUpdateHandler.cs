@@ -28,8 +28,15 @@ namespace SeldeNex.App.Framework.Commons
                 await Task.Run(() =>
                 {
                     bool firmware_status_update = false;
-                    if (OnStartFirmwareUpdate != null)
-                        firmware_status_update = OnStartFirmwareUpdate().Result;
+                    try
+                    {
+                        if (OnStartFirmwareUpdate != null)
+                            firmware_status_update = OnStartFirmwareUpdate().Result;
+                    }
+                    catch (Exception)
+                    {
+                        firmware_status_update = false;
+                    }
 
                     if (firmware_status_update == true)
                     {
