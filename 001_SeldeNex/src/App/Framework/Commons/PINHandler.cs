@@ -165,8 +165,8 @@ namespace SeldeNex.App.Framework.Commons
             try
             {
                 // One token source is shared by all calls and lives until a cancellation, which
-                // disposes it and sets it to null.
-                if (m_cancelToken == null)
+                // disposes it and sets it to null; one cancelled while no call waited is replaced.
+                if (m_cancelToken == null || m_cancelToken.IsCancellationRequested)
                     m_cancelToken = new CancellationTokenSource();
 
                 PINCheckResult result = PINCheckResult.PASS;
@@ -216,8 +216,7 @@ namespace SeldeNex.App.Framework.Commons
             catch (OperationCanceledException)
             {
                 Locked = false;
-                m_cancelToken.Dispose();
-                m_cancelToken = null;
+                Interlocked.Exchange(ref m_cancelToken, null)?.Dispose();
 
                 return PINCheckResult.CANCEL_SESSION;
             }
