@@ -525,9 +525,16 @@ namespace SeldeNex.App.Framework.Network
                 WebAPIReceivedData received_data = null;
                 bool continue_call_webapi = true;
 
-                // The source is created lazily and only replaced after a cancellation, so a Cancel
-                // from any caller affects every later call until then.
-                if(m_cancelTSource== null) m_cancelTSource = new CancellationTokenSource();
+                // The source is created lazily and replaced once cancelled, so a Cancel from any
+                // caller affects the calls in flight that share it.
+                CancellationTokenSource cancel_source;
+                CancellationToken cancel_token;
+                lock (_lock)
+                {
+                    if(m_cancelTSource== null || m_cancelTSource.IsCancellationRequested) m_cancelTSource = new CancellationTokenSource();
+                    cancel_source = m_cancelTSource;
+                    cancel_token = cancel_source.Token;
+                }
 
 
                 try
@@ -539,9 +546,9 @@ namespace SeldeNex.App.Framework.Network
 
                         // Checked at the top of each pass so a cancellation during a blocked wait
                         // or retry ends the loop before another request is sent.
-                        if (m_cancelTSource.Token.IsCancellationRequested)
+                        if (cancel_token.IsCancellationRequested)
                         {
-                            m_cancelTSource.Token.ThrowIfCancellationRequested();
+                            cancel_token.ThrowIfCancellationRequested();
                         }
 
 
@@ -563,8 +570,8 @@ namespace SeldeNex.App.Framework.Network
                                     // Wait blocks this thread, and both a timeout and a request
                                     // cancelled by HttpClient end up as
                                     // OperationCanceledException, reported as RequestTimeout.
-                                    response_task.Wait(cts.Token);
-                                    var res = response_task.Result;
+                                    Task.WaitAny(new Task[] { response_task }, cts.Token);
+                                    var res = response_task.GetAwaiter().GetResult();
 
                                     string str_res_content = await res.Content.ReadAsStringAsync();
                                     contact_result = new KeyValuePair<HttpStatusCode, string>(res.StatusCode, str_res_content);
@@ -615,8 +622,7 @@ namespace SeldeNex.App.Framework.Network
 
 
                                 // 404, 500 and 503 all count as the API being down; any other
-                                // status not tested here makes no change and the request is sent
-                                // again at once.
+                                // status not tested here is reported as UNKNOWN below.
                                 continue_call_webapi = false;
 
                                 //#39700 - Mobilel App Crash by WebAPI
@@ -673,6 +679,18 @@ namespace SeldeNex.App.Framework.Network
                                 //#39700 - Mobilel App Crash by WebAPI
                                 LockWebAPICall();
                             }
+                            else
+                            {
+                                EventCannotAccessWebAPI?.Invoke(null, new WebAPIContactEventArgs
+                                {
+                                    Result = WebAPIContactResultType.UNKNOWN
+                                });
+
+                                continue_call_webapi = false;
+                                received_data = null;
+
+                                LockWebAPICall();
+                            }
 
 
                         }catch (InvalidOperationException)
@@ -719,7 +737,7 @@ namespace SeldeNex.App.Framework.Network
                         {
                             // The delay uses the shared token, so CancelCurrentWebAPISession is
                             // the way out of this wait when no release comes.
-                            await Task.Delay(100, m_cancelTSource.Token);
+                            await Task.Delay(100, cancel_token);
                         }
 
                     }
@@ -737,9 +755,12 @@ namespace SeldeNex.App.Framework.Network
 
 
                     // The source is disposed and cleared so the next ContactWebAPI call makes a
-                    // new one; other calls still using it will see it disposed.
-                    m_cancelTSource.Dispose();
-                    m_cancelTSource = null;
+                    // new one; other calls keep their own token and end through the same cancellation.
+                    lock (_lock)
+                    {
+                        cancel_source.Dispose();
+                        if (m_cancelTSource == cancel_source) m_cancelTSource = null;
+                    }
                 }
 
 
@@ -1105,8 +1126,8 @@ namespace SeldeNex.App.Framework.Network
                          
                             // Wait blocks the calling thread for up to the 30 s limit; a timeout
                             // becomes a 408 reply that is mapped to REQUEST_TIMEOUT below.
-                            response_task.Wait(cts.Token);
-                             response = response_task.Result;
+                            Task.WaitAny(new Task[] { response_task }, cts.Token);
+                             response = response_task.GetAwaiter().GetResult();
                         }
                     }catch(OperationCanceledException)
                     {
