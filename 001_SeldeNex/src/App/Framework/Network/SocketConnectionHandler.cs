@@ -238,9 +238,18 @@ namespace SeldeNex.App.Framework.Network
             try
             {
                 var received_data = new byte[4];
-                // One Receive may return fewer than 4 bytes; the length then rests on the zeros
-                // still in the array.
-                socket.Receive(received_data);
+                // One Receive may return fewer than 4 bytes, so the header is read until all
+                // 4 bytes have arrived.
+                int header_read = 0;
+                while (header_read < received_data.Length)
+                {
+                    int header_size = socket.Receive(received_data, header_read, received_data.Length - header_read, SocketFlags.None);
+                    if (header_size == 0)
+                    {
+                        throw new Exception("Connection closed before the message header was received");
+                    }
+                    header_read += header_size;
+                }
                 UInt32 data_size = BitConverter.ToUInt32(received_data, 0);
 
                 if (data_size > const_int_receive_buffersize)
@@ -257,9 +266,9 @@ namespace SeldeNex.App.Framework.Network
                 {
                     var to_read = (int)Math.Min((uint)buffer.Length, curr_data_size);
                     var size = (uint)socket.Receive(buffer, 0, to_read, SocketFlags.None);
-                    // A closed connection ends the read early and the part read so far is still
-                    // deserialized.
-                    if (size == 0) break; // connection closed by the remote side
+                    // A closed connection ends the read early and the read fails instead of
+                    // deserializing the part read so far.
+                    if (size == 0) throw new Exception($"Connection closed after {data_size - curr_data_size} of {data_size} message bytes"); // connection closed by the remote side
                     // data_size - curr_data_size is the offset of bytes already read; for a
                     // 3000-byte body the reads land at 0, 1024 and 2048.
                     Array.Copy(buffer, 0, data, data_size - curr_data_size, size);
