@@ -306,7 +306,7 @@ namespace SeldeNex.App.Status
 
                 if (rossVersionObject > v
                     && !string.IsNullOrEmpty(firmware)
-                    && !firmwareThatSupportsAllCountries.Contains(firmware))
+                    && firmwareThatSupportsAllCountries.Contains(firmware))
                 {
                     // This returns the shared cached list, whereas the filtered path returns a new
                     // copy. Changing the result here changes what later callers get.
