@@ -28,10 +28,10 @@ namespace SeldeNex.Defaults
                 Capacity = (int)capacity;
 
                 // Integer division truncates: with a model capacity of 50 and capacity 120,
-                // battery_extend is 2, not 2.4. Below the model capacity it becomes 0, and both
-                // currents then become 0.
+                // battery_extend is 2, not 2.4. Below the model capacity it is kept at 1, so the
+                // currents stay at the model values.
                 int battery_extend = batteryDefault.Capacity > 0 && capacity > 0
-                                         ? (int)capacity / batteryDefault.Capacity
+                                         ? Math.Max((int)capacity / batteryDefault.Capacity, 1)
                                          : 1;
 
                 // Scaled charge current is capped at 85 and discharge current at 100, e.g. 45 × 2
