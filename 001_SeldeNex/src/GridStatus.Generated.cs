@@ -25,7 +25,7 @@ namespace SeldeNex
 		[System.ComponentModel.DataAnnotations.Display(Name = @"Current", Description = @"Grid current as measured by the meter. Negative values indicate power is being imported.")]
 		public double? I { get; set; }
 
-		[SystemStatus(MinValue = -25, MaxValue = 25, LogLevel = LogLevels.LEVEL1, Role = Roles.USER, Visibility = Visibilities.SIMPLE, Units = @"W")]
+		[SystemStatus(MinValue = -25000, MaxValue = 25000, LogLevel = LogLevels.LEVEL1, Role = Roles.USER, Visibility = Visibilities.SIMPLE, Units = @"W")]
 		[System.ComponentModel.DataAnnotations.Display(Name = @"Power", Description = @"Power flow to or from the grid. Negative values indicate power is being imported.")]
 		public double? P { get; set; }
 
