@@ -23,7 +23,7 @@ namespace SeldeNex
 		[Display(Name = "Power", Description = "The total output power")]
 		public double? P { get { return PVs.Sum(pv => pv.P); } }
 
-		[CustomAttributes.SystemStatus(MinValue = 0, MaxValue = 10, LogLevel = CustomAttributes.LogLevels.LEVEL2, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.DETAILED, Units = "kWh")]
+		[CustomAttributes.SystemStatus(MinValue = 0, LogLevel = CustomAttributes.LogLevels.LEVEL2, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.DETAILED, Units = "kWh")]
 		[Display(Name = "All time total generation", Description = "The total energy generation total since installation")]
 		public double? AllTimeTotalE { get { return PVs.Sum(pv => pv.AllTimeTotalE); } }
 
