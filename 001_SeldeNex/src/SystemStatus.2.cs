@@ -216,10 +216,9 @@ namespace SeldeNex
             // through the clone also changes the original.
             new_obj.Errors = Errors?.ToList();
 
-            // Only Ticks carry over, so Kind becomes Unspecified. A Utc or Local time loses its
-            // Kind in the clone.
+            // Ticks and Kind carry over, so a Utc or Local time keeps its Kind in the clone.
             if (InverterTime != null)
-                new_obj.InverterTime = new DateTime(InverterTime.Value.Ticks);
+                new_obj.InverterTime = new DateTime(InverterTime.Value.Ticks, InverterTime.Value.Kind);
 
             // Stays null when the source has no battery measurements.
             new_obj.BatteryMeasurements = (BatteryStatus)BatteryMeasurements?.Clone();
