@@ -28,5 +28,9 @@ namespace Mobile.Services.BleOnboarding
         /// </summary>
         public bool Equals(BleAdvertisementDto other) => Uuid == other.Uuid;
 
+        public override bool Equals(object obj) => obj is BleAdvertisementDto other && Equals(other);
+
+        public override int GetHashCode() => Uuid.GetHashCode();
+
     }
 }
