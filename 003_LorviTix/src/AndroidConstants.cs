@@ -16,11 +16,12 @@ namespace LorviTix
 		public static Activity CurrentActivity { get; private set; }
 
 		/// <summary>
-		/// Only records the current activity; nothing is added to ActivityQueue.
+		/// Records the current activity and adds its type to ActivityQueue.
 		/// </summary>
 		public static void PushActivity(Activity activity)
 		{
 			CurrentActivity = activity;
+			ActivityQueue.Enqueue(activity.GetType());
 		}
 
 		/// <summary>
