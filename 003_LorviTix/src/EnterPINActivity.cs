@@ -138,8 +138,10 @@ namespace LorviTix
                 case PINEntranceType.ENTER_PIN:
                     PINHandler.CurrentPIN = pin_input;
 
-                    // The landing type is cleared after starting the activity. A second call would
-                    // build an intent with a null type.
+                    // The landing type is cleared after starting the activity. A second call finds
+                    // it null and navigates nowhere.
+                    if (s_type_page_goback_to == null)
+                        break;
                     Intent landing_intent = new Intent(this, s_type_page_goback_to);
                     StartActivity(landing_intent);
                     s_type_page_goback_to = null;
@@ -188,8 +190,13 @@ namespace LorviTix
                                             MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.messagedialog_inst_pin_change_title),
                                                 GetString(Resource.String.messagedialog_inst_pin_change_message), GetString(Resource.String.alert_dialog_ok), 
                                                 () => {
-                                                Intent intent = new Intent(this, s_type_page_goback_to);
-                                                this.StartActivity(intent);
+                                                // A PIN typed again after the landing page was
+                                                // cleared stays on this screen.
+                                                if (s_type_page_goback_to != null)
+                                                {
+                                                    Intent intent = new Intent(this, s_type_page_goback_to);
+                                                    this.StartActivity(intent);
+                                                }
                                                 // Asks the rest of the app to resync the PIN state
                                                 // with the controller.
                                                 ConfigData.Instance.NeedToSyncPINState = true;
@@ -244,6 +251,11 @@ namespace LorviTix
         /// </summary>
         private void GoBack()
         {
+            if (s_type_page_goback_to == null)
+            {
+                Finish();
+                return;
+            }
             Intent intent = new Intent(this, s_type_page_goback_to);
             StartActivity(intent);
             s_type_page_goback_to = null;
