@@ -162,7 +162,7 @@ namespace LorviTix
                         // is tried as an empty password.
                         if (await WifiHandler.ConnectToWifi(this, data, pwd))
                         {
-                            System.Action on_ok = () =>
+                            System.Action on_ok = async () =>
                             {
                                 // Fallback port used when the probe throws; the exception is
                                 // swallowed so onboarding still goes ahead.
@@ -170,12 +170,9 @@ namespace LorviTix
 
                                 try
                                 {
-                                    // This blocks the calling thread until the probe ends, and it
-                                    // probes the stored server address while onboarding below uses
-                                    // the default hotspot address.
-                                    var task = DevicePairingHandler.ValidatePort(AppData.Instance.ServerIP);
-                                    task.Wait();
-                                    port = task.Result;
+                                    // The probe is awaited without blocking the calling thread, and
+                                    // it probes the default hotspot address that onboarding below uses.
+                                    port = await DevicePairingHandler.ValidatePort(AppData.s_default_hotspot_ip);
                                 }
                                 catch { }
 
@@ -323,7 +320,7 @@ namespace LorviTix
 
                         try
                         {
-                            var task = DevicePairingHandler.ValidatePort(SeldeNex.App.AppData.ConfigData.Instance.ServerIP);
+                            var task = DevicePairingHandler.ValidatePort(SeldeNex.App.AppData.ConfigData.s_default_hotspot_ip);
                             task.Wait();
                             port = task.Result;
                         }
