@@ -514,16 +514,33 @@ namespace LorviTix
                     if (model == BatteryModel.M48063P3S)
                     {
 
-                        // The LG M48 multiplier is derived from the capacity by integer division.
+                        // Unless the multiplier field was edited, the LG M48 multiplier is derived
+                        // from the capacity by integer division.
                         // For example, if capacity is 1.5 times the module value, the field shows
                         // 1.
-                        float_setting_set_time_in_min = capacity / new LGM48063P3SDefault().Capacity;
-                        capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        if (is_set)
+                        {
+                            float_setting_set_time_in_min = Int32.TryParse(capacity_set_text.Text, out float_setting_set_time_in_min) ? float_setting_set_time_in_min : 1;
+                            capacity = new LGM48063P3SDefault().Capacity * float_setting_set_time_in_min;
+                        }
+                        else
+                        {
+                            float_setting_set_time_in_min = capacity / new LGM48063P3SDefault().Capacity;
+                            capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        }
                     }
                     else if (model == BatteryModel.M48126P3S)
                     {
-                        float_setting_set_time_in_min = capacity / new LGM48126P3SDefault().Capacity;
-                        capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        if (is_set)
+                        {
+                            float_setting_set_time_in_min = Int32.TryParse(capacity_set_text.Text, out float_setting_set_time_in_min) ? float_setting_set_time_in_min : 1;
+                            capacity = new LGM48126P3SDefault().Capacity * float_setting_set_time_in_min;
+                        }
+                        else
+                        {
+                            float_setting_set_time_in_min = capacity / new LGM48126P3SDefault().Capacity;
+                            capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        }
                     }
                 }
 

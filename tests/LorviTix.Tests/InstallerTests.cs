@@ -136,6 +136,10 @@ namespace LorviTix.Tests
 
             Assert.Contains("== SettingInstallerSettingCountry", OpenInstallerSettings());
             Run("tap \"Next\"");
+            // An LG M48 battery is sized by its module count.
+            Run("select spinner_setting_battery_manufacturer \"LG\"");
+            Run("select spinner_setting_battery_model \"LG_M48063P3S\"");
+            Assert.Contains("setting_battery_capacity EditText \"126\"", Run("type setting_battery_capacity_text 2"));
             string screen = Run("select spinner_setting_battery_manufacturer \"PylonTech\"");
             Assert.Contains("spinner_setting_battery_model Spinner \"Pylon_US2000A\"", screen);
             Assert.Contains("setting_battery_chargemaxvoltage EditText \"54\"", screen);
