@@ -167,29 +167,46 @@ namespace LorviTix
         });
         return;
       }
-      var setting = await NetworkConnect.ContactWebAPI(NetworkConnect.APIType.GET_DEVICE_ELECTRICAL_CONFIG, new NetworkConnect.WebAPIRequest() 
-        { SerialNumber = ConfigData.Instance.WebAPISyncSN });
-      if (setting != null)
+      try
       {
-        // Settings fetched from the web API are marked to be written back through it.
-        ConfigData.Instance.ApplyInstallerSettingToAPI = true;
-        SystemStatus sys_status = null;
-        HardwareStatusHandler.Instance.WorkWithReadyStatus(status =>
+        var setting = await NetworkConnect.ContactWebAPI(NetworkConnect.APIType.GET_DEVICE_ELECTRICAL_CONFIG, new NetworkConnect.WebAPIRequest() 
+          { SerialNumber = ConfigData.Instance.WebAPISyncSN });
+        if (setting != null)
         {
-          sys_status = status;
-        });
-        
-        // Throws if the response lacks configuration info. The caller runs this inside Task.Run
-        // with nothing to catch it.
-        ProcessReceivedInstallerSetting(setting.ElectricalConfigurationInfo.ElectricalConfiguration, sys_status, dialog);
+          // Settings fetched from the web API are marked to be written back through it.
+          ConfigData.Instance.ApplyInstallerSettingToAPI = true;
+          SystemStatus sys_status = null;
+          HardwareStatusHandler.Instance.WorkWithReadyStatus(status =>
+          {
+            sys_status = status;
+          });
+          
+          // Throws if the response lacks configuration info. The catch below dismisses the dialog
+          // and returns to MainActivity.
+          ProcessReceivedInstallerSetting(setting.ElectricalConfigurationInfo.ElectricalConfiguration, sys_status, dialog);
+        }
+        else
+        {
+          new Handler(Looper.MainLooper).Post(() =>
+          {
+            dialog.Dismiss();
+            Intent intent = new Intent(this, typeof(MainActivity));
+            StartActivity(intent);
+          });
+        }
       }
-      else
+      catch (Exception)
       {
         new Handler(Looper.MainLooper).Post(() =>
         {
           dialog.Dismiss();
-          Intent intent = new Intent(this, typeof(MainActivity));
-          StartActivity(intent);
+          MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.setting_install_setting_message_title_warning),
+                        GetString(Resource.String.setting_install_setting_message_title_exception),
+                        GetString(Resource.String.setting_common_ok), () =>
+                            {
+                              Intent intent = new Intent(this, typeof(MainActivity));
+                              StartActivity(intent);
+                            }, true);
         });
       }
 
