@@ -22,8 +22,7 @@ namespace LorviTix
     {
         
         /// <summary>
-        /// Only one of these two fields is set for a given load; the recurring switch handler uses
-        /// a null relay schedule to pick the IoT one.
+        /// Only one of these two fields is set for a given load.
         /// </summary>
         private DispatchableLoadSchedule m_dlsSchedule_Relay;
         private IoTDeviceSchedule m_dlsSchedule_IoT;
@@ -32,8 +31,7 @@ namespace LorviTix
 
         /// <summary>
         /// Goes back to the schedule list without saving; edits made through the pickers live only
-        /// in the button texts, while the recurring switch writes straight into the schedule
-        /// object.
+        /// in the button texts, and the recurring switch only changes the form until saving.
         /// </summary>
         protected override void OnPreButtonPressed()
         {
@@ -178,12 +176,12 @@ namespace LorviTix
             if (ConfigData.Instance.SelectedDLoadScheduleIndex == -1)
                 ConfigData.Instance.CurrentSelectedDLoad_IoT.IoTDeviceSchedules.Add(m_dlsSchedule_IoT);
 
-            // Cleared so a second press cannot add the same object twice; the recurring switch
-            // handler relies on the relay field being null to choose the IoT field.
+            // Cleared so a second press cannot add the same object twice.
             m_dlsSchedule_IoT = null;
 
             Intent intent = new Intent(this, typeof(SettingScheduleSetupDLoadSchedules));
             StartActivity(intent);
+            Finish();
         }
 
         /// <summary>
@@ -259,12 +257,12 @@ namespace LorviTix
             if (ConfigData.Instance.SelectedDLoadScheduleIndex == -1)
                 ConfigData.Instance.CurrentSelectedDLoad_Relay.ManualSchedules.Add(m_dlsSchedule_Relay);
 
-            // Cleared after saving; while it is null the recurring switch handler falls through to
-            // the IoT branch.
+            // Cleared after saving.
             m_dlsSchedule_Relay = null;
 
             Intent intent = new Intent(this, typeof(SettingScheduleSetupDLoadSchedules));
             StartActivity(intent);
+            Finish();
         }
         #endregion SAVE DATA
 
@@ -441,20 +439,10 @@ namespace LorviTix
                 Switch sw_recurring = FindViewById<Switch>(Resource.Id.SettingsScheduleSetupMode_Switch);
                 sw_recurring.CheckedChange += (sender, e) =>
                 {
-                    // Writes the recurring flag straight into the schedule and hides the date row
-                    // when recurring, since a date is only used for one-off windows.
-                    if (m_dlsSchedule_Relay != null)
-                    {
-                        m_dlsSchedule_Relay.Recurring = sw_recurring.Checked;
-                        TableRow trow_date = FindViewById<TableRow>(Resource.Id.SettingScheduleSetupDLoadEdit_Layout_DateRow);
-                        trow_date.Visibility = m_dlsSchedule_Relay.Recurring ? ViewStates.Gone : ViewStates.Visible;
-                    }
-                    else
-                    {
-                        m_dlsSchedule_IoT.Recurring = sw_recurring.Checked;
-                        TableRow trow_date = FindViewById<TableRow>(Resource.Id.SettingScheduleSetupDLoadEdit_Layout_DateRow);
-                        trow_date.Visibility = m_dlsSchedule_IoT.Recurring ? ViewStates.Gone : ViewStates.Visible;
-                    }
+                    // Hides the date row when recurring, since a date is only used for one-off
+                    // windows; the flag itself is stored when the window is saved.
+                    TableRow trow_date = FindViewById<TableRow>(Resource.Id.SettingScheduleSetupDLoadEdit_Layout_DateRow);
+                    trow_date.Visibility = sw_recurring.Checked ? ViewStates.Gone : ViewStates.Visible;
                 };
 
                 Button btn_delete = FindViewById<Button>(Resource.Id.btn_delete_schedule);

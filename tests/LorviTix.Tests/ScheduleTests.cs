@@ -167,6 +167,10 @@ namespace LorviTix.Tests
             Assert.Contains("The schedule is not valid.", Run("tap \"OK\""));
             Run("dialog \"Okay\"");
             Run("tap \"Previous\"");
+            // Leaving an edit with Previous keeps the window as it was.
+            Run("tap \"09:00AM -> 11:00AM (Recurring)\"");
+            Run("check SettingsScheduleSetupMode_Switch off");
+            Assert.Contains("09:00AM -> 11:00AM (Recurring)", Run("tap \"Previous\""));
 
             Run("back");
             Run("tap \"Sync\"");
