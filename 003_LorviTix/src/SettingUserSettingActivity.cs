@@ -123,8 +123,8 @@ namespace LorviTix
 
         /// <summary>
         /// Opening this screen always marks the PIN state for sync. The device configuration is
-        /// fetched only when the flag is set, and the flag is cleared right after the fetch starts,
-        /// so reopening the screen does not fetch again until a successful push sets it back.
+        /// fetched only when the flag is set, and the flag is cleared once a fetched configuration
+        /// is applied, so reopening the screen does not fetch again until a successful push sets it back.
         /// </summary>
         private void Start()
         {
@@ -132,7 +132,6 @@ namespace LorviTix
             if (ConfigData.Instance.NeedToSyncDeviceConfig)
             {
                 SyncDeviceConfig();
-                ConfigData.Instance.NeedToSyncDeviceConfig = false;
             }
         }
 
@@ -232,8 +231,8 @@ namespace LorviTix
             {
                 SocketConnectionMessage data2 = SocketConnectionHandler.ConnectToSocket(ConfigData.Instance.ServerIP, ConfigData.Instance.ServerPort,
                     new SocketConnectionMessage() { CMD = SocketConnectionCMD.GetSystemInfo_Req });
-                // If the second request returns null, data2.SystemStatus throws inside the success
-                // callback. In that case, nothing below runs and the dialog stays open.
+                // A failed second request returns a NotValid message without a SystemStatus, which
+                // leaves compatibility data as it was.
                 ObviVex.App.Framework.Commons.CompatibilityHandler.Instance.SyncSystemInformation(data2.SystemStatus);
 
                 new Handler(Looper.MainLooper).Post(() =>
@@ -339,6 +338,7 @@ namespace LorviTix
                 // dialog is shown.
                 ConfigData.Instance.DeviceConfigs = incoming_config;
                 ConfigData.Instance.DeviceConfigs.TimeZoneId = System.TimeZoneInfo.Local.Id;
+                ConfigData.Instance.NeedToSyncDeviceConfig = false;
             }
             catch (Exception ex)
             {
