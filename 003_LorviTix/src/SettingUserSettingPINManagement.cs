@@ -68,6 +68,7 @@ namespace LorviTix
                     StartActivity(intent);
                 };
 
+                FindViewById<Button>(Resource.Id.btn_enter_reset_pin).Enabled = sw_pin.Checked && ConfigData.Instance.DoesUserHasAccess(AccessToFunction.ResetPIN);
                 FindViewById<Button>(Resource.Id.btn_enter_reset_pin).Click += (s, e) =>
                 {
                     Intent intent = new Intent(this, typeof(SettingUserSettingResetPIN));
@@ -175,6 +176,7 @@ namespace LorviTix
                         FindViewById<Switch>(Resource.Id.sw_pin).Enabled = false;
 
                         FindViewById<Button>(Resource.Id.btn_enter_new_pin2).Enabled = false;
+                        FindViewById<Button>(Resource.Id.btn_enter_reset_pin).Enabled = false;
                     });
                 }
             });
