@@ -26,6 +26,8 @@ namespace LorviTix
     [Activity(Theme = "@style/Theme.Splash", MainLauncher = true, NoHistory = true, ScreenOrientation = ScreenOrientation.Portrait, Label = "@string/app_name")]
     public class SplashActivity : Activity
     {
+        private static SplashActivity s_event_owner;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -98,8 +100,16 @@ namespace LorviTix
             // startup already has a UI to report to.
             SetupPINStatusUI();
 
-            // These subscriptions are made once per OnCreate and are never removed; creating the
-            // activity again adds a second handler and doubles every dialog.
+            // Handlers of an earlier instance are removed first, so creating the activity again
+            // does not add a second handler or double any dialog.
+            if (s_event_owner != null)
+            {
+                NetworkConnect.EventCannotAccessWebAPI -= s_event_owner.OnWebAPIGotError;
+                FirmwareUpdateHandler.OnFirmwareUpdateFail -= s_event_owner.OnFirmwareUpdateFail;
+                FirmwareUpdateHandler.OnFirmwareUpdateSucc -= s_event_owner.OnFirmwareUpdateSucc;
+                FirmwareUpdateHandler.OnWaitSystemReady -= s_event_owner.OnWaitSystemGettingReady;
+            }
+            s_event_owner = this;
             NetworkConnect.EventCannotAccessWebAPI += OnWebAPIGotError;
             // OnStartFirmwareUpdate is assigned with =, so it replaces any earlier handler, while
             // the three events below use += and add to any existing handlers.
@@ -320,7 +330,9 @@ namespace LorviTix
                                                HardwareStatusHandler.Instance.StartCloudUpdate();
                                            }, false);
                                             });
+                                            return;
                                         }
+                                        NetworkConnect.ReleaseWebAPICall();
                                     });
                                 }, false, GetString(Resource.String.message_dialog_change_account), () =>
                                 {
