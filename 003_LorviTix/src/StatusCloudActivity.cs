@@ -44,7 +44,7 @@ namespace LorviTix
                     });
                 }
                 else if (ConfigData.Instance.DeviceConnectionType == DeviceConnectionType.Cloud) {
-                    DateTime updated_time = DateTime.Now;
+                    DateTime updated_time = DateTime.MinValue;
                     // The callback is assumed to run synchronously, because the result is read
                     // right after this call.
                     HardwareStatusHandler.Instance.WorkWithReadyStatus((status) => {
@@ -53,7 +53,7 @@ namespace LorviTix
                     
                     // DateTime.UtcNow is compared with status.Date, so the result depends on that
                     // date being UTC. If no ready status runs the callback, updated_time stays at
-                    // local Now, and the difference is the UTC offset rather than zero.
+                    // MinValue, so the cloud is reported as disconnected.
                     if ((DateTime.UtcNow - updated_time).TotalMinutes < HardwareStatusHandler.s_float_cloud_connection_detection_time) {
                         is_cloud_connected = true;
                     } else {
