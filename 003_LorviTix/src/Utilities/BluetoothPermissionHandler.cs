@@ -67,7 +67,7 @@ namespace LorviTix.Utilities
 
             // A single denial fails the whole request, because scanning needs every permission in
             // the list.
-            if (grantResults.Any(x => x == Permission.Denied))
+            if (grantResults.Length == 0 || grantResults.Any(x => x == Permission.Denied))
             {
                 EmitPermissionDenied(grantResults);
             }
@@ -113,14 +113,14 @@ namespace LorviTix.Utilities
 
         void EmitPermissionDenied(Permission[] grantResults)
         {
-            // Assumes grantResults holds four entries in the order of Permissions. A shorter
-            // array, such as from a cancelled request, throws IndexOutOfRangeException here.
+            // Assumes grantResults is in the order of Permissions. A shorter array, such as from a
+            // cancelled request, leaves the missing entries null.
             var exceptionData = new System.Collections.Generic.Dictionary<string, object>
             {
-                { Manifest.Permission.AccessCoarseLocation, grantResults[0] },
-                { Manifest.Permission.AccessFineLocation, grantResults[1] },
-                { Manifest.Permission.Bluetooth, grantResults[2] },
-                { Manifest.Permission.BluetoothAdmin, grantResults[3] },
+                { Manifest.Permission.AccessCoarseLocation, grantResults.Cast<Permission?>().ElementAtOrDefault(0) },
+                { Manifest.Permission.AccessFineLocation, grantResults.Cast<Permission?>().ElementAtOrDefault(1) },
+                { Manifest.Permission.Bluetooth, grantResults.Cast<Permission?>().ElementAtOrDefault(2) },
+                { Manifest.Permission.BluetoothAdmin, grantResults.Cast<Permission?>().ElementAtOrDefault(3) },
             };
 
             PermissionRequestResponseSubject.OnError(new UserFriendlyException("Bluetooth onboarding requires the 'Location' permission, use Android OS App settings to re-enable.")
