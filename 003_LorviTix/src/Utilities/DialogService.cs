@@ -61,10 +61,10 @@ namespace LorviTix.Utilities
 
         public void Dispose()
         {
-            // Dismiss is only queued on the UI thread, so the dialog is disposed before that
-            // queued dismissal runs.
+            // Disposal is queued on the UI thread after the dismissal, so the dialog is disposed
+            // only after it has been dismissed.
             Dismiss();
-            alertDialog.Dispose();
+            CurrentContext.RunOnUiThread(alertDialog.Dispose);
         }
     }
 
@@ -248,7 +248,7 @@ namespace LorviTix.Utilities
                     if (exception is InvalidLoginCredentialException)
                     {
                         showPasswordToggle.Checked = true;
-                        passwordInput.InputType = Android.Text.InputTypes.TextVariationVisiblePassword;
+                        passwordInput.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
                         passwordInput.SetSelection(passwordInput.Text.Length);
                     }
 
@@ -257,7 +257,7 @@ namespace LorviTix.Utilities
                         .Scan(showPasswordToggle.Checked, (prev, _) => !prev)
                         .Subscribe(state =>
                         {
-                            passwordInput.InputType = state ? Android.Text.InputTypes.TextVariationVisiblePassword : Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
+                            passwordInput.InputType = state ? Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword : Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
                             passwordInput.SetSelection(passwordInput.Text.Length);
                         })
                         .DisposeWith(disposable);
