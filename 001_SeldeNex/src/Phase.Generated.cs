@@ -27,7 +27,7 @@ namespace SeldeNex
 		public double? I { get; set; }
 
 		/// <summary>
-		/// The range here is -25000 to 25000, far wider than the -25 to 25 range on GridStatus.P.
+		/// The range here is -25000 to 25000, as on GridStatus.P.
 		/// Negative values mean import, as in the grid-level reading.
 		/// </summary>
 		[SystemStatus(MinValue = -25000, MaxValue = 25000, LogLevel = LogLevels.LEVEL1, Role = Roles.USER, Visibility = Visibilities.SIMPLE, Units = @"")]
