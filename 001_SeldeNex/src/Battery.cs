@@ -30,7 +30,7 @@ namespace SeldeNex
 		/// Unlike the total's Power, this is DETAILED, not SIMPLE, so per-unit power appears only
 		/// in the detailed view.
 		/// </summary>
-		[CustomAttributes.SystemStatus(MinValue = -10, MaxValue = 10, LogLevel = CustomAttributes.LogLevels.LEVEL1, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.DETAILED, Units = "W")]
+		[CustomAttributes.SystemStatus(MinValue = -10000, MaxValue = 10000, LogLevel = CustomAttributes.LogLevels.LEVEL1, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.DETAILED, Units = "W")]
 		[Display(Name = "Power",
 			Description = "Power flow in or out of the battery (positive is charging)")]
 		public double? P { get; set; }

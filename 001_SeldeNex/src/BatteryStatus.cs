@@ -35,7 +35,7 @@ namespace SeldeNex
 		/// <summary>
 		/// Positive power means charging and negative means discharging, as the description states.
 		/// </summary>
-		[CustomAttributes.SystemStatus(MinValue = -10, MaxValue = 10, LogLevel = CustomAttributes.LogLevels.LEVEL1, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.SIMPLE, Units = "W")]
+		[CustomAttributes.SystemStatus(MinValue = -10000, MaxValue = 10000, LogLevel = CustomAttributes.LogLevels.LEVEL1, Role = CustomAttributes.Roles.USER, Visibility = CustomAttributes.Visibilities.SIMPLE, Units = "W")]
 		[System.ComponentModel.DataAnnotations.Display(Name = "Power",
 			Description = "Power flow in or out of the battery (positive is charging)")]
 		public double? P { get; set; }
