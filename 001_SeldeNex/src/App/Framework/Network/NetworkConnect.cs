@@ -603,7 +603,6 @@ namespace SeldeNex.App.Framework.Network
                                 });
 
 
-                                //#39709 - Crash Cloud monitoring Authentication has failed
                                 LockWebAPICall();
                             }
                             else if (
@@ -625,7 +624,6 @@ namespace SeldeNex.App.Framework.Network
                                 // status not tested here is reported as UNKNOWN below.
                                 continue_call_webapi = false;
 
-                                //#39700 - Mobilel App Crash by WebAPI
                                 LockWebAPICall();
 
                             }
@@ -656,7 +654,6 @@ namespace SeldeNex.App.Framework.Network
                                         continue_call_webapi = false;
                                         received_data = null;
 
-                                        //#39700 - Mobilel App Crash by WebAPI
                                         LockWebAPICall();
                                     }
                                     else
@@ -676,7 +673,6 @@ namespace SeldeNex.App.Framework.Network
 
                                 continue_call_webapi = false;
 
-                                //#39700 - Mobilel App Crash by WebAPI
                                 LockWebAPICall();
                             }
                             else
@@ -705,7 +701,6 @@ namespace SeldeNex.App.Framework.Network
                             continue_call_webapi = false;
                             received_data = null;
 
-                            //#39700 - Mobilel App Crash by WebAPI
                             LockWebAPICall();
 
 
@@ -725,7 +720,6 @@ namespace SeldeNex.App.Framework.Network
                             continue_call_webapi = false;
                             received_data = null;
 
-                            //#39700 - Mobilel App Crash by WebAPI
                             LockWebAPICall();
 
                         }
