@@ -393,7 +393,7 @@ namespace LorviTix
 
                 // Multiplier (unit count). It defaults to 1 so an empty or invalid field still
                 // gives one unit.
-                int float_setting_set_time_in_min = 1;
+                int unit_count = 1;
                 bool is_relion_or_alpha = manufacturer == BatteryManufacturer.RelionLi || manufacturer == BatteryManufacturer.Alpha;
 
                 if (is_relion_or_alpha)
@@ -405,24 +405,24 @@ namespace LorviTix
                     if (is_set)
                     {
                         // if input is not an int
-                        if(Int32.TryParse(capacity_set_text.Text, out float_setting_set_time_in_min) == false)
+                        if(Int32.TryParse(capacity_set_text.Text, out unit_count) == false)
                         {
-                            float_setting_set_time_in_min = 1;
+                            unit_count = 1;
                         }
 
                         // Values scale linearly with the unit count. For example, a default
                         // capacity of 100 with 3 units gives 300. Charge current is then capped at
                         // 85, discharge current at 100 and float current at 5.
-                        capacity = default_setting.Capacity * float_setting_set_time_in_min;
+                        capacity = default_setting.Capacity * unit_count;
                         chargemaxvoltage = default_setting.ChargeMaxVoltage;
-                        chargemaxcurrent = default_setting.ChargeMaxCurrent * float_setting_set_time_in_min;
+                        chargemaxcurrent = default_setting.ChargeMaxCurrent * unit_count;
                         chargemaxcurrent = chargemaxcurrent > 85 ? 85 : chargemaxcurrent;
                         dischargeminvoltage = default_setting.DischargeMinVoltage;
-                        dischargemaxcurrent = default_setting.DischargeMaxCurrent * float_setting_set_time_in_min;
+                        dischargemaxcurrent = default_setting.DischargeMaxCurrent * unit_count;
                         dischargemaxcurrent = dischargemaxcurrent > 100 ? 100 : dischargemaxcurrent;
                         dischargemindepth = default_setting.MinimumSoC;
                         float_voltage = default_setting.FloatVoltage;
-                        float_current = default_setting.FloatCurrent * float_setting_set_time_in_min;
+                        float_current = default_setting.FloatCurrent * unit_count;
                         float_current = float_current > 5 ? 5 : float_current;
                         float_time = default_setting.FloatTimeInMinutes;
                     }
@@ -430,8 +430,8 @@ namespace LorviTix
                     {
                         // Integer division rounds down. A stored capacity of 250 with a default of
                         // 100 shows 2.
-                        float_setting_set_time_in_min = capacity / default_setting.Capacity;
-                        capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        unit_count = capacity / default_setting.Capacity;
+                        capacity_set_text.Text = unit_count.ToString();
                     }
                 }
 
@@ -494,8 +494,8 @@ namespace LorviTix
                     float_time = default_setting.FloatTimeInMinutes;
                     if(is_relion_or_alpha)
                     {
-                        float_setting_set_time_in_min = 1;
-                        capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                        unit_count = 1;
+                        capacity_set_text.Text = unit_count.ToString();
                     }
                 }
                 else
@@ -520,26 +520,26 @@ namespace LorviTix
                         // 1.
                         if (is_set)
                         {
-                            float_setting_set_time_in_min = Int32.TryParse(capacity_set_text.Text, out float_setting_set_time_in_min) ? float_setting_set_time_in_min : 1;
-                            capacity = new LGM48063P3SDefault().Capacity * float_setting_set_time_in_min;
+                            unit_count = Int32.TryParse(capacity_set_text.Text, out unit_count) ? unit_count : 1;
+                            capacity = new LGM48063P3SDefault().Capacity * unit_count;
                         }
                         else
                         {
-                            float_setting_set_time_in_min = capacity / new LGM48063P3SDefault().Capacity;
-                            capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                            unit_count = capacity / new LGM48063P3SDefault().Capacity;
+                            capacity_set_text.Text = unit_count.ToString();
                         }
                     }
                     else if (model == BatteryModel.M48126P3S)
                     {
                         if (is_set)
                         {
-                            float_setting_set_time_in_min = Int32.TryParse(capacity_set_text.Text, out float_setting_set_time_in_min) ? float_setting_set_time_in_min : 1;
-                            capacity = new LGM48126P3SDefault().Capacity * float_setting_set_time_in_min;
+                            unit_count = Int32.TryParse(capacity_set_text.Text, out unit_count) ? unit_count : 1;
+                            capacity = new LGM48126P3SDefault().Capacity * unit_count;
                         }
                         else
                         {
-                            float_setting_set_time_in_min = capacity / new LGM48126P3SDefault().Capacity;
-                            capacity_set_text.Text = float_setting_set_time_in_min.ToString();
+                            unit_count = capacity / new LGM48126P3SDefault().Capacity;
+                            capacity_set_text.Text = unit_count.ToString();
                         }
                     }
                 }
