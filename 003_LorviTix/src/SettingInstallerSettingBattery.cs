@@ -272,7 +272,7 @@ namespace LorviTix
                 string model = (string)model_spinner.SelectedItem;
                 // SonnenBatterie and Trojan are grouped as is_agm. For them, the charge current,
                 // discharge current and depth of discharge fields are locked.
-                bool is_agm = manu.Equals(BatteryManufacturer.SonnenBatterie.ToString()) || manu.Equals(BatteryManufacturer.Trojan.ToString()) ? true : false;
+                bool is_agm = manu.Equals(BatteryManufacturer.SonnenBatterie.ToString()) || manu.Equals(BatteryManufacturer.Trojan.ToString());
                 bool auto_detect = HardwareSettings.Instance.BMSDetected.Value;
                 bool user_setting = ((string)manufacturer_spinner.SelectedItem).Equals(BatteryManufacturer.Custom.ToString());
                 // Capacity is editable for Custom, PylonTech, Cellular Power and the LG RESUPlus
@@ -718,7 +718,7 @@ namespace LorviTix
                 BatteryModel model = BatteryModel.E48;
                 model = Enum.TryParse((string)model_spinner.SelectedItem, out model) ? model : BatteryModel.UnderSpec;
                 // Unparsable text leaves the stored value unchanged rather than writing 0.
-                HardwareSettings.Instance.BatteryModel = (BatteryModel)model;
+                HardwareSettings.Instance.BatteryModel = model;
 
                 var capacity_edit_text = FindViewById<EditText>(Resource.Id.setting_battery_capacity);
                 var chargemaxvoltage_edit_text = FindViewById<EditText>(Resource.Id.setting_battery_chargemaxvoltage);
@@ -729,7 +729,7 @@ namespace LorviTix
                 int capacity = 0;
 
                 // Unparsable text leaves the stored value unchanged rather than writing 0.
-                HardwareSettings.Instance.BatteryCapacity = Int32.TryParse(capacity_edit_text.Text, out capacity) ? (int?)capacity : HardwareSettings.Instance.BatteryCapacity;
+                HardwareSettings.Instance.BatteryCapacity = Int32.TryParse(capacity_edit_text.Text, out capacity) ? capacity : HardwareSettings.Instance.BatteryCapacity;
                 HardwareSettings.Instance.ChargeMaxVoltage = Double.TryParse(chargemaxvoltage_edit_text.Text, out double capacity_dou) ? capacity_dou : HardwareSettings.Instance.ChargeMaxVoltage;
                 HardwareSettings.Instance.ChargeMaxCurrent = Double.TryParse(chargemaxcurrent_edit_text.Text, out capacity_dou) ? capacity_dou : HardwareSettings.Instance.ChargeMaxCurrent;
 

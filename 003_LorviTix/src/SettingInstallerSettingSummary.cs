@@ -40,18 +40,18 @@ namespace LorviTix
                 LinearLayout navLinearLayout = FindViewById<LinearLayout>(Resource.Id.scrollSummaryLinearLayout);
 
                 AddSummaryTitle(navLinearLayout, GetString(Resource.String.installer_setting_installer_safety_title));
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_5), ((InstallerSettings)HardwareSettings.Instance).SafetyCountry.ToString());
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_system_setup_5), HardwareSettings.Instance.SafetyCountry.ToString());
                 AddSummaryTitle(navLinearLayout, GetString(Resource.String.installer_setting_battery_details_title));
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_manufacturer), ((InstallerSettings)HardwareSettings.Instance).BatteryManufacturer.ToString());
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_model), ((InstallerSettings)HardwareSettings.Instance).BatteryModel.ToString());
-                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_capacity), ((InstallerSettings)HardwareSettings.Instance).BatteryCapacity.ToString() + " Ah");
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_manufacturer), HardwareSettings.Instance.BatteryManufacturer.ToString());
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_model), HardwareSettings.Instance.BatteryModel.ToString());
+                AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_battery_capacity), HardwareSettings.Instance.BatteryCapacity.ToString() + " Ah");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_charge_voltage), HardwareSettings.Instance.ChargeMaxVoltage.ToString() + " V");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_charge_current), HardwareSettings.Instance.ChargeMaxCurrent.ToString() + " A");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_min_discharge_voltage), HardwareSettings.Instance.DischargeMinVoltage.ToString() + " V");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_discharge_current), HardwareSettings.Instance.DischargeMaxCurrent.ToString() + " A");
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_max_discharge_depth), HardwareSettings.Instance.DischargeDepth.ToString() + " %");
 
-                if (((InstallerSettings)HardwareSettings.Instance).FloatSettingsEnable.GetValueOrDefault())
+                if (HardwareSettings.Instance.FloatSettingsEnable.GetValueOrDefault())
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_float_voltage), HardwareSettings.Instance.FloatVoltage.ToString() + " V");
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_battery_float_current), HardwareSettings.Instance.FloatCurrent.ToString() + " A");
@@ -63,7 +63,7 @@ namespace LorviTix
                 // Value throws if IsLimitExportPower has no value. The catch below then handles
                 // it, so a null here aborts the rest of the list. Float settings above use
                 // GetValueOrDefault instead, so a null there only hides the three float rows.
-                bool islimiter = ((InstallerSettings)HardwareSettings.Instance).IsLimitExportPower.Value;
+                bool islimiter = HardwareSettings.Instance.IsLimitExportPower.Value;
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_inverter_limiter),
                     islimiter == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
 
@@ -74,20 +74,20 @@ namespace LorviTix
                 }
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_BackupOn_name),
-                    ((InstallerSettings)HardwareSettings.Instance).BackupOn.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                    HardwareSettings.Instance.BackupOn.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_ShadowScan_name),
-                    ((InstallerSettings)HardwareSettings.Instance).ShadowScan.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                    HardwareSettings.Instance.ShadowScan.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_OffGridCharge_name),
-                    ((InstallerSettings)HardwareSettings.Instance).OffGridCharge.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                    HardwareSettings.Instance.OffGridCharge.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
 
                 if (CompatibilityHandler.Instance.CheckSettingCompability(CompatibilityHandler.SettingCompatibleType.OffGridControl))
                 {
                     // The "0" format rounds to a whole number, e.g. 20.6 shows as "21". The row
                     // appears only when the device supports off-grid control.
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_installer_minimum_soc_off_grid),
-                    ((InstallerSettings)HardwareSettings.Instance).MinimumSoCOffGrid.Value.ToString("0"));
+                    HardwareSettings.Instance.MinimumSoCOffGrid.Value.ToString("0"));
                 }
 
                 // The retrofit row appears only when the connected device is compatible with
@@ -95,63 +95,63 @@ namespace LorviTix
                 if (CompatibilityHandler.Instance.CheckSettingCompability(CompatibilityHandler.SettingCompatibleType.Retrofit))
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_setting_retrofit),
-                    ((InstallerSettings)HardwareSettings.Instance).RetrofitMode.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                    HardwareSettings.Instance.RetrofitMode.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
                 }
 
-                // PowerFactor is cast to double and shown with two decimals, e.g. 0.95 shows as
-                // "0.95" and 1 as "1.00".
+                // PowerFactor is shown with two decimals, e.g. 0.95 shows as "0.95" and 1 as
+                // "1.00".
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_PowerFactor_name), 
-                    ((double)((InstallerSettings)HardwareSettings.Instance).PowerFactor.Value).ToString("0.00"));
+                    HardwareSettings.Instance.PowerFactor.Value.ToString("0.00"));
                 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_BatteryFan_name), HardwareSettings.Instance.BatteryFan);
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.setting_INV_DRED_name),
-                    ((InstallerSettings)HardwareSettings.Instance).DredSubscribed.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                    HardwareSettings.Instance.DredSubscribed.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_telstra_network_connectivity_title), 
-                    ((InstallerSettings)HardwareSettings.Instance).EnableMobileNetwork.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
-                if (((InstallerSettings)HardwareSettings.Instance).EnableMobileNetwork.Value)
+                    HardwareSettings.Instance.EnableMobileNetwork.Value == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                if (HardwareSettings.Instance.EnableMobileNetwork.Value)
                 {
                     // The provider name list and the profile list are matched by position. If the
                     // saved profile is not in the profile list, IndexOf gives -1 and the indexer
                     // throws, which sends the screen to the error dialog.
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_telstra_network_provider_title),
-                        ListDataGenerator.Instance.GetMobileNetworkProviderList()[ListDataGenerator.Instance.GetMobileNetworkProviderProfileList().IndexOf(((InstallerSettings)HardwareSettings.Instance).MobileNetworkProviderProfile)]);
+                        ListDataGenerator.Instance.GetMobileNetworkProviderList()[ListDataGenerator.Instance.GetMobileNetworkProviderProfileList().IndexOf(HardwareSettings.Instance.MobileNetworkProviderProfile)]);
                 }
 
                 // RelayConnections and RelayNames must each hold at least four entries, with entry
                 // n of both describing the same relay. A relay's name row is shown only when that
                 // relay is connected.
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_settings_relay_0), 
-                    ((InstallerSettings)HardwareSettings.Instance).RelayConnections[0] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
-                if (((InstallerSettings)HardwareSettings.Instance).RelayConnections[0])
+                    HardwareSettings.Instance.RelayConnections[0] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                if (HardwareSettings.Instance.RelayConnections[0])
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_relay_name), 
-                        ((InstallerSettings)HardwareSettings.Instance).RelayNames[0]);
+                        HardwareSettings.Instance.RelayNames[0]);
                 }
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_settings_relay_1), 
-                    ((InstallerSettings)HardwareSettings.Instance).RelayConnections[1] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
-                if (((InstallerSettings)HardwareSettings.Instance).RelayConnections[1])
+                    HardwareSettings.Instance.RelayConnections[1] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                if (HardwareSettings.Instance.RelayConnections[1])
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_relay_name),
-                        ((InstallerSettings)HardwareSettings.Instance).RelayNames[1]);
+                        HardwareSettings.Instance.RelayNames[1]);
                 }
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_settings_relay_2),
-                    ((InstallerSettings)HardwareSettings.Instance).RelayConnections[2] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
-                if (((InstallerSettings)HardwareSettings.Instance).RelayConnections[2])
+                    HardwareSettings.Instance.RelayConnections[2] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                if (HardwareSettings.Instance.RelayConnections[2])
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_relay_name),
-                        ((InstallerSettings)HardwareSettings.Instance).RelayNames[2]);
+                        HardwareSettings.Instance.RelayNames[2]);
                 }
 
                 AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_settings_relay_3),
-                    ((InstallerSettings)HardwareSettings.Instance).RelayConnections[3] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
-                if (((InstallerSettings)HardwareSettings.Instance).RelayConnections[3])
+                    HardwareSettings.Instance.RelayConnections[3] == true ? (GetString(Resource.String.Y)) : (GetString(Resource.String.N)));
+                if (HardwareSettings.Instance.RelayConnections[3])
                 {
                     AddSummaryItem(navLinearLayout, GetString(Resource.String.installer_gateway_relay_name),
-                        ((InstallerSettings)HardwareSettings.Instance).RelayNames[3]);
+                        HardwareSettings.Instance.RelayNames[3]);
                 }
             }
             catch (Exception e)
@@ -190,7 +190,7 @@ namespace LorviTix
         {
             base.OnNextButtonPressed();
 
-            ((InstallerSettings)HardwareSettings.Instance).UpdateFirmware = false;
+            HardwareSettings.Instance.UpdateFirmware = false;
 
             // The config flag picks the route. The web service path is used when it is set,
             // otherwise the settings go straight to the device over a socket.
@@ -289,8 +289,8 @@ namespace LorviTix
             AlertDialog dialog = MessageDialogHandler.ShowMessageWithoutButton(GetString(Resource.String.progressMessage_InstallerSetting_Loading_Title),
                                                 GetString(Resource.String.progressMessage_InstallerSetting_Loading), false);
 
-            ((InstallerSettings)HardwareSettings.Instance).DateTimeUpdated = DateTime.UtcNow;
-            ((InstallerSettings)HardwareSettings.Instance).Sync();
+            HardwareSettings.Instance.DateTimeUpdated = DateTime.UtcNow;
+            HardwareSettings.Instance.Sync();
 
             SocketConnectionHandler.ConnectToSocket(ConfigData.Instance.ServerIP, ConfigData.Instance.ServerPort, new SocketConnectionMessage
             {
@@ -340,8 +340,8 @@ namespace LorviTix
             AlertDialog dialog = MessageDialogHandler.ShowMessageWithoutButton(GetString(Resource.String.progressMessage_InstallerSetting_Loading_Title),
                                                 GetString(Resource.String.progressMessage_InstallerSetting_Loading), false);
 
-            ((InstallerSettings)HardwareSettings.Instance).DateTimeUpdated = DateTime.UtcNow;
-            ((InstallerSettings)HardwareSettings.Instance).Sync();
+            HardwareSettings.Instance.DateTimeUpdated = DateTime.UtcNow;
+            HardwareSettings.Instance.Sync();
 
             // The network call runs on a worker thread. Each outcome posts back to the main looper
             // before it touches the dialog.
