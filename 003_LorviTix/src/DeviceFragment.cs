@@ -194,8 +194,8 @@ namespace LorviTix
                                 () =>
                                 {
                                     MainActivity main_activity = (Activity as MainActivity);
-                                    ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                                    main_activity.ActionBar.SelectTab(tab_device);
+                                    ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                                    main_activity.ActionBar.SelectTab(tab_status);
                                 }, true);
                         });
                     });
@@ -238,8 +238,8 @@ namespace LorviTix
                                 GetString(Resource.String.messagedialog_inst_sys_no_state_message), GetString(Resource.String.alert_dialog_ok),
                              () => {
                                  MainActivity main_activity = (Activity as MainActivity);
-                                 ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                                 main_activity.ActionBar.SelectTab(tab_device);
+                                 ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                                 main_activity.ActionBar.SelectTab(tab_status);
                              }, true);
                         }
                         catch
@@ -298,8 +298,8 @@ namespace LorviTix
                             () => {
                                 sync_dialog.Dismiss();
                                 MainActivity main_activity = (Activity as MainActivity);
-                                ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                                main_activity.ActionBar.SelectTab(tab_device);
+                                ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                                main_activity.ActionBar.SelectTab(tab_status);
 
                                 ConfigData.Instance.NeedToShowNoCloudSchedule = true;
                             });
@@ -342,8 +342,8 @@ namespace LorviTix
                             GetString(Resource.String.messagedialog_inst_password_not_set_message), GetString(Resource.String.alert_dialog_ok),
                         () => {
                             MainActivity main_activity = (Activity as MainActivity);
-                            ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                            main_activity.ActionBar.SelectTab(tab_device);
+                            ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                            main_activity.ActionBar.SelectTab(tab_status);
                         }, true);
                     });
                 });
@@ -362,8 +362,8 @@ namespace LorviTix
                         GetString(Resource.String.messagedialog_inst_sync_fail_no_internet), GetString(Resource.String.alert_dialog_ok),
             () => {
                 MainActivity main_activity = (Activity as MainActivity);
-                ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                main_activity.ActionBar.SelectTab(tab_device);
+                ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                main_activity.ActionBar.SelectTab(tab_status);
             }, true);
                 });
                 return;
@@ -390,8 +390,8 @@ namespace LorviTix
                 new Handler(Looper.MainLooper).Post(() => {
                     sync_dialog.Dismiss();
                 MainActivity main_activity = (Activity as MainActivity);
-                ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                main_activity.ActionBar.SelectTab(tab_device);
+                ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                main_activity.ActionBar.SelectTab(tab_status);
                 } );
             }
         }
@@ -434,8 +434,8 @@ namespace LorviTix
                    GetString(Resource.String.messagedialog_inst_config_no_state_message), GetString(Resource.String.alert_dialog_ok),
                 () => {
                     MainActivity main_activity = (Activity as MainActivity);
-                    ActionBar.Tab tab_device = main_activity.ActionBar.GetTabAt(0);
-                    main_activity.ActionBar.SelectTab(tab_device);
+                    ActionBar.Tab tab_status = main_activity.ActionBar.GetTabAt((int)ConfigData.TabOrder.STATUS_TAB);
+                    main_activity.ActionBar.SelectTab(tab_status);
                 }, true);
             }
         }

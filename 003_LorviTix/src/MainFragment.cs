@@ -125,7 +125,7 @@ namespace LorviTix
 
             // Marks this dashboard as the current tab and asks for device config to be synced
             // again. Background polling is resumed before the UI sync begins in Start.
-            ConfigData.Instance.CurrentUITabIndex = 0;
+            ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
             ConfigData.Instance.NeedToSyncDeviceConfig = true;
             HardwareStatusHandler.Instance.ContinueBackgroundUpdate();
 

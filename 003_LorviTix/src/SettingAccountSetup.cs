@@ -67,7 +67,7 @@ namespace LorviTix
             skip.Visibility = ViewStates.Visible;
             skip.Click += delegate
             {
-                ConfigData.Instance.CurrentUITabIndex = 0;
+                ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
                 // Skipping marks the user offline and resets the main screen to its first tab
                 // before returning.
                 ConfigData.SetUserAsOffline();

@@ -119,7 +119,7 @@ namespace LorviTix
                                                                    // The choice is saved with its connection type
                                                                    // when OK is pressed.
                                                                    ConfigData.Instance.DeviceConnectionType = DeviceConnectionType.CloudServer;
-                                                                   ConfigData.Instance.CurrentUITabIndex = 0;
+                                                                   ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
                                                                    FileHandler.WriteToFile(FileHandler.FileType.ConfigData, ConfigData.Instance.SerializeToJson());
 
                                                                    Intent intent = new Intent(this, typeof(MainActivity));

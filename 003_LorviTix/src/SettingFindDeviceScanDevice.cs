@@ -140,7 +140,7 @@ namespace LorviTix
                     GetString(Resource.String.btn_ok), () =>
                     {
                         ConfigData.Instance.DeviceConnectionType = DeviceConnectionType.WIFI;
-                        ConfigData.Instance.CurrentUITabIndex = 0;
+                        ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
                         ConfigData.Instance.SetupPINLater = false;
                         PINHandler.CurrentPIN = string.Empty;
                         // Saves the whole config with the connection type so the selection

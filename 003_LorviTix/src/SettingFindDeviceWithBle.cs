@@ -157,7 +157,7 @@ namespace LorviTix
             await Task.Run(async () =>
             {
                 ConfigData.Instance.DeviceConnectionType = DeviceConnectionType.Wifi;
-                ConfigData.Instance.CurrentUITabIndex = 0;
+                ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
                 ConfigData.Instance.SetupPINLater = false;
                 // Clearing the PIN and the "set up PIN later" flag keeps state from an earlier
                 // device from reaching MainActivity.

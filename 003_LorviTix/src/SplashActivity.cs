@@ -94,7 +94,7 @@ namespace LorviTix
             }
 
             // Each launch starts on the first UI tab, whatever index the loaded config held.
-            ConfigData.Instance.CurrentUITabIndex = 0;
+            ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
 
             // The PIN callbacks are registered before MainActivity starts, so a PIN check made at
             // startup already has a UI to report to.

@@ -39,7 +39,7 @@ namespace LorviTix
 
             // Background status polling is paused unless the first tab is active, so this screen's
             // socket calls do not run alongside it.
-            if (ConfigData.Instance.CurrentUITabIndex != 0)
+            if (ConfigData.Instance.CurrentUITabIndex != (int)ConfigData.TabOrder.STATUS_TAB)
             {
                 HardwareStatusHandler.Instance.PauseBackgroundUpdate();
             }

@@ -335,7 +335,7 @@ namespace LorviTix
                     {
                         if (!identity.IsLoggedIn || !identity.IsUserInstaller)
                         {
-                            ConfigData.Instance.CurrentUITabIndex = 0;
+                            ConfigData.Instance.CurrentUITabIndex = (int)ConfigData.TabOrder.STATUS_TAB;
                             NextActivity = new Android.Content.Intent(this, typeof(MainActivity));
                         }
                         else
