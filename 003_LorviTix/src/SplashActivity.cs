@@ -499,7 +499,7 @@ namespace LorviTix
 
                 // No retry limit, so the loop ends only when a terminal status is read.
                 var msg = SocketConnectionHandler.ConnectToSocket(ConfigData.Instance.ServerIP, ConfigData.Instance.ServerPort, new SocketConnectionMessage { CMD = SocketConnectionCMD.REQ_SYSTEM_STATUS }, -1);
-                if (msg.CMD != SocketConnectionCMD.NO_ERROR)
+                if (msg.CMD != SocketConnectionCMD.NotValid)
                 {
                     try
                     {

@@ -128,7 +128,7 @@ namespace LorviTix
                         {
                             // A response with the default command or no status counts as invalid.
                             // That error goes to the retry policy above.
-                            if (systemStatusResponse.CMD == default(SocketConnectionCMD) ||
+                            if (systemStatusResponse.CMD == SocketConnectionCMD.NotValid ||
                                 systemStatusResponse.SystemStatus == null)
                             {
                                 observer.OnError(new Exception("Error: Socket Connection Response Invalid"));
@@ -456,7 +456,7 @@ namespace LorviTix
                         {
                             // Only the command is checked here, so a null InstallerSetting is
                             // passed on to StoreSettingsAndStatus.
-                            if (installerSettingResponse.CMD == default(SocketConnectionCMD))
+                            if (installerSettingResponse.CMD == SocketConnectionCMD.NotValid)
                             {
                                 observer.OnError(new Exception("Error: Socket Connection Response Invalid"));
                             }
