@@ -166,7 +166,7 @@ namespace LorviTix
                             {
                                 // Fallback port used when the probe throws; the exception is
                                 // swallowed so onboarding still goes ahead.
-                                int port = 18081;
+                                int port = AppData.s_default_hotspot_port;
 
                                 try
                                 {
@@ -316,7 +316,7 @@ namespace LorviTix
                     {
                         // Same fallback port as in the scan path; the blocking probe runs here on
                         // the worker thread.
-                        int port = 18081;
+                        int port = AppData.s_default_hotspot_port;
 
                         try
                         {
