@@ -54,14 +54,12 @@ namespace LorviTix
             var layout = new LinearLayout(this);
             layout.Orientation = Orientation.Horizontal;
 
-            var metrix = Resources.DisplayMetrics;
-            // This holds raw pixels, not dp. The button widths below are therefore pixel halves of
-            // the screen.
-            var widthInDp = metrix.WidthPixels;
-            var heightDp = (float)metrix.WidthPixels / (float)metrix.Density;
+            var metrics = Resources.DisplayMetrics;
+            // The button widths below are pixel halves of the screen.
+            var widthInPixels = metrics.WidthPixels;
 
             // left 
-            var params_left = new LinearLayout.LayoutParams(widthInDp / 2 - 70, ViewGroup.LayoutParams.MatchParent);
+            var params_left = new LinearLayout.LayoutParams(widthInPixels / 2 - 70, ViewGroup.LayoutParams.MatchParent);
             params_left.SetMargins(0,0,0,0);
             m_btnPrevious = new Button(this);
             m_btnPrevious.SetTextColor(Android.Graphics.Color.White);
@@ -75,7 +73,7 @@ namespace LorviTix
             layout.AddView(m_btnPrevious);
 
             // right
-            var params_right = new LinearLayout.LayoutParams(widthInDp / 2, ViewGroup.LayoutParams.MatchParent);
+            var params_right = new LinearLayout.LayoutParams(widthInPixels / 2, ViewGroup.LayoutParams.MatchParent);
             m_btnNext = new Button(this);
             m_btnNext.SetTextColor(Android.Graphics.Color.White);
             m_btnNext.Gravity = GravityFlags.Right | GravityFlags.CenterVertical;
