@@ -810,7 +810,6 @@ namespace SeldeNex.App.Framework.Network
                         var url = $"{s_web_api_root}{command}";
                         // The built request is not sent; GetAsync uses only the URL, so the
                         // request object takes no part in the call.
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
                     
@@ -836,7 +835,6 @@ namespace SeldeNex.App.Framework.Network
                         //          }
                         var command = $"/api/products/{data.SerialNumber}/devicecontrol";
                         var url = $"{s_web_api_root}{command}";
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
 
@@ -875,7 +873,6 @@ namespace SeldeNex.App.Framework.Network
                         //}   
                         var command = $"/api/products/{data.SerialNumber}/electricalconfiguration";
                         var url = $"{s_web_api_root}{command}";
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
 
@@ -898,7 +895,6 @@ namespace SeldeNex.App.Framework.Network
 
                         var command = "/api/users/type";
                         var url = $"{s_web_api_root}{command}";
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
 
@@ -954,7 +950,6 @@ namespace SeldeNex.App.Framework.Network
                         //          }
                         var command = $"/api/products/{data.SerialNumber}/systemstatus";
                         var url = $"{s_web_api_root}{command}";
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
 
@@ -979,7 +974,6 @@ namespace SeldeNex.App.Framework.Network
                         //          }   
                         var command = "/api/products";
                         var url = $"{s_web_api_root}{command}";
-                        var request = new HttpRequestMessage(HttpMethod.Get, url);
                         return client.GetAsync(url);
                     }
 
