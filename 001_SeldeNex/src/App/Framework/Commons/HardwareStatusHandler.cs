@@ -210,7 +210,7 @@ namespace SeldeNex.App.Framework.Commons
                     // admin setting switch!!
                     var IsAllowDirectConnect = ConfigData.Instance.ShouldUseDirectConnect;
 
-                    bool do_not_contact_API = true;
+                    bool should_contact_api = true;
                     bool is_data_updated = false;
 
                     if ( IsAllowDirectConnect )
@@ -280,7 +280,7 @@ namespace SeldeNex.App.Framework.Commons
                             ConfigData.Instance.AllowToUpdateFirmware = is_allow_firmware_update;
 
                             // socket connected cb
-                            do_not_contact_API = false;
+                            should_contact_api = false;
                             // Remembers that the direct connection was live, so the first tick
                             // without it raises sync start and polls the cloud at once.
                             is_start_sync_triggered = true;
@@ -303,7 +303,7 @@ namespace SeldeNex.App.Framework.Commons
                         }
                     }
 
-                    if ( do_not_contact_API )
+                    if ( should_contact_api )
                     {
                         // if we found that we just disconnect to cloud
                         if ( is_start_sync_triggered )

@@ -7,8 +7,8 @@ namespace SeldeNex.App.Framework.Commons
 {
     public static class HardwareStatusUISyncHandler
     {
-        static int s_sycn_frequency = 1000;
-        static CancellationTokenSource s_cancel_toke = null;
+        static int s_sync_interval_ms = 1000;
+        static CancellationTokenSource s_cancel_source = null;
 
         /// <summary>
         /// Every second, calls ui_func on a thread-pool thread until StopSyncToUI cancels it or
@@ -16,22 +16,22 @@ namespace SeldeNex.App.Framework.Commons
         /// </summary>
         public static async void StartSyncToUI(Action ui_func)
         {
-            s_cancel_toke = new CancellationTokenSource();
+            s_cancel_source = new CancellationTokenSource();
             await Task.Run(async () =>
             {
                 // The loop keeps its own source, so a later StartSyncToUI that replaces
-                // s_cancel_toke leaves this loop running, and StopSyncToUI then cancels only the
+                // s_cancel_source leaves this loop running, and StopSyncToUI then cancels only the
                 // newest loop.
-                var temp_toke = s_cancel_toke;
+                var loop_cancel_source = s_cancel_source;
                 do
                 {
                     try
                     {
-                        await Task.Delay(s_sycn_frequency, temp_toke.Token);
+                        await Task.Delay(s_sync_interval_ms, loop_cancel_source.Token);
 
                         // Rechecked after the delay so that a cancel arriving just as the delay
                         // ends skips the call.
-                        if (ui_func != null && temp_toke.IsCancellationRequested == false)
+                        if (ui_func != null && loop_cancel_source.IsCancellationRequested == false)
                         {
                             ui_func();
                         }
@@ -52,11 +52,11 @@ namespace SeldeNex.App.Framework.Commons
         }
 
         /// <summary>
-        /// Must follow StartSyncToUI, because s_cancel_toke stays null until the first start.
+        /// Must follow StartSyncToUI, because s_cancel_source stays null until the first start.
         /// </summary>
         public static void StopSyncToUI()
         {
-            s_cancel_toke.Cancel();
+            s_cancel_source.Cancel();
         }
     }
 }
