@@ -70,7 +70,7 @@ namespace Mobile.Services.BleOnboarding
 
         public async Task<InverterMetadata> GetInverterMetadataAsync(BleAdvertisementDto device, CancellationToken ct)
         {
-            var disco = new InverterMetadata();
+            var metadata = new InverterMetadata();
             // A failed firmware version read is swallowed and leaves ROSSVersion null.
             try
             {
@@ -85,7 +85,7 @@ namespace Mobile.Services.BleOnboarding
                     }).Select(bytes => MapToRossVersion(bytes))
                     .ToTask(ct);
 
-                disco.ROSSVersion = rossVersion;
+                metadata.ROSSVersion = rossVersion;
             }
             catch (Exception e)
             {
@@ -103,24 +103,24 @@ namespace Mobile.Services.BleOnboarding
                         return bluetoothLeService.ReadCharacteristicAsync(c);
                     }).Select(bytes => MapToProtocolVersion(bytes))
                     .ToTask(ct);
-                disco.BleProtocolVersion = protocol;
+                metadata.BleProtocolVersion = protocol;
             }
             catch (Exception e)
             {
-                if (Version.TryParse(disco.ROSSVersion, out var rv))
+                if (Version.TryParse(metadata.ROSSVersion, out var rv))
                 {
                     var cutOff = Version.Parse("1.5.16.0");
 
-                    disco.BleProtocolVersion = rv >= cutOff ? 1 : 0;
+                    metadata.BleProtocolVersion = rv >= cutOff ? 1 : 0;
                 }
                 else
                 {
-                    disco.BleProtocolVersion = 0;
+                    metadata.BleProtocolVersion = 0;
                 }
             }
 
 
-            return disco;
+            return metadata;
         }
 
 
@@ -166,8 +166,7 @@ namespace Mobile.Services.BleOnboarding
             // Devices with no name are ignored.
             return bluetoothLeService.DeviceDiscovered.Where(d => !string.IsNullOrEmpty(d.Name)).Select(device =>
             {
-                var disco = new BleAdvertisementDto(device.Name, device.Rssi, device.Id);
-                return disco;
+                return new BleAdvertisementDto(device.Name, device.Rssi, device.Id);
             });
         }
 
@@ -266,9 +265,9 @@ namespace Mobile.Services.BleOnboarding
             if (!BitConverter.IsLittleEndian)
                 orderedOnboardingStatus = onboardingStatus.Take(4).Reverse().ToArray();
             // Needs at least four bytes, or ToInt32 throws.
-            var disco = BitConverter.ToInt32(orderedOnboardingStatus, 0);
+            var statusCode = BitConverter.ToInt32(orderedOnboardingStatus, 0);
 
-            return new OnboardingStatusDto { StatusCode = (QuanotiaBluetoothResponseTypes)disco };
+            return new OnboardingStatusDto { StatusCode = (QuanotiaBluetoothResponseTypes)statusCode };
         }
 
         private static string MapToRossVersion(byte[] rossVersion)
@@ -326,10 +325,9 @@ namespace Mobile.Services.BleOnboarding
         private static IEnumerable<InverterWifiAdapterDto> Version0WifiListParsingStrategy(string stringRepr)
         {
             var normalised = NormalisePotentiallyTruncatedJsonObject(stringRepr);
-            var disco = JsonConvert
+            return JsonConvert
                 .DeserializeObject<OnboardingRequestPayload>(normalised)
                 .AvailableAdapters;
-            return disco;
         }
 
         private static IEnumerable<InverterWifiAdapterDto> Version1WifiListParsingStrategy(string stringRepr)

@@ -201,14 +201,14 @@ namespace Mobile.Services.Identity
         /// </summary>
         public async Task<bool> IsUserElectricallyCertified()
         {
-            var wak = await NetworkConnect.ContactWebAPI(SeldeNex.App.Framework.Network.NetworkConnect.APIType.GET_ROLE, new WebAPIRequest());
+            var roleResponse = await NetworkConnect.ContactWebAPI(SeldeNex.App.Framework.Network.NetworkConnect.APIType.GET_ROLE, new WebAPIRequest());
 
-            if (wak == null || wak.QuanotiaUserType == null)
+            if (roleResponse == null || roleResponse.QuanotiaUserType == null)
             {
                 throw new Exception("Network connection error");
             }
 
-            return wak.IsElectricalCertified;
+            return roleResponse.IsElectricalCertified;
         }
 
         /// <summary>
