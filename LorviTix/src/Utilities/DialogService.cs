@@ -145,7 +145,7 @@ namespace LorviTix.Utilities
                     .Scan((prev, _) => !prev)
                     .Subscribe(state =>
                     {
-                        editInput.InputType = state ? Android.Text.InputTypes.TextVariationVisiblePassword : Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
+                        editInput.InputType = state ? Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword : Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
                         // Changing the input type moves the cursor, so it is put back at the end
                         // of the text.
                         editInput.SetSelection(editInput.Text.Length);
