@@ -395,7 +395,7 @@ namespace LorviTix
                     {
                         // Default used only when no ready status is delivered to the callback
                         // below.
-                        DateTime updated_time = DateTime.Now;
+                        DateTime updated_time = DateTime.MinValue;
                         HardwareStatusHandler.Instance.WorkWithReadyStatus((status) => {
                             updated_time = status.Date;
                         });
@@ -403,8 +403,7 @@ namespace LorviTix
                         // Cloud link over Wi-Fi counts as live only while the status timestamp is
                         // newer than the detection window. The subtraction uses UtcNow, so the
                         // status date is expected in UTC. If no ready status arrives, updated_time
-                        // keeps the local DateTime.Now default, and the gap then depends on the
-                        // device's time zone offset.
+                        // keeps the MinValue default, so the link is shown as not live.
                         bool still_connected = (DateTime.UtcNow - updated_time).TotalMinutes < HardwareStatusHandler.s_float_cloud_connection_detection_time;
 
                         new Handler(Looper.MainLooper).Post(() =>
