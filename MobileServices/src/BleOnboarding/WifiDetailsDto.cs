@@ -13,13 +13,13 @@ namespace Mobile.Services.BleOnboarding
 
         public string SSID { get; set; }
 
-        /// <summary>
-        /// GetHashCode is not overridden, so hash-based collections won't treat equal SSIDs as
-        /// duplicates.
-        /// </summary>
         public bool Equals(WifiDetailsDto other)
         {
             return other != null && SSID == other.SSID;
         }
+
+        public override bool Equals(object obj) => Equals(obj as WifiDetailsDto);
+
+        public override int GetHashCode() => SSID?.GetHashCode() ?? 0;
     }
 }
