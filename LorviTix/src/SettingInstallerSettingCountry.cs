@@ -135,18 +135,25 @@ namespace LorviTix
               });
             }
         },
-        e => {
-        new Handler(Looper.MainLooper).Post(() =>
-        {
-          dialog.Dismiss();
-          MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.setting_install_setting_message_title_warning),
-                        GetString(Resource.String.setting_install_setting_message_title_exception),
-                        GetString(Resource.String.setting_common_ok), () =>
-                            {
-                              Intent intent = new Intent(this, typeof(MainActivity));
-                              StartActivity(intent);
-                            }, true);
-        });
+        e => ShowLoadingException(dialog));
+    }
+
+    /// <summary>
+    /// Dismisses the progress dialog and reports that loading the installer settings failed; OK
+    /// returns to MainActivity.
+    /// </summary>
+    private void ShowLoadingException(AlertDialog dialog)
+    {
+      new Handler(Looper.MainLooper).Post(() =>
+      {
+        dialog.Dismiss();
+        MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.setting_install_setting_message_title_warning),
+                      GetString(Resource.String.setting_install_setting_message_title_exception),
+                      GetString(Resource.String.setting_common_ok), () =>
+                          {
+                            Intent intent = new Intent(this, typeof(MainActivity));
+                            StartActivity(intent);
+                          }, true);
       });
     }
 
@@ -197,17 +204,7 @@ namespace LorviTix
       }
       catch (Exception)
       {
-        new Handler(Looper.MainLooper).Post(() =>
-        {
-          dialog.Dismiss();
-          MessageDialogHandler.ShowMessageWithOneButton(GetString(Resource.String.setting_install_setting_message_title_warning),
-                        GetString(Resource.String.setting_install_setting_message_title_exception),
-                        GetString(Resource.String.setting_common_ok), () =>
-                            {
-                              Intent intent = new Intent(this, typeof(MainActivity));
-                              StartActivity(intent);
-                            }, true);
-        });
+        ShowLoadingException(dialog);
       }
 
     }
