@@ -7,7 +7,6 @@ using AndroidHost;
 using Device;
 using SeldeNex.App.AppData;
 using SeldeNex.App.Framework.Commons;
-using SeldeNex.App.Framework.Network;
 using Xunit;
 
 namespace LorviTix.Tests
@@ -54,18 +53,13 @@ namespace LorviTix.Tests
         protected string Start()
         {
             EndApp();
-            // As a new app process: no status read yet, the cloud polled, no PIN typed yet, and only
-            // this start's splash hears the web API and the firmware update.
+            // As a new app process: no status read yet, the cloud polled, no PIN typed yet. The new
+            // splash takes the web API and firmware update events over from the one before.
             var status_buffer = (DoubleBufferHandler<SeldeNex.SystemStatus>)typeof(HardwareStatusHandler).GetField("m_dbhHSBufferHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HardwareStatusHandler.Instance);
             status_buffer.Initialize(null, new SeldeNex.SystemStatus());
             HardwareStatusHandler.Instance.StartCloudUpdate();
             PINHandler.CurrentPIN = string.Empty;
             PINHandler.ResetIncorrectPINCount();
-            foreach (var (type, name) in new[] { (typeof(NetworkConnect), nameof(NetworkConnect.EventCannotAccessWebAPI)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnWaitSystemReady)),
-                (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateSucc)), (typeof(FirmwareUpdateHandler), nameof(FirmwareUpdateHandler.OnFirmwareUpdateFail)) })
-            {
-                StaticField(type, name).SetValue(null, null);
-            }
             App = Host.Start(typeof(SplashActivity));
             return App.Screen();
         }
@@ -93,7 +87,6 @@ namespace LorviTix.Tests
                 }
                 Thread.Sleep(100);
             }
-            StaticField(typeof(PINHandler), "m_cancelToken").SetValue(null, null);
             loop_started.SetValue(null, false);
             loop_ended.SetValue(HardwareStatusHandler.Instance, false);
         }
