@@ -101,10 +101,9 @@ namespace LorviTix
                 //##########Mode
                 var inverterModeSpinner = FindViewById<Spinner>(Resource.Id.inverterModeSpinner);
                 var inverterModeList = ListDataGenerator.Instance.GetInverterModeTypeList();
-                // IndexOf gives -1 when the stored type is not in the list; unlike the mode below,
-                // the index is passed to SetSelection without a fallback.
+                // An unknown stored type falls back to the first entry, as the mode below does.
                 int type_index = inverterModeList.IndexOf(ConfigData.Instance.DeviceConfigs.InverterOperation.Type);
-                inverterModeSpinner.SetSelection(type_index);
+                inverterModeSpinner.SetSelection(type_index >= 0 ? type_index : 0);
 
                 //#######Mode
                 var inverterModeOperSpinner = FindViewById<Spinner>(Resource.Id.inverterModeOperationSpinner);

@@ -51,12 +51,18 @@ namespace LorviTix.Tests
         [Fact]
         public void UserSettingsSendInverterModeAndReadItBack()
         {
+            // The device's stored inverter type is empty: the screen opens on the first type.
+            var configuration = DeviceConfig();
+            configuration.InverterOperation.Type = string.Empty;
+            Device.State.Answer(new SocketConnectionMessage() { CMD = SocketConnectionCMD.SetDeviceConfiguration_Req, DeviceConfiguration = configuration, PINInfo = new PINInfo() { SetPINLater = true } });
             SaveConfigWithDevice();
             Start();
             WaitFor("kW\"");
 
             OpenUserSettings();
-            Run("tap button_invmodesch");
+            string opened = Run("tap button_invmodesch");
+            Assert.Contains("inverterModeSpinner Spinner \"Set\"", opened);
+            Assert.DoesNotContain("dialog", opened);
             Run("select inverterModeOperationSpinner \"Discharge Battery\"");
             Run("type invertermode_mode_input 3000");
             Assert.Contains("== SettingUserSettingActivity", Run("back"));
