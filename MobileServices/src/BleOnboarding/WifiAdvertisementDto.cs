@@ -10,9 +10,9 @@ namespace Mobile.Services.BleOnboarding
         /// too.
         /// </summary>
         private static readonly Regex regex = new Regex("(?<SerialNumber>[a-zA-Z0-9]*)@(?<IP>[0-9.]*):(?<Port>[0-9]*)", RegexOptions.Compiled);
-        private string SerialNumber { get; }
-        private string IpAddress { get; }
-        private string Port { get; }
+        public string SerialNumber { get; }
+        public string IpAddress { get; }
+        public string Port { get; }
 
         public WifiAdvertisementDto(string serial, string ip, string port)
         {
