@@ -243,17 +243,20 @@ namespace LorviTix
                     new SocketConnectionMessage() { CMD = SocketConnectionCMD.REQUEST_UPDATE_IOT_DEVICE_NAME, SystemStatus = new SystemStatus() { IoTDevices = new List<IoTDevice>() { new IoTDevice() { ID = id, Name = new_name } } } },
                     (respond) =>
                     {
-                        // This INVALID branch touches the dialogs without posting to the main
-                        // looper, unlike the success branch below.
+                        // Both branches post their dialogs to the main looper, as this callback
+                        // runs on the socket's thread.
                         if (respond.CMD == SocketConnectionCMD.INVALID)
                         {
-                            dialog.Dismiss();
-                            MessageDialogHandler.ShowMessageWithOneButton(
-                             this.GetString(Resource.String.title_timeout),
-                             this.GetString(Resource.String.message_saving_fail),
-                             this.GetString(Resource.String.text_btn_ok),
-                             null,
-                             is_cancelable: true);
+                            new Handler(Looper.MainLooper).Post(() =>
+                            {
+                                dialog.Dismiss();
+                                MessageDialogHandler.ShowMessageWithOneButton(
+                                 this.GetString(Resource.String.title_timeout),
+                                 this.GetString(Resource.String.message_saving_fail),
+                                 this.GetString(Resource.String.text_btn_ok),
+                                 null,
+                                 is_cancelable: true);
+                            });
                         }
                         else
                         {
